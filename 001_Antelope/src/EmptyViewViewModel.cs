@@ -1,0 +1,9 @@
+using Wrapper;
+
+namespace Antelope
+{
+    public class EmptyViewViewModel : ViewModelBase, IPageViewModel
+    {
+        public string Name { get { return "EmptyView"; } }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using cliext;
+using CliUtil;
+using Wrapper;
+
+namespace Wrapper
+{
+	public class InstrumentInfo
+	{
+		/// <summary>
+		/// Upgrading and UploadingFiles start null, so callers must check them before use.
+		/// </summary>
+		public InstrumentInfo()
+		{
+			Upgrading = null;
+			UploadingFiles = null;
+			WasUpgraded = false;
+		}
+
+		public bool IsSingleHeadInstrument;
+
+		public string Caption;
+
+		public string TypeName;
+
+		public string DeviceVersion;
+
+		public string DeviceSerialNumber;
+		public HardwareStatus Status;
+
+		/// <summary>
+		/// Heads array
+		/// </summary>
+		public HeadInfo[] Heads;
+
+		public bool HasIntegratedHead;
+
+		public string IdentifyingAddress;
+
+		/// <summary>
+		/// just for ordering
+		/// </summary>
+		public string OrderByString;
+
+		/// <summary>
+		/// Upgrade wrapper
+		/// </summary>
+		public WUpgrading Upgrading;
+
+		public CWUploadingFiles UploadingFiles;
+
+		public bool WasUpgraded;
+
+		public DateTime? NextCalibration = null;
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using cliext;
+using CliUtil;
+
+namespace Wrapper
+{
+	public class WMathChannel : WChannel
+	{
+		/// <summary>
+		/// Carries the formula error text, plus the position of the error in Location.
+		/// </summary>
+		public class BadFormula : Exception
+		{
+			public string Message;
+
+			public int Location;
+
+			public BadFormula(string message, int location)
+			{
+				Message = message;
+				Location = location;
+			}
+		}
+
+		/// <summary>
+		/// The raw pointer is valid only while this wrapper is alive.
+		/// </summary>
+		public unsafe CMathChannel* GetNative()
+		{
+			return (CMathChannel*)m_native;
+		}
+
+		private unsafe CMathChannel* m_channel
+		{
+			get { return (CMathChannel*)m_native; }
+		}
+	}
+}
