@@ -10,6 +10,14 @@ namespace DebugTerminal
     /// Wraps the COM object mycom to talk to USB meters, keeps the per-handle list of device names,
     /// serial numbers and versions, and manages the text log and its rotated copies.
     /// </summary>
+    public struct DEVICE
+    {
+        public int handle;
+        public string name;
+        public string serial_number;
+        public string version;
+    }
+
     public class MivelinCom
     {
         /// <summary>
@@ -55,6 +63,18 @@ namespace DebugTerminal
         private const float MAX_SIZE_OF_LOG_FILE = 500;    // Mbyte
         private string LOG_RESERVE;
         ////////////////////////////////////////core
+
+        public MivelinCom(PlugAndPlay plugAndPlay)
+        {
+            mycom = new MivelinLMMeasurementLib.CoLMMeasurement();
+            mycom.PlugAndPlay += new MivelinLMMeasurementLib._ICoLMMeasurementEvents_PlugAndPlayEventHandler(plugAndPlay);
+            device = new DEVICE[0];
+            logfile = LOG_RESERVE = "";
+            LOG_FILE_PATH_NO_EXT = Application.StartupPath + "\\" + Application.ProductName + LOG_FILE_NAME;
+            LOG_FILE_PATH = LOG_FILE_PATH_NO_EXT + ".txt";
+            LOG_BACK_UP_FILE_PATH = LOG_FILE_PATH_NO_EXT + "_BackUp.txt";
+            PRINT_LOG_FILE_PATH = LOG_FILE_PATH_NO_EXT + "_Print.txt";
+        }
 
         public void set_binaryStreamOnly(bool newSet)
         {binaryStreamOnly = newSet;}

@@ -1,0 +1,67 @@
+// Stand-in for the USB COM library's CoLMMeasurement class: one meter (Meter) on the USB bus,
+// opened by serial number; each Write is answered from the meter's state and read back by Read.
+using System;
+using System.Collections.Generic;
+
+namespace MivelinLMMeasurementLib
+{
+    public class CoLMMeasurement
+    {
+        public static readonly List<Meter> Bus = new List<Meter> { new Meter() };
+        private readonly Dictionary<int, Meter> m_open = new Dictionary<int, Meter>();
+        private readonly Dictionary<int, string> m_answer = new Dictionary<int, string>();
+        private readonly HashSet<int> m_streams = new HashSet<int>();
+
+        public event _ICoLMMeasurementEvents_PlugAndPlayEventHandler PlugAndPlay;
+
+        public void ScanUSB(out object devices)
+        {
+            devices = Bus.ConvertAll(m => m.SerialNumber + " " + m.Name).ToArray();
+        }
+
+        public void OpenUSBDevice(string serialNumber, out int handle)
+        {
+            int i = Bus.FindIndex(m => m.SerialNumber == serialNumber);
+            handle = i < 0 ? -1 : i + 1;
+            if (i >= 0)
+                m_open[handle] = Bus[i];
+        }
+
+        public void Write(int handle, string command)
+        {
+            m_answer[handle] = Device(handle).Answer(command);
+        }
+
+        public void Read(int handle, out string answer)
+        {
+            Device(handle);
+            m_answer.TryGetValue(handle, out answer);
+            m_answer.Remove(handle);
+        }
+
+        public void Close(int handle)
+        {
+            m_open.Remove(handle);
+        }
+
+        public void StartStream(int handle, int channel) { Device(handle); m_streams.Add(handle * 16 + channel); }
+        public void StopStream(int handle, int channel) { m_streams.Remove(handle * 16 + channel); }
+        public void StopAllStreams() { m_streams.Clear(); }
+
+        public void GetData(int handle, int channel, out object results, out object timeStamps, out object numberTypes)
+        {
+            bool on = m_streams.Contains(handle * 16 + channel);
+            results = on ? new[] { Device(handle).Reading } : new double[0];
+            timeStamps = on ? new[] { (double)(Environment.TickCount & 0xFFFFFF) } : new double[0];
+            numberTypes = on ? new[] { 1 } : new int[0];
+        }
+
+        private Meter Device(int handle)
+        {
+            Meter m;
+            if (!m_open.TryGetValue(handle, out m))
+                throw new InvalidOperationException("USB device " + handle + " is not open");
+            return m;
+        }
+    }
+}
