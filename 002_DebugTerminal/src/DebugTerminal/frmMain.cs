@@ -49,7 +49,7 @@ namespace DebugTerminal
         /// </summary>
         private bool bSaveTerminalInside = false;
         /// <summary>
-        /// Rotates Log.txt to Log_Old.txt and starts a fresh log only when an old one existed. Any
+        /// Rotates Log.txt to Log_Old.txt when an old one existed, then starts a fresh log. Any
         /// exception here, including from creating the USB layer, switches to RS232 and disables
         /// the USB choice.
         /// </summary>
@@ -70,8 +70,8 @@ namespace DebugTerminal
                     System.IO.File.Delete(newFileName);
                     System.IO.File.Copy(LogFilePath, newFileName);
                     System.IO.File.Delete(LogFilePath);
-                    writer = new StreamWriter(LogFilePath,true);
                 }
+                writer = new StreamWriter(LogFilePath,true);
             }
             catch
             {
@@ -113,7 +113,7 @@ namespace DebugTerminal
         {
             string sTest = "";
             MyFunctions.iniRead("ComPort", "PortName", out sTest);
-            return sTest == null;
+            return string.IsNullOrEmpty(sTest);
         }
         public static string[] File_To_String(string FileName)
         {
@@ -142,7 +142,7 @@ namespace DebugTerminal
             // BaudRate holds the combo index, not the rate (0 = 115200). Setting SelectedIndex
             // fires comboBoxBaudRate_SelectedIndexChanged, which sets the rate and opens the port.
             MyFunctions.iniRead("ComPort", "BaudRate", out sTest);
-            if (sTest != null)
+            if (!string.IsNullOrEmpty(sTest))
             {
                 int BR = 0;
                 if (MyFunctions.StringToNum(sTest, ref BR, false))
@@ -164,7 +164,7 @@ namespace DebugTerminal
                 txtMeasurementCommand.Text = sTest;
             }
             MyFunctions.iniRead("StartWith", "Dollar", out sTest);
-            if (sTest == null)
+            if (string.IsNullOrEmpty(sTest))
             {
                 sAppendStart = "$";
                 MyFunctions.iniSave("StartWith", "Dollar", "1");
@@ -181,7 +181,7 @@ namespace DebugTerminal
                 }
             }
             MyFunctions.iniRead("Local", "Echo", out sTest);
-            if (sTest == null)
+            if (string.IsNullOrEmpty(sTest))
             {
                 bLcalEcho = true;
                 MyFunctions.iniSave("Local", "Echo", "1");
@@ -198,7 +198,7 @@ namespace DebugTerminal
                 }
             }
             MyFunctions.iniRead("Append", "End", out sTest);
-            if (sTest == null)
+            if (string.IsNullOrEmpty(sTest))
             {
                 sAppendEnd = "\r\n";
                 MyFunctions.iniSave("Append", "End", "CRLF");
@@ -284,8 +284,7 @@ namespace DebugTerminal
         }
         /// <summary>
         /// The log file gets each line first, before any suppression, so it also records what
-        /// stopTerminalLog and bSaveTerminalInside hide. A lone "\n" is not logged. writer is
-        /// opened only when a previous Log.txt existed at startup.
+        /// stopTerminalLog and bSaveTerminalInside hide. A lone "\n" is not logged.
         /// </summary>
         private void COMM_Terminal_Add(string str, ADD_TO_MON_TYPE type)
         {
