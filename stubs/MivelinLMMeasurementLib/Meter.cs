@@ -23,10 +23,8 @@ namespace MivelinLMMeasurementLib
         {
             string[] w = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0)
-                return "?BAD COMMAND\r\n";
-            string args = string.Join(" ", w.Skip(1));
-            string a = Handle(w[0].ToUpperInvariant(), w.Skip(1).ToArray());
-            return (a ?? "?BAD COMMAND " + w[0] + (args.Length > 0 ? " " + args : "")) + "\r\n";
+                return "?BAD COMMAND";
+            return Handle(w[0].ToUpperInvariant(), w.Skip(1).ToArray()) ?? "?BAD COMMAND " + string.Join(" ", w);
         }
 
         private string Handle(string cmd, string[] p)

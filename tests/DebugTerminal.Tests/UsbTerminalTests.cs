@@ -1,0 +1,109 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DebugTerminal.Tests
+{
+    public class UsbTerminalTests
+    {
+        [Fact]
+        public void StartListsTheMeterAndTypedCommandsGetTheirReplies()
+        {
+            using (var t = new Terminal())
+            {
+                Assert.Equal("SPO6705F NovaII", t.Get<ComboBox>("cbDevices").Text);
+                t.Send("II");
+                t.Get<TextBox>("textCommand").Text = "";
+                t.Get<Button>("btnSend").PerformClick();
+                t.Send("XX 1");
+                Assert.Equal(2, Regex.Matches(t.Text, @"\$II\n\*NOVA SPO6705F NovaII\n").Count);
+                Assert.Contains("$XX 1\n?", t.Text);
+            }
+        }
+
+        [Fact]
+        public void EnterOnATerminalLineSendsItAgain()
+        {
+            using (var t = new Terminal())
+            {
+                var box = t.Get<RichTextBox>("richTxtTerminal");
+                box.AppendText("VE\n");
+                t.Call("richTxtTerminal_KeyPress", box, new KeyPressEventArgs('\r'));
+                Assert.Contains("*VE1.23", t.Text);
+            }
+        }
+
+        [Fact]
+        public void HistoryBrowsesClearsAndIsKeptInTheIniFile()
+        {
+            using (var t = new Terminal())
+            {
+                t.Send("HI");
+                t.Send("VE");
+                var box = t.Get<TextBox>("textCommand");
+                t.Call("textCommand_KeyDown", box, new KeyEventArgs(Keys.Up));
+                Assert.Equal("VE", box.Text);
+                t.Call("textCommand_KeyDown", box, new KeyEventArgs(Keys.Up));
+                Assert.Equal("HI", box.Text);
+                t.Call("textCommand_KeyDown", box, new KeyEventArgs(Keys.Escape));
+                Assert.Equal("", box.Text);
+            }
+            using (var t = new Terminal())
+            {
+                var box = t.Get<TextBox>("textCommand");
+                t.Call("textCommand_KeyDown", box, new KeyEventArgs(Keys.Up));
+                Assert.Equal("VE", box.Text);
+                t.Call("eraseCommandsHistoryToolStripMenuItem_Click", null, null);
+                t.Call("textCommand_KeyDown", box, new KeyEventArgs(Keys.Up));
+                Assert.Equal("", box.Text);
+            }
+        }
+
+        [Fact]
+        public void ClearEmptiesTheTerminal()
+        {
+            using (var t = new Terminal())
+            {
+                t.Send("II");
+                var box = t.Get<RichTextBox>("richTxtTerminal");
+                t.Call("TSM_Clear_Click", null, null);
+                Assert.Equal("", box.Text);
+            }
+        }
+
+        [Fact]
+        public void SessionLogAndTimeStampsRecordEachLine()
+        {
+            string log = Application.StartupPath + "/Log.txt";
+            using (var t = new Terminal())
+            {
+                MyFunctions.iniSave("TimeStamp", "Add", "1");
+                t.Send("VE");
+                MyFunctions.iniSave("TimeStamp", "Add", "0");
+                Assert.Matches(@"\d\d:\d\d:\d\d:\d\d\d \*VE1.23", t.Text);
+            }
+            Assert.Contains("*VE1.23", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void SettingsDialogSavesWhatTheTerminalReadsBack()
+        {
+            using (var t = new Terminal())
+            using (var settings = new frmSettings())
+            {
+                settings.Show();
+                Assert.Equal("$", t.Get<string>("sAppendStart"));
+                ((CheckBox)settings.Controls[0]).Checked = false;
+                ((ComboBox)settings.Controls[4]).SelectedItem = "LF";
+                ((Button)settings.Controls[5]).PerformClick();
+                t.Call("RefreshDevices");
+                Assert.Equal("", t.Get<string>("sAppendStart"));
+                Assert.Equal("\n", t.Get<string>("sAppendEnd"));
+                ((CheckBox)settings.Controls[0]).Checked = true;
+                ((ComboBox)settings.Controls[4]).SelectedItem = "CRLF";
+                ((Button)settings.Controls[5]).PerformClick();
+            }
+        }
+    }
+}
