@@ -3,10 +3,9 @@
 /// and end pointers at offsets 0, 4 and 8. Tree nodes hold links at 0, 4 and 8, a sentinel byte at
 /// 13 and a value at 16. Callback slots hold a GCHandle in their first word.
 /// </summary>
-internal class Module1
+internal partial class Module1
 {
-    [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
-    internal static extern unsafe void delete(void* pointer, uint size);
+    internal static unsafe partial void delete(void* pointer, uint size);
     /// <summary>
     /// Appends one 8-byte element. While last differs from end, fpj constructs the element in place
     /// at last and last advances by 8. Otherwise foy handles the full case at position last. Either

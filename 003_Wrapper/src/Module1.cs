@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Newtonsoft.Json.Serialization;
 using NetworkInfo = CEthernetCommSystem.NetworkDetector.NetworkInfo;
+using HandleHolder = boost.HandleHolder;
+using LocaleHolder = boost.algorithm.detail.LocaleHolder;
 
 internal partial class Module1
 {
@@ -244,29 +246,29 @@ internal partial class Module1
     /// Returns the StatusUpdateDelegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe BgxInterop.StatusUpdateDelegate GetBgxStatusDelegate(StatusCallbackRoot* self)
+    internal static unsafe z.StatusUpdateDelegate GetBgxStatusDelegate(StatusCallbackRoot* self)
     {
         // The cast throws InvalidCastException if the handle holds a different delegate type.
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (BgxInterop.StatusUpdateDelegate)gCHandle.Target;
+        return (z.StatusUpdateDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Returns the DeviceDetectedDelegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe BgxInterop.DeviceDetectedDelegate GetWirelessDeviceDelegate(DeviceCallbackRoot* self)
+    internal static unsafe z.DeviceDetectedDelegate GetWirelessDeviceDelegate(DeviceCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (BgxInterop.DeviceDetectedDelegate)gCHandle.Target;
+        return (z.DeviceDetectedDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Placement New Delete
     /// </summary>
-    internal static unsafe void delete(void* memory, void* placement, BgxInterop.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, z.__clr_placement_new_t tag)
     {
         // Placement forms own no memory, so there is nothing to release.
         return;
@@ -422,25 +424,25 @@ internal partial class Module1
     /// Return the delegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe EthernetInterop.StatusUpdateDelegate GetEthernetStatusDelegate(StatusCallbackRoot* self)
+    internal static unsafe v.StatusUpdateDelegate GetEthernetStatusDelegate(StatusCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (EthernetInterop.StatusUpdateDelegate)gCHandle.Target;
+        return (v.StatusUpdateDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Return the delegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe EthernetInterop.DeviceDetectedDelegate GetEthernetDeviceDelegate(DeviceCallbackRoot* self)
+    internal static unsafe v.DeviceDetectedDelegate GetEthernetDeviceDelegate(DeviceCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (EthernetInterop.DeviceDetectedDelegate)gCHandle.Target;
+        return (v.DeviceDetectedDelegate)gCHandle.Target;
     }
 
-    internal static unsafe void delete(void* memory, void* placement, EthernetInterop.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, v.__clr_placement_new_t tag)
     {
         return;
     }
@@ -567,22 +569,22 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DataCollectionInterop.StoppedDelegate GetStoppedDelegate(StoppedCallbackRoot* self)
+    internal static unsafe ad.StoppedDelegate GetStoppedDelegate(StoppedCallbackRoot* self)
     {
         IntPtr pointer = new IntPtr(*(int*)self);
         GCHandle handle = (GCHandle)pointer;
-        return (DataCollectionInterop.StoppedDelegate)handle.Target;
+        return (ad.StoppedDelegate)handle.Target;
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DataCollectionInterop.SetDataDelegate GetSetDataDelegate(SetDataCallbackRoot* self)
+    internal static unsafe ad.SetDataDelegate GetSetDataDelegate(SetDataCallbackRoot* self)
     {
         IntPtr pointer = new IntPtr(*(int*)self);
         GCHandle handle = (GCHandle)pointer;
-        return (DataCollectionInterop.SetDataDelegate)handle.Target;
+        return (ad.SetDataDelegate)handle.Target;
     }
 
-    internal static unsafe void delete(void* memory, void* placement, DataCollectionInterop.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, ad.__clr_placement_new_t tag)
     {
     }
 

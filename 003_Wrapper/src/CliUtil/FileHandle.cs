@@ -25,6 +25,17 @@ namespace CliUtil
 			return this_.m_native;
 		}
 
+		private unsafe void hth()
+		{
+			NativeFile* native = m_native;
+			if (native != null)
+			{
+				Module1.DestroyNativeFile(native);
+				Module1.delete((void*)native, (uint)sizeof(NativeFile));
+			}
+			m_native = null;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

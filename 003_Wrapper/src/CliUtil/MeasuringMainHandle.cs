@@ -12,6 +12,11 @@ namespace CliUtil
 		private CMeasuringMain* m_native;
 
 	// construction/destruction
+		public MeasuringMainHandle()
+		{
+			m_native = Module1.ConstructMeasuringMain((CMeasuringMain*)Module1.@new(360u));
+		}
+
 		private void ReleaseNative()
 		{
 			// The pointer is destroyed, then freed, then set to null, so a second Dispose finds

@@ -2,13 +2,9 @@ using System;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using Abt.Controls.SciChart;
-using Abt.Controls.SciChart.Visuals.Axes;
-using Abt.Controls.SciChart.Visuals.RenderableSeries;
 using Abt.Controls.SciChart.Model;
 using Abt.Controls.SciChart.Model.DataSeries;
 using System.Runtime.InteropServices;
-using Abt.Controls.SciChart.Utility.Mouse;
-using Abt.Controls.SciChart.Visuals.Annotations;
 
 // Log configuration
 [StructLayout(LayoutKind.Sequential, Size = 124)]
@@ -133,7 +129,7 @@ namespace Wrapper
                 if (*(byte*)native != 0)
                 {
                     double* result = Module1.iab((boost.NativeOptionalValue*)native);
-                    value = ((Nullable<double>)*result);
+                    value = ((Nullable<double>)(*result));
                 }
                 laserOverall = value;
             }
@@ -143,7 +139,7 @@ namespace Wrapper
                 if (*(byte*)native != 0)
                 {
                     double* result = Module1.iab((boost.NativeOptionalValue*)native);
-                    value = ((Nullable<double>)*result);
+                    value = ((Nullable<double>)(*result));
                 }
                 laserSpecific = value;
             }
@@ -153,13 +149,13 @@ namespace Wrapper
                 if (*(byte*)native != 0)
                 {
                     double* result = Module1.iab((boost.NativeOptionalValue*)native);
-                    value = ((Nullable<double>)*result);
+                    value = ((Nullable<double>)(*result));
                 }
                 sensitivity = value;
             }
             // Overall and mode are plain fields, not optional, so they are always copied.
             overall = *(double*)((byte*)pFactors + 8);
-            mode = ((EnumCalibMode)*(int*)pFactors);
+            mode = ((EnumCalibMode)(*(int*)pFactors));
         }
     };
 
@@ -302,6 +298,14 @@ namespace Wrapper
 		bool m_measurementStarted = false;
 		private readonly CliUtil.xl m_dataProcessedUntil;
 		private readonly CliUtil.ConnectionHolder m_newDataConnection;
+
+		public unsafe WResponse(CResponseFactor* pResponseFactor, WHeadChannel wheadChannel)
+		{
+			m_pResponseFactor = pResponseFactor;
+			m_wheadChannel = wheadChannel;
+			m_dataProcessedUntil = new CliUtil.xl();
+			m_newDataConnection = new CliUtil.ConnectionHolder();
+		}
 
 		public void ResponseCallback(ValueType measuredValue)
 		{

@@ -14,6 +14,21 @@ namespace Wrapper
         private readonly CliUtil.MeasuringMainHandle m_measuringMain;
         private readonly Dictionary<Int32, WChannelGroup> m_dicChannelGroup;
         Dispatcher m_dispatcher;
+        readonly Action m_plugAndPlay;
+
+        /// <summary>
+        /// Creates the native measuring main and has it report plug and play on this thread's
+        /// dispatcher.
+        /// </summary>
+        private unsafe AppMain()
+        {
+            m_measuringMain = new CliUtil.MeasuringMainHandle();
+            m_dicChannelGroup = new Dictionary<Int32, WChannelGroup>();
+            commSystems = new List<WCommSystem>();
+            m_dispatcher = Dispatcher.CurrentDispatcher;
+            m_plugAndPlay = OnPlugAndPlay;
+            m_measuringMain.op_MemberSelection()->SetPlugAndPlayCallback(System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(m_plugAndPlay));
+        }
         
         /// <summary>
         /// Scope guard for the critical busy count. The constructor increments it and Dispose
@@ -79,6 +94,19 @@ namespace Wrapper
 
         // instance
         static AppMain m_instance;
+
+        public static AppMain Instance { get { return m_instance; } }
+
+        public static void CreateInstance()
+        {
+            m_instance = new AppMain();
+        }
+
+        public static void DestroyInstance()
+        {
+            m_instance.Dispose();
+            m_instance = null;
+        }
 
         /// <summary>
         /// Marshals the bool as a single byte.

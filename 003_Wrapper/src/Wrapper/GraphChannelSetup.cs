@@ -32,7 +32,7 @@ namespace Wrapper
             m_stabilityAutoscale = false;
             m_stabilitySampleCount = 1000;
             m_passFailMode = false;
-            // NaN marks pass/fail limits as not yet set; nothing in this class assigns them.
+            // NaN marks pass/fail limits as not yet set.
             m_passFailRange.Min = Double.NaN;
             m_passFailRange.Max = Double.NaN;
         }
@@ -153,6 +153,10 @@ namespace Wrapper
             get {
                 return this.m_currentUnitIndex;
             }
+            set {
+                this.m_currentUnitIndex = value;
+                raise_LimitsChangedEvent();
+            }
         }
 
         public virtual string FormatValueForDisplay(double value)
@@ -188,6 +192,10 @@ namespace Wrapper
         public virtual IGraphChannelSetup.Range PassFailRange { 
             get {
                 return this.m_passFailRange;
+            }
+            set {
+                this.m_passFailRange = value;
+                raise_PassFailChangedEvent();
             }
         }
 

@@ -17,6 +17,18 @@ namespace Wrapper
 			WasUpgraded = false;
 		}
 
+		/// <summary>
+		/// Copies the native instrument's identity and status.
+		/// </summary>
+		public unsafe InstrumentInfo(CInstrument* instrument)
+			: this()
+		{
+			TypeName = new string(instrument->typeName);
+			DeviceVersion = new string(instrument->version);
+			DeviceSerialNumber = new string(instrument->serialNumber);
+			Status = (HardwareStatus)instrument->m_hardwareStatus;
+		}
+
 		public bool IsSingleHeadInstrument;
 
 		public string Caption;

@@ -8,6 +8,28 @@ namespace Wrapper
 	{
 		private protected unsafe CChannel* nativeChannel;
 		private protected GraphChannelSetup m_graphSetup;
+
+		private protected unsafe WChannel(CChannel* channel, GraphChannelSetup graphSetup)
+		{
+			nativeChannel = channel;
+			m_graphSetup = graphSetup;
+			m_timeStamper = new CliUtil.NativeTimeStamper();
+		}
+
+		public unsafe ChannelId Id {
+			get {
+				ChannelId id = new ChannelId(nativeChannel->GetId().value);
+				GC.KeepAlive(this);
+				return id;
+			}
+		}
+
+		/// <summary>
+		/// Name of the head the channel reads; a channel with no head of its own has none.
+		/// </summary>
+		public virtual string HeadName {
+			get { return null; }
+		}
 		
 		public unsafe CChannel* GetNative() {
 			return nativeChannel;
@@ -36,7 +58,7 @@ namespace Wrapper
 		
 		public unsafe RGBColor Color {
 			get { 
-				RGBColor rGBColor = new CliUtil.RGBColor(CSharpWrapper.WGetColor(nativeChannel));
+				RGBColor rGBColor = new RGBColor(CSharpWrapper.WGetColor(nativeChannel));
 				RGBColor ans = rGBColor;
 				GC.KeepAlive(this);
 				return ans; 

@@ -31,7 +31,7 @@ namespace Wrapper
 		/// </summary>
 		internal unsafe CLogChannel* m_channel
 		{
-			get { return (CLogChannel*)m_native; }
+			get { return (CLogChannel*)nativeChannel; }
 		}
 	}
 }

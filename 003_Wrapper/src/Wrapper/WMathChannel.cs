@@ -22,17 +22,23 @@ namespace Wrapper
 			}
 		}
 
+		internal unsafe WMathChannel(CMathChannel* channel, GraphChannelSetup graphSetup)
+			:
+			base((CChannel*)channel, graphSetup)
+		{
+		}
+
 		/// <summary>
 		/// The raw pointer is valid only while this wrapper is alive.
 		/// </summary>
 		public unsafe CMathChannel* GetNative()
 		{
-			return (CMathChannel*)m_native;
+			return (CMathChannel*)nativeChannel;
 		}
 
 		private unsafe CMathChannel* m_channel
 		{
-			get { return (CMathChannel*)m_native; }
+			get { return (CMathChannel*)nativeChannel; }
 		}
 	}
 }

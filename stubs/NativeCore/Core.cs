@@ -1,0 +1,135 @@
+// Stand-in for the native measuring core (not in this code base): the types and functions the wrapper calls, keeping and handing back what the wrapper sets, with no device behaviour.
+using System;
+
+public struct CChannelId { public int value; }
+public struct StabilityNumeric { public double value; }
+
+public enum EnergyReadyFlag { ENERGY_READY_FLAG_READY, ENERGY_READY_FLAG_UNREADY }
+public enum GraphChannelSetupType { GRAPH_SETUP_DEFAULT }
+
+public struct CChannel
+{
+    public CChannelId m_id;
+    public uint m_color;
+    public bool m_canLog;
+    public CChannelId GetId() { return m_id; }
+}
+
+public unsafe struct CHead
+{
+    public CInstrument* m_instrument;
+    public bool m_isOpen;
+    public enum CMeasurementMode { notMeasuring = -1, power = 0, energy = 1, trackPower = 2, trackEnergy = 3, exposure = 4, lux = 7, footcandle = 8, irradiance = 9, dosage = 10, hold = 11, continuous = 12, lumen = 13, pfp = 14, fastPower = 15, lowFreqPower = 16 }
+}
+
+public struct CHeadInfo
+{
+    public bool hasEnergyCapability;
+    public bool hasTrackCapability;
+    public bool isProgrammable;
+    public int romVersion;
+    public int m_hardwareStatus;
+}
+
+public unsafe struct CHeadChannel
+{
+    public CChannel m_channel;
+    public CHead* m_head;
+    public CHeadInfo m_headInfo;
+    public EnergyReadyFlag m_energyReadyFlag;
+    public CsReading.Alerts m_alerts;
+    public bool m_hasInterlock;
+    public int m_flags;
+    public double m_max, m_readingForCalib, m_maxTemperature, m_flowLowLimit, m_flowHighLimit, m_temperature, m_waterFlow, m_pulseWidth, m_pfpEnergy;
+    public void HandleEvents() { }
+    public void HandleIdleEvents() { }
+}
+
+public struct CMathChannel { public CChannel m_channel; }
+public struct CLogChannel { public CChannel m_channel; public bool m_isHeadChannel; }
+public struct CCommSystem { }
+public struct CLiveChannelGroup
+{
+    public void StartMeasurement() { }
+    public void StopMeasurement() { }
+    public void TreatData() { }
+}
+
+public struct CMeasuringMain
+{
+    public IntPtr m_plugAndPlay;
+    public int m_tidyCount;
+    public void SetPlugAndPlayCallback(IntPtr callback) { m_plugAndPlay = callback; }
+    public void TidyInstruments() { m_tidyCount++; }
+    public void ResetDevices() { }
+    public unsafe bool IsHeadOpen(CHead* head) { return head->m_isOpen; }
+}
+
+public struct CChannelsLog
+{
+    public struct Status { public bool completed; public double countdown_s; public double elapsedTime_s; public int progressPercent; public int readingCount; }
+    public Status m_status;
+    public void Stop() { }
+    public void Pause() { }
+    public Status CheckLogStatus() { return m_status; }
+}
+
+public unsafe struct CInstrument
+{
+    public fixed char typeName[32];
+    public fixed char version[32];
+    public fixed char serialNumber[32];
+    public int m_hardwareStatus;
+}
+
+public unsafe struct WirelessDeviceInfo
+{
+    public fixed char name[64];
+    public fixed char address[64];
+}
+
+public struct EthernetDeviceInfo { }
+public struct CCalibration { public struct CFactors { } }
+public struct CAdvanceFunctionMultiOptionsSetting { }
+public struct CFlowRateSettings { }
+public struct CTemperatureSettings { }
+public struct CTriggerConfiguration { }
+public struct CTurbo { }
+public struct CLimitsSetting { }
+public struct CResponseFactor { }
+public struct CZeroing { public int m_zeroCalculationDurationSecs; }
+public struct CHeadSetting { }
+public struct CLineFrequencySetting { }
+public struct CTimeStamper { }
+public unsafe struct ChannelOperations
+{
+    public CZeroing* Zeroing;
+    public CCalibration* Calibration;
+    public CFlowRateSettings* FlowRateSettings;
+    public CTemperatureSettings* TemperatureSettings;
+    public CTriggerConfiguration* Trigger;
+    public CResponseFactor* ResponseSetup;
+    public CAdvanceFunctionMultiOptionsSetting* LineFrequency, TtlOutput, AnalogOutputLevel, AnalogOutputType, TriggerMode, TriggerWindowTime;
+    public CLimitsSetting* TtlSetting;
+    public CTurbo* TurboSliderOptions, TurboFastSliderOptions;
+}
+public struct CUpgrading { public enum Status { Erasing, Programming, Completed, Aborted } }
+public struct CsReading { [Flags] public enum Alerts { ALERT_OK = 0, ALERT_HOT = 1, ALERT_FLOW_LOW = 2, ALERT_FLOW_HIGH = 4 } }
+public struct CBluetoothCommSystem { public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } } }
+public struct CBgxCommSystem { public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } } }
+public struct CEthernetCommSystem
+{
+    public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } }
+    public struct NetworkDetector { public struct NetworkInfo { } }
+}
+public struct GaugeDataCollector { }
+public struct HistogramDataCollector { }
+public struct PositionDataCollector { }
+public struct PulseDataCollector { }
+public struct CXyLineDataCollector { }
+public struct CExposureDataCollector { }
+public struct CFormulaMathOperation { }
+public struct CAddMathOperation { }
+public struct CSubtractMathOperation { }
+public struct CMultiplyMathOperation { }
+public struct CDivideMathOperation { }
