@@ -1,7 +1,9 @@
 // Stand-in for the USB COM library's CoLMMeasurement class: one meter (Meter) on the USB bus,
 // opened by serial number; each Write is answered from the meter's state and read back by Read.
+// A Write of binary digits only (eight a byte) is a binary frame, as MivelinCom.SendBinary sends it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace MivelinLMMeasurementLib
 {
@@ -29,7 +31,9 @@ namespace MivelinLMMeasurementLib
 
         public void Write(int handle, string command)
         {
-            m_answer[handle] = Device(handle).Answer(command);
+            bool bits = command.Length > 0 && command.Length % 8 == 0 && command.All(c => c == '0' || c == '1');
+            m_answer[handle] = bits ? Device(handle).Frame(Enumerable.Range(0, command.Length / 8).Select(i => Convert.ToByte(command.Substring(8 * i, 8), 2)).ToArray())
+                : Device(handle).Answer(command);
         }
 
         public void Read(int handle, out string answer)

@@ -646,7 +646,7 @@ namespace DebugTerminal
                 string EPRO_SENT_nochar = "";
                 Byte[] serial_array = (Byte[])b;
                 for (UInt16 j1 = 0; j1 < serial_array.Length; j1++)
-                { EPRO_SENT_nochar += (Convert.ToString(serial_array[j1], 2)); }
+                { EPRO_SENT_nochar += (Convert.ToString(serial_array[j1], 2).PadLeft(8, '0')); }
                 return (EPRO_SENT_nochar);
             }
             catch { return (""); }

@@ -315,6 +315,10 @@ namespace DebugTerminal
                 string[] strs = str.Split('\n');
                 for (int i = 0; i < strs.Length; i++)
                 {
+                    if (strs[i].Length == 0)
+                    {
+                        continue;
+                    }
                     if (strs[i][0] == '$')
                     {
                         type = ADD_TO_MON_TYPE.STREAMING_CH1;
@@ -754,7 +758,8 @@ namespace DebugTerminal
             {
                 if ((rbRS232.Checked) && (ComPort.IsOpen))
                 {
-                    string strReceived = ComPort.ReadExisting();
+                    // Mono's ReadExisting waits for data when none has arrived; .NET's returns "".
+                    string strReceived = (ComPort.BytesToRead > 0) ? ComPort.ReadExisting() : "";
                     if (strReceived.Length == 0)
                     {
                         return;
@@ -1242,18 +1247,16 @@ namespace DebugTerminal
             }
         }
         /// <summary>
-        /// The SI reply is cleared twice and the second result becomes the unit string passed to
-        /// the value formatter.
+        /// The cleared SI reply becomes the unit string passed to the value formatter.
         /// </summary>
         private void updateUnits()
         {
             string strReceive = SendAndWaitCommand("SI");
             bool bFound = false;
-            bool bFound2 = false;
             strReceive = MyFunctions.CommandAnswerClearing(strReceive, ref bFound);
             if (bFound)
             {
-                sUnits = MyFunctions.CommandAnswerClearing(strReceive, ref bFound2);
+                sUnits = strReceive;
             }
         }
         /// <summary>
@@ -2196,9 +2199,8 @@ namespace DebugTerminal
         }
 
         /// <summary>
-        /// Both cbRepeat and cbRepeatTextCmd are wired here, so ticking either starts the timerMeas
-        /// loop and ticks cbRepeat. The streaming command is saved only when it has at least 2
-        /// characters.
+        /// Ticking cbRepeat starts the timerMeas loop. The streaming command is saved only when it
+        /// has at least 2 characters.
         /// </summary>
         private void cbRepeat_CheckedChanged(object sender, EventArgs e)
         {
@@ -2857,7 +2859,7 @@ namespace DebugTerminal
                     }
 
                 }
-                else if (PROGRAM_COMMAND == "$WX")
+                else if (PROGRAM_COMMAND == "$WX ")
                 {
                     b_empty[i1++] = (byte)('$');
                     b_empty[i1++] = (byte)'W';
@@ -2919,7 +2921,7 @@ namespace DebugTerminal
                     }
                     else
                     {
-                        ComPort.Write(b_empty, 0, (int)(WriteBufferSize * PageSize + 6));
+                        ComPort.Write(b_empty, 0, b_empty.Length);
                         answer = WaitReceiveTo("*", 3000);
                         // One retry: ping with HP, then write the same frame again. A second miss
                         // aborts the upgrade.
@@ -2928,7 +2930,7 @@ namespace DebugTerminal
                             answer = "";
                             SendCommand("HP");
                             answer = WaitReceiveTo("*", 1000);
-                            ComPort.Write(b_empty, 0, (int)(WriteBufferSize * PageSize + 6));
+                            ComPort.Write(b_empty, 0, b_empty.Length);
                             answer = WaitReceiveTo("*", 3000);
                         }
                         if (!answer.Contains('*'))
