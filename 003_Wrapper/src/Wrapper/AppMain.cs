@@ -199,7 +199,7 @@ namespace Wrapper
         {
             // Queues the treatment on m_dispatcher's thread and returns without waiting. The busy
             // count and the detect flag are then handled on that thread.
-            m_dispatcher.BeginInvoke(new Action(TreatPlugAndPlay));
+            m_dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(TreatPlugAndPlay));
             GC.KeepAlive(this);
         }
 

@@ -10,6 +10,11 @@ namespace Wrapper
 		private bool m_isFreezeViewer;
 		private GraphDisplayMode m_displayMode;
 		private TimeSpan m_timePeriod;
+
+		public SharedGraphSetup(bool isLogViewer)
+		{
+			m_isLogViewer = isLogViewer;
+		}
 		
 		public bool IsLogViewer
 		{
