@@ -2,7 +2,7 @@
 using System;
 
 public struct CChannelId { public int value; }
-public struct StabilityNumeric { public double value; }
+public struct StabilityNumeric { }
 
 public enum EnergyReadyFlag { ENERGY_READY_FLAG_READY, ENERGY_READY_FLAG_UNREADY }
 public enum GraphChannelSetupType { GRAPH_SETUP_DEFAULT }
