@@ -55,7 +55,7 @@ namespace Antelope
 
                 if (_singleInstance.IsFirstInstance)
                 {
-                    this._singleInstance.ArgumentsReceived += this.singleInstance_ArgumentsReceived;
+                    this._singleInstance.ArgumentsReceived += singleInstance_ArgumentsReceived;
                     this._singleInstance.ListenForArgumentsFromSuccessiveInstances();
                 }
                 else

@@ -4,8 +4,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Collections.ObjectModel;
 
-using Antelope.Controls;
-using Antelope.ViewModels;
 using Settings;
 using Wrapper;
 using System.Windows.Data;

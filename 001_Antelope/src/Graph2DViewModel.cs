@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 
 using Wrapper;
-using StandardClasses;
 
 using Abt.Controls.SciChart.Model.DataSeries;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;

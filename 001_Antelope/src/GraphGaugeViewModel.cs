@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Antelope.CustomControls;
-using Antelope.UserControls;
 using System.Linq;
 using System.Windows.Media;
 using Abt.Controls.SciChart.ChartModifiers;

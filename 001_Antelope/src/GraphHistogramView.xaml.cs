@@ -15,7 +15,6 @@ namespace Antelope
     using Abt.Controls.SciChart.Visuals;
     using Abt.Controls.SciChart.Visuals.Annotations;
     using Abt.Controls.SciChart.Visuals.Axes;
-    using Abt.Controls.SciChart.Visuals.PointMarkers;
     using Abt.Controls.SciChart.Visuals.RenderableSeries;
     using Abt.Controls.SciChart.Model.DataSeries;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using Abt.Controls.SciChart;
 using Abt.Controls.SciChart.Model.DataSeries;
-using Abt.Controls.SciChart.Utility.Mouse;
 using Abt.Controls.SciChart.Visuals.Axes;
 using Wrapper;
 using System.Windows.Threading;

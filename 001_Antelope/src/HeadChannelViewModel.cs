@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Settings;
 using Wrapper;
-using Wrapper.AppMain;
 
 namespace Antelope
 {

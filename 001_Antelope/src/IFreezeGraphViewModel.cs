@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Wrapper;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
 using Abt.Controls.SciChart.Model.DataSeries;
-using Abt.Controls.SciChart.Visuals.PointMarkers;
 
 namespace Antelope
 {

@@ -18,7 +18,7 @@ namespace Antelope
         public FunctionsPopUpWindow FunctionsWindow { get; private set; }
 
         public LogHeadChannelViewModel(WLogChannelGroup channelGroup, WLogChannel channel)
-            : base(channel)
+            : base(channel, null)
         {
             _channelGroup = channelGroup;
             // Channel is set as WLogChannel here as well as in the base, so members specific to

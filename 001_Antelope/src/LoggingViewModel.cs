@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Wrapper;
-using Settings = Antelope.Settings;
 
 namespace Antelope
 {

@@ -147,7 +147,7 @@ namespace Antelope
         /// </summary>
         private void TreatUpgradeInfo( UpgradingStatus upgradingStatus, int percentDone )
         {
-            UpgradeRowStatus = upgradingStatus;
+            UpgradeRowStatus = (UpgradingRowStatus)upgradingStatus;
             // Example: at 40% in the same status, a report of 35 is ignored; a report of 0 with a
             // new status resets the bar to 0.
             if (percentDone > PercentDone || upgradingStatus != UpgradeStatus)
