@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using Settings;
 using Wrapper;
+using static Wrapper.AppMain;
 
 namespace Antelope
 {
