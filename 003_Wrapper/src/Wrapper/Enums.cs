@@ -21,6 +21,7 @@ namespace Wrapper
         aborted = 3,
         completed = 4,
         communicationError = 5,
+        EZEROING_FAILED = failed, EZEROING_IN_PROGRESS = inProgress, EZEROING_DID_NOT_START = notStarted, EZEROING_STOPPED = aborted, EZEROING_SUCCEEDED = completed,
     }
 
     /// <summary>
@@ -35,6 +36,7 @@ namespace Wrapper
         under = 4,
         okwarning = 5,
         error = 6,
+        Normal = ok, DataGood = ok, Positive_Overload = over, Overload = wayover, Negative_Overload = under, MissedPulse = missing, DataBad = over, BadReading = wayover,
     }
 
     /// <summary>
@@ -58,6 +60,8 @@ namespace Wrapper
         cancelByUser = 13,
         numOfReadingLines = 14,
         generalError = 15,
+        Ok = ok, MaximumReadings = maxDataLines, FailedToOpen = fileNotFound, InvalidFile = notLogFile, WrongVersion = wrongFileVersion, NoData = noData,
+        BadDataReading = dataError, BadTimestamp = timeDecreasingError, MissingHeaderData = headerDataMissing, MissingTimestamp = dataXYMismatch, LoadingFileFailed = initialize, ReadingLines = numOfReadingLines,
     }
 
     public enum Module
@@ -84,6 +88,8 @@ namespace Wrapper
         WindowGUI = 19,
         DataManager = 20,
         Settings = 21,
+        Application = General, AntApp = General, VIEWMODEL = General, UI = WindowGUI, GUI = WindowGUI, UISystem = GraphContainerVM, ModUi = ChannelBoxViewVM,
+        MAIN_WINDOW = NumericViewVM, Graph2D = GraphXYLine, GraphMgmt = GraphHistogram, GraphPulse = GraphPulses, LogViewer = LogViewerVM,
     }
 
     public enum PreloadStatus
@@ -102,6 +108,7 @@ namespace Wrapper
         programming = 1,
         finished = 2,
         failed = 3,
+        UpgradeSuccess = finished, UpgradeFailure = failed,
     }
 
     public enum WStatistics
@@ -114,5 +121,6 @@ namespace Wrapper
         TotalPulses = 5,
         Frequency = 6,
         MissingPulses = 7,
+        PULSE_REPETITION_RATE = Frequency,
     }
 }

@@ -11,7 +11,8 @@ namespace Wrapper
         public enum LogFormatOption
         {
             Regular,
-            Excel
+            Excel,
+            CompletePerInterval = Regular
         }
 
         public Boolean AutomaticViewer;

@@ -24,11 +24,11 @@ namespace Wrapper
     /// <summary>
     /// Values start at 1, so a zeroed field matches neither mode.
     /// </summary>
-    public enum LogSampleMode { Sample = 1, Average = 2 }
+    public enum LogSampleMode { Sample = 1, Average = 2, sampling = Sample, SampleNow = Sample, averaging = Average }
 
-    public enum LogStopMode : int { Time = 1, ReadingCount = 2 }
+    public enum LogStopMode : int { Time = 1, ReadingCount = 2, time = Time, TimeOut = Time, readings = ReadingCount, AnyReading = ReadingCount }
 
-    public enum NumericFlags : int { Regular, WayOver, PassFailUnder, PassFailOver }
+    public enum NumericFlags : int { Regular, WayOver, PassFailUnder, PassFailOver, NEAR_ZERO = WayOver, Under = PassFailUnder, LOW = PassFailUnder, SettingsExceedLow = PassFailUnder, Over = PassFailOver, HIGH = PassFailOver, SettingsExceedHigh = PassFailOver }
 
     public enum DensityType : int
     {
@@ -39,12 +39,13 @@ namespace Wrapper
     public enum GraphDisplayMode
     {
         Merged,
-        Split
+        Split,
+        SelectedChannel = Merged, Separate = Split
     }
 
-    public enum Level { debug, info, warn, error };
+    public enum Level { debug, info, warn, error, Verbose = debug, Low = debug, AppFlow = debug, Several = debug, L1 = debug, ALL = debug, LevOff = debug, Info = info, Error = error, ERROR = error };
 
-    public enum HardwareStatus { Ok, NeedLoad, Unknown, Failed, Unsupported, UpgradeOnly };
+    public enum HardwareStatus { Ok, NeedLoad, Unknown, Failed, Unsupported, UpgradeOnly, OK = Ok, NeedsLoad = NeedLoad };
 
 
     //ToNative enums
@@ -75,7 +76,8 @@ namespace Wrapper
         lumen = 13,
         pfp = 14,
         fastPower = 15,
-        lowFreqPower = 16
+        lowFreqPower = 16,
+        ENERGY = energy, EMISSIONS_OVERVIEW = trackEnergy, EXPOSURE = exposure, IRRADIANCE = irradiance, RADIOMETER_PHOTOMETER = dosage
     };
 
     /// <summary>
@@ -83,7 +85,9 @@ namespace Wrapper
     /// than a real status.
     /// </summary>
     public enum WCsBatteryStatus{none = 0, notCharging0 = 1, notCharging1 = 2, notCharging2 = 3, notCharging3 = 4, notCharging4 = 5, attached4 = 6,
-            charging0 = 7, charging1 = 8, charging2 = 9, charging3 = 10, _count = 11};
+            charging0 = 7, charging1 = 8, charging2 = 9, charging3 = 10, _count = 11,
+            None = none, AA = notCharging0, FiveAA = notCharging1, FiveAAA = notCharging2, SixAA = notCharging3, Discharge = notCharging4, ExternalPower = attached4,
+            Charging_Full = charging0, Charging_Good = charging1, Charging_Ok = charging2, Charging_Low = charging3};
 
     public enum HeadType 
     { 
@@ -100,7 +104,8 @@ namespace Wrapper
         PD300CIE_IS = 10,
         PD300RM = 11,
         BC20 = 12,
-        ILX = 13
+        ILX = 13,
+        Unknown = Unsupported, NONE = None, Instrument = None, HeadTypeHub = None, PM5 = PE, PM10 = NJ, PM50 = PyroCP, PD_PHOTOMETER = PD300CIE, PD_RADIOMETER_PHOTOMETER = PD300RM
     }
 
     public enum StartCollectSuccess : int 
@@ -108,10 +113,11 @@ namespace Wrapper
         ok = 0, 
         noHeadsEnabled = 1, 
         failed = 2, 
-        incorrectPulseMode = 3 
+        incorrectPulseMode = 3,
+        ESUCCESS = ok, StartCollectSuccess_OK = ok, EFUNCTION_IN_PROGRESS = noHeadsEnabled, EFAILED = failed, EPULSE_MODE_INCORRECT = incorrectPulseMode
     }  
 
-    public enum ExposureStopMode : int { time, pulses, manual }
+    public enum ExposureStopMode : int { time, pulses, manual, Announcement = time, PulseCount = pulses, ResetTimer = manual }
     /// <summary>
     /// Starts at 1, so a zero value is outside every member.
     /// </summary>
@@ -121,10 +127,11 @@ namespace Wrapper
 
     public enum DetectStatus : int { PrealoadBegin, PrealoadEnd, PrealoadFailed, DetectBegin, DetectEnd }
 
-    public enum EnumInstrumentTriggerConfiguration : int { risingEdge, FallingEdge, highLevel, lowLevel, outputHigh, outputLow }
+    public enum EnumInstrumentTriggerConfiguration : int { risingEdge, FallingEdge, highLevel, lowLevel, outputHigh, outputLow, RISING = risingEdge, FALLING = FallingEdge }
     public enum EnumLoadFileSuccess : int {
         LoadOK, LoadFailed, LoadAborted,
-        LogFileError, CommunicationError
+        LogFileError, CommunicationError,
+        DONE = LoadOK, FILE_NAME_IS_INVALID = LoadFailed, SAVE_PARTIAL_FILE = LoadAborted, ERROR_WRITING_TO_FILE = LogFileError, READ_ERROR = CommunicationError
     }
 
     public enum EnumMode { power, energy }
