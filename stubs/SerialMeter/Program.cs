@@ -1,7 +1,7 @@
 // Stand-in for a meter on an RS232 line: reads the far end of a serial line (e.g. one side of a
 // socat pseudo-terminal pair, see serial-meter.sh) and answers with the meter logic of Meter.cs.
 // Text commands end in '\n' ("$" prefix and '\r' optional); a "$WX" frame is binary and has
-// Meter.FrameLength bytes. Each answer goes back with "\r\n".
+// Meter.FrameLength bytes. Each answer goes back with "\r\n" and is logged on the console.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +24,9 @@ namespace MivelinLMMeasurementLib
             if (args.Length > 2)
                 meter.Attached = new Meter { Type = args[2] };
             Encoding latin1 = Encoding.GetEncoding(28591);
-            using (FileStream line = new FileStream(args[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            // Separate streams: Mono's FileStream shares one buffer for reading and writing.
+            using (FileStream line = new FileStream(args[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+            using (FileStream back = new FileStream(args[0], FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
             {
                 List<byte> input = new List<byte>();
                 int b;
@@ -32,12 +34,15 @@ namespace MivelinLMMeasurementLib
                 {
                     input.Add((byte)b);
                     bool frame = input.Count >= 3 && latin1.GetString(input.ToArray(), 0, 3) == "$WX";
-                    string answer;
+                    string command, answer;
                     if (frame && input.Count == meter.FrameLength)
+                    {
+                        command = "$WX frame at " + meter.WriteAddress.ToString("X");
                         answer = meter.Frame(input.ToArray());
+                    }
                     else if (!frame && b == '\n')
                     {
-                        string command = latin1.GetString(input.ToArray()).TrimEnd('\r', '\n');
+                        command = latin1.GetString(input.ToArray()).TrimEnd('\r', '\n');
                         answer = command.Length == 0 ? null : meter.Answer(command.StartsWith("$") ? command.Substring(1) : command);
                     }
                     else
@@ -45,9 +50,10 @@ namespace MivelinLMMeasurementLib
                     input.Clear();
                     if (answer == null)
                         continue;
+                    Console.WriteLine(command + " -> " + answer);
                     byte[] reply = latin1.GetBytes(answer + "\r\n");
-                    line.Write(reply, 0, reply.Length);
-                    line.Flush();
+                    back.Write(reply, 0, reply.Length);
+                    back.Flush();
                 }
             }
             return 0;
