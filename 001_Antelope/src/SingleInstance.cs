@@ -71,17 +71,21 @@ namespace Antelope
         }
 
         /// <summary>
-        /// Takes one later instance at a time for as long as the program runs; a connection that
-        /// breaks off before all its arguments arrived is dropped.
+        /// Takes one later instance after another for as long as the program runs; a connection
+        /// that breaks off before all its arguments arrived is dropped.
         /// </summary>
         private void listen()
         {
+            NamedPipeServerStream pipe = newPipe();
             while (true)
             {
-                using (var pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In))
+                pipe.WaitForConnection();
+                // The next pipe waits before this one is read, so a later instance always finds
+                // one.
+                NamedPipeServerStream next = newPipe();
+                string[] args = null;
+                using (pipe)
                 {
-                    pipe.WaitForConnection();
-                    string[] args;
                     try
                     {
                         var reader = new BinaryReader(pipe);
@@ -93,16 +97,22 @@ namespace Antelope
                     }
                     catch (IOException)
                     {
-                        continue;
-                    }
-
-                    EventHandler<ArgumentsReceivedEventArgs> handler = ArgumentsReceived;
-                    if (handler != null)
-                    {
-                        handler(this, new ArgumentsReceivedEventArgs(args));
+                        args = null;
                     }
                 }
+                pipe = next;
+
+                EventHandler<ArgumentsReceivedEventArgs> handler = ArgumentsReceived;
+                if (args != null && handler != null)
+                {
+                    handler(this, new ArgumentsReceivedEventArgs(args));
+                }
             }
+        }
+
+        private NamedPipeServerStream newPipe()
+        {
+            return new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances);
         }
     }
 }
