@@ -60,7 +60,7 @@ namespace Abt.Controls.SciChart.Visuals.Axes
         public ILabelFormatter LabelFormatter { get; set; }
         public Canvas ModifierAxisCanvas { get { return m_modifierAxisCanvas; } }
 
-        public bool IsHorizontalAxis { get { return AxisAlignment == AxisAlignment.Top || AxisAlignment == AxisAlignment.Bottom; } }
+        private bool IsHorizontalAxis { get { return AxisAlignment == AxisAlignment.Top || AxisAlignment == AxisAlignment.Bottom; } }
 
         /// <summary>
         /// Pixel position of a value along the axis: from the left edge for a horizontal axis,

@@ -45,7 +45,7 @@ namespace Abt.Controls.SciChart.Model.DataSeries
         public void RemoveRange(int startIndex, int count)
         {
             m_x.RemoveRange(startIndex, count);
-            m_y.RemoveRange(startIndex, Math.Min(count, Math.Max(0, m_y.Count - startIndex)));
+            m_y.RemoveRange(startIndex, count);
         }
 
         public void Clear() { m_x.Clear(); m_y.Clear(); }

@@ -39,9 +39,6 @@ namespace Abt.Controls.SciChart
     /// <summary>Sent to the modifiers after the surface has rendered.</summary>
     public class SciChartRenderedMessage
     {
-        public SciChartRenderedMessage(SciChartSurface sender) { Sender = sender; }
-
-        public SciChartSurface Sender { get; private set; }
     }
 }
 
