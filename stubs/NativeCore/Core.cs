@@ -7,7 +7,7 @@ public struct StabilityNumeric { }
 public enum EnergyReadyFlag { ENERGY_READY_FLAG_READY, ENERGY_READY_FLAG_UNREADY }
 public enum GraphChannelSetupType { GRAPH_SETUP_DEFAULT }
 
-public struct CChannel
+public partial struct CChannel
 {
     public CChannelId m_id;
     public uint m_color;
@@ -31,7 +31,7 @@ public struct CHeadInfo
     public int m_hardwareStatus;
 }
 
-public unsafe struct CHeadChannel
+public unsafe partial struct CHeadChannel
 {
     public CChannel m_channel;
     public CHead* m_head;
@@ -74,7 +74,7 @@ public struct CChannelsLog
     public Status CheckLogStatus() { return m_status; }
 }
 
-public unsafe struct CInstrument
+public unsafe partial struct CInstrument
 {
     public fixed char typeName[32];
     public fixed char version[32];
@@ -88,17 +88,17 @@ public unsafe struct WirelessDeviceInfo
     public fixed char address[64];
 }
 
-public struct EthernetDeviceInfo { }
+public partial struct EthernetDeviceInfo { }
 public struct CCalibration { public struct CFactors { } }
-public struct CAdvanceFunctionMultiOptionsSetting { }
-public struct CFlowRateSettings { }
-public struct CTemperatureSettings { }
+public partial struct CAdvanceFunctionMultiOptionsSetting { }
+public partial struct CFlowRateSettings { }
+public partial struct CTemperatureSettings { }
 public struct CTriggerConfiguration { }
-public struct CTurbo { }
-public struct CLimitsSetting { }
+public partial struct CTurbo { }
+public partial struct CLimitsSetting { }
 public struct CResponseFactor { }
-public struct CZeroing { public int m_zeroCalculationDurationSecs; }
-public struct CHeadSetting { }
+public partial struct CZeroing { public int m_zeroCalculationDurationSecs; }
+public partial struct CHeadSetting { }
 public struct CLineFrequencySetting { }
 public struct CTimeStamper { }
 public unsafe struct ChannelOperations
@@ -113,7 +113,7 @@ public unsafe struct ChannelOperations
     public CLimitsSetting* TtlSetting;
     public CTurbo* TurboSliderOptions, TurboFastSliderOptions;
 }
-public struct CUpgrading { public enum Status { Erasing, Programming, Completed, Aborted } }
+public partial struct CUpgrading { public enum Status { Erasing, Programming, Completed, Aborted } }
 public struct CsReading { [Flags] public enum Alerts { ALERT_OK = 0, ALERT_HOT = 1, ALERT_FLOW_LOW = 2, ALERT_FLOW_HIGH = 4 } }
 public struct CBluetoothCommSystem { public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } } }
 public struct CBgxCommSystem { public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } } }

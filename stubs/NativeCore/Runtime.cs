@@ -242,5 +242,5 @@ internal struct PositionBlock { }
 internal struct NativeConfig { }
 internal struct NativeFileManager { }
 internal struct NativeFile { }
-internal struct CalculationSettings { internal struct FormattedSetting { } }
+internal partial struct CalculationSettings { internal struct FormattedSetting { } }
 namespace Wrapper { internal struct LogConverter { internal struct LogRecord { } } }
