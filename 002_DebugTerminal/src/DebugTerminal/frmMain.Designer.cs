@@ -456,6 +456,7 @@ namespace DebugTerminal
             this.cbRepeatTextCmd.TabIndex = 5;
             this.cbRepeatTextCmd.Text = "Send Repeatedly";
             this.cbRepeatTextCmd.UseVisualStyleBackColor = true;
+            this.cbRepeatTextCmd.CheckedChanged += new System.EventHandler(this.cbRepeat_CheckedChanged);
             // 
             // pnlRepeat
             // 

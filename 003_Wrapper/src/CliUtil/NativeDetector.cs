@@ -10,6 +10,15 @@ internal class NativeDetector : global::System.IDisposable
   {
   }
 
+  /// <summary>
+  /// Takes ownership of a new native detector, freeing the one held before.
+  /// </summary>
+  public unsafe void Reset(CBluetoothCommSystem.DeviceDetector* native)
+  {
+    this.Clear();
+    this.m_native = native;
+  }
+
   public unsafe void Clear()
   {
     CBluetoothCommSystem.DeviceDetector* native = this.m_native;

@@ -202,6 +202,22 @@ namespace Wrapper
 		public CWAdvanceFunctionMultiOptionsSetting()
 		{
 		}
+
+		/// <summary>
+		/// The options as the device names them; CurrentIndex and Set count in this list.
+		/// </summary>
+		public unsafe System.Collections.Generic.List<string> Values()
+		{
+			var values = new System.Collections.Generic.List<string>();
+			for (int i = 0; i < m_pMultiOptionSetting->m_values.m_count; i++)
+				values.Add(new string(m_pMultiOptionSetting->m_values.Item(i)));
+			GC.KeepAlive(this);
+			return values;
+		}
+
+		public unsafe int CurrentIndex() { var ret = m_pMultiOptionSetting->m_current; GC.KeepAlive(this); return ret; }
+
+		public unsafe void Set(int index) { m_pMultiOptionSetting->Set(index); GC.KeepAlive(this); }
 	};
 
 	public class WFlowRateSettings
@@ -213,6 +229,15 @@ namespace Wrapper
 			// Not owned; the native flow-rate settings must outlive this wrapper.
 			m_native = native;
 		}
+
+		public unsafe FlowRateType Type { get { var ret = (FlowRateType)m_native->m_type; GC.KeepAlive(this); return ret; } set { m_native->m_type = (int)value; GC.KeepAlive(this); } }
+		public unsafe FlowRateOutOfRangeControl OutOfRangeControl { get { var ret = (FlowRateOutOfRangeControl)m_native->m_outOfRangeControl; GC.KeepAlive(this); return ret; } set { m_native->m_outOfRangeControl = (int)value; GC.KeepAlive(this); } }
+		public unsafe FlowRateLimits Limits
+		{
+			get { var ret = new FlowRateLimits { min = m_native->m_min, max = m_native->m_max }; GC.KeepAlive(this); return ret; }
+			set { m_native->m_min = value.min; m_native->m_max = value.max; GC.KeepAlive(this); }
+		}
+		public unsafe double Calibration { get { var ret = m_native->m_calibration; GC.KeepAlive(this); return ret; } set { m_native->m_calibration = value; GC.KeepAlive(this); } }
 	}
 }
 
@@ -369,6 +394,9 @@ namespace Wrapper
 			// Not owned; the native temperature settings must outlive this wrapper.
 			m_native = native;
 		}
+
+		public unsafe int MaxBodyTemperature { get { var ret = m_native->m_maxBodyTemperature; GC.KeepAlive(this); return ret; } set { m_native->m_maxBodyTemperature = value; GC.KeepAlive(this); } }
+		public unsafe int MaxDiskTemperature { get { var ret = m_native->m_maxDiskTemperature; GC.KeepAlive(this); return ret; } set { m_native->m_maxDiskTemperature = value; GC.KeepAlive(this); } }
 	};
 
 	/// <summary>
@@ -431,6 +459,52 @@ namespace Wrapper
         {
             m_PrintedReadingsDelegate = printedReadingsDelegate;
         }
+
+        public unsafe void Start() { m_pTurbo->Start(); GC.KeepAlive(this); }
+        public unsafe void Stop() { m_pTurbo->Stop(); GC.KeepAlive(this); }
+
+        public unsafe string Caption() { var ret = new string(m_pTurbo->m_caption); GC.KeepAlive(this); return ret; }
+
+        /// <summary>
+        /// Heads are counted by the captions of their channels; every per-head call takes an index
+        /// below this count.
+        /// </summary>
+        public unsafe int HeadCount() { var ret = m_pTurbo->m_channelCaptions.m_count; GC.KeepAlive(this); return ret; }
+        public unsafe string ChannelCaption(int head) { var ret = new string(m_pTurbo->m_channelCaptions.Item(head)); GC.KeepAlive(this); return ret; }
+        public unsafe string HeadSerialNumber(int head) { var ret = new string(m_pTurbo->m_headSerialNumbers.Item(head)); GC.KeepAlive(this); return ret; }
+        public unsafe bool HasTurbo(int head) { var ret = m_pTurbo->m_hasTurbo[head]; GC.KeepAlive(this); return ret; }
+        public unsafe int MaxFrequency(int head) { var ret = m_pTurbo->m_maxFrequency[head]; GC.KeepAlive(this); return ret; }
+        public unsafe bool FrequencyRequired(int head) { var ret = m_pTurbo->m_frequencyRequired[head]; GC.KeepAlive(this); return ret; }
+        public unsafe bool PulseCountRequired(int head) { var ret = m_pTurbo->m_pulseCountRequired[head]; GC.KeepAlive(this); return ret; }
+
+        public unsafe void SetEnabled(int head, bool enabled) { m_pTurbo->m_enabled[head] = enabled; GC.KeepAlive(this); }
+        public unsafe void SetFrequency(int head, int frequency) { m_pTurbo->m_frequency[head] = frequency; GC.KeepAlive(this); }
+        public unsafe void SetPulseCount(int head, int pulseCount) { m_pTurbo->m_pulseCount[head] = pulseCount; GC.KeepAlive(this); }
+
+        public unsafe StartCollectSuccess StartCollect() { var ret = (StartCollectSuccess)m_pTurbo->StartCollect(); GC.KeepAlive(this); return ret; }
+        public unsafe void StopCollect() { m_pTurbo->StopCollect(); GC.KeepAlive(this); }
+
+        /// <summary>
+        /// Writes the readings of a single-head collection to fileName, under header and the
+        /// channel's name.
+        /// </summary>
+        public unsafe void PrintFile(string fileName, string header, string name, LogPerApplicationSettings settings)
+        {
+            m_pTurbo->PrintFile(fileName, header, name, (int)settings.LogFormat, settings.TimeResolutionMicrosec);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Writes the readings of a collection over several heads; heads holds one entry per head,
+        /// in head order.
+        /// </summary>
+        public unsafe void FastPrintFile(string fileName, string header, System.Collections.Generic.List<TurboHeadSettings> heads, LogPerApplicationSettings settings)
+        {
+            TurboHeadSettings[] array = heads.ToArray();
+            fixed (TurboHeadSettings* first = array)
+                m_pTurbo->FastPrintFile(fileName, header, first, array.Length, (int)settings.LogFormat, settings.TimeResolutionMicrosec);
+            GC.KeepAlive(this);
+        }
     }
 }
 
@@ -454,6 +528,8 @@ namespace Wrapper
 		public CWLimitsSetting()
 		{
 		}
+
+		public unsafe void Set(double low, double high) { m_pLimitsSetting->Set(low, high); GC.KeepAlive(this); }
 	}
 }
 

@@ -34,5 +34,16 @@ namespace Wrapper
 			GC.KeepAlive(this);
 			return retVal;
 		}
+
+		public unsafe void Start() { m_pZeroing->Start(); GC.KeepAlive(this); }
+		public unsafe void Stop() { m_pZeroing->Stop(); GC.KeepAlive(this); }
+		public unsafe void Abort() { m_pZeroing->Abort(); GC.KeepAlive(this); }
+
+		/// <summary>
+		/// Keeps the zero just measured in the head.
+		/// </summary>
+		public unsafe void Save() { m_pZeroing->Save(); GC.KeepAlive(this); }
+
+		public unsafe EnumZeroingStatus GetStatus() { var ret = (EnumZeroingStatus)m_pZeroing->m_status; GC.KeepAlive(this); return ret; }
 	}
 }

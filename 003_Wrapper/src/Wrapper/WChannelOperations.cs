@@ -1,3 +1,5 @@
+using System;
+
 namespace Wrapper
 {
     /// <summary>
@@ -235,5 +237,21 @@ namespace Wrapper
             }
         }
 
+    }
+
+    public unsafe partial class WHeadChannel
+    {
+        /// <summary>
+        /// What the head offers beyond measuring; the members for what it lacks are null.
+        /// </summary>
+        public override WChannelOperations Operations
+        {
+            get
+            {
+                WChannelOperations operations = new WChannelOperations(&GetNative()->m_operations, this);
+                GC.KeepAlive(this);
+                return operations;
+            }
+        }
     }
 }

@@ -18,6 +18,37 @@ namespace Wrapper
 		private UpgradingUserInfo m_upgradingUserInfo;
 
 		private UpgradeToManagedDelegate m_UpgradeToManagedDelegate;
+		private UpgradeToNativeDelegate m_UpgradeToNativeDelegate;
+
+		/// <summary>
+		/// Keeps the native pointer without owning it and copies what it tells of the hardware and
+		/// of the files that fit it.
+		/// </summary>
+		internal unsafe WInternalUpgrading(CUpgrading* pUpgrading)
+		{
+			m_pUpgrading = pUpgrading;
+			m_file = new FileHandle();
+			m_upgradingHardwareInfo = new UpgradingHardwareInfo();
+			m_upgradingHardwareInfo.caption = new string(pUpgrading->m_caption);
+			m_upgradingHardwareInfo.hardwareType = new string(pUpgrading->m_hardwareType);
+			m_upgradingHardwareInfo.version = pUpgrading->m_version;
+			m_upgradingHardwareInfo.needVersionUpgrade = pUpgrading->m_needVersionUpgrade;
+			m_upgradingUserInfo = new UpgradingUserInfo();
+			m_upgradingUserInfo.filePrefix = new string(pUpgrading->m_filePrefix);
+			m_upgradingUserInfo.userInstruction = new string(pUpgrading->m_userInstruction);
+			m_upgradingUserInfo.minVersion = pUpgrading->m_minVersion;
+			m_upgradingUserInfo.upgradeTimeMinutes = pUpgrading->m_upgradeTimeMinutes;
+		}
+
+		/// <summary>
+		/// Loads fileName into the hardware; progress arrives through UpgradeCallback.
+		/// </summary>
+		public unsafe void Start(string fileName)
+		{
+			m_UpgradeToNativeDelegate = new UpgradeToNativeDelegate(UpgradeCallback);
+			m_pUpgrading->Start(fileName, m_UpgradeToNativeDelegate);
+			GC.KeepAlive(this);
+		}
 
 		void ReleaseResources()
 		{

@@ -8,10 +8,25 @@ namespace Wrapper
         public string Name;
         public string Address;
 
+        /// <summary>
+        /// For the settings store, which fills the fields of the devices it reads back.
+        /// </summary>
+        public WWirelessDeviceInfo()
+        {
+        }
+
         internal unsafe WWirelessDeviceInfo(WirelessDeviceInfo* device)
         {
             Name = new string(device->name);
             Address = new string(device->address);
+        }
+
+        /// <summary>
+        /// The address detection gives the instrument it reaches through this device.
+        /// </summary>
+        public string IdentifyingAddress
+        {
+            get { return Address; }
         }
     }
 }

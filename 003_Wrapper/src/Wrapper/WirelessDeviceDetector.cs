@@ -7,7 +7,9 @@ public class WirelessDeviceDetector
 {
   private global::System.Action<global::Wrapper.WWirelessDeviceInfo> SwigDelegateWirelessDeviceDetector_0;
   private global::System.Action<global::Wrapper.WirelessDeviceDetector.Status> SwigDelegateWirelessDeviceDetector_1;
-  private readonly global::CliUtil.NativeDetector m_detector;
+  private readonly global::CliUtil.NativeDetector m_detector = new global::CliUtil.NativeDetector();
+  private k.DeviceDetectedDelegate m_onDeviceDetected;
+  private k.StatusUpdateDelegate m_onStatusUpdate;
   
   /// <summary>
   /// Frees the native detector, then reports notSearching. Repeated calls are allowed, because
@@ -22,14 +24,17 @@ public class WirelessDeviceDetector
     global::System.Action<global::Wrapper.WirelessDeviceDetector.Status> evt = this.SwigDelegateWirelessDeviceDetector_1;
     
     if (evt != null) {
-      evt(global::Wrapper.WirelessDeviceDetector.Status.notSearching);
+      evt(global::Wrapper.WirelessDeviceDetector.Status.NotSearching);
     }
   }
 
+  /// <summary>
+  /// Same order as the native detector's status, which is cast to it.
+  /// </summary>
   public enum Status : int {
-    searching,
-    cantSearch,
-    notSearching
+    Ongoing,
+    CantSearch,
+    NotSearching
   }
   
   public event global::System.Action<global::Wrapper.WWirelessDeviceInfo> DeviceDetected
@@ -105,8 +110,22 @@ public class WirelessDeviceDetector
     global::System.GC.KeepAlive(this);
   }
 
-  public void Initialize()
+  /// <summary>
+  /// Starts a new search; the delegates the native detector calls are held here until the next
+  /// Start or Dispose.
+  /// </summary>
+  public unsafe void Start()
   {
+    this.m_onDeviceDetected = new k.DeviceDetectedDelegate(this.onDeviceDetected);
+    this.m_onStatusUpdate = new k.StatusUpdateDelegate(this.onStatusUpdate);
+    (this.m_detector).Reset(global::Module1.CreateDeviceDetector(this.m_onDeviceDetected, this.m_onStatusUpdate));
+    global::System.GC.KeepAlive(this);
+  }
+
+  private void onStatusUpdate(CBluetoothCommSystem.DeviceDetector.Status status)
+  {
+    this.raise_StatusUpdate((global::Wrapper.WirelessDeviceDetector.Status)status);
+    global::System.GC.KeepAlive(this);
   }
 
  [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
