@@ -2199,8 +2199,9 @@ namespace DebugTerminal
         }
 
         /// <summary>
-        /// Ticking cbRepeat starts the timerMeas loop. The streaming command is saved only when it
-        /// has at least 2 characters.
+        /// Both cbRepeat and cbRepeatTextCmd are wired here; either one starts or stops the
+        /// timerMeas loop as cbRepeat is ticked or not. The streaming command is saved only when
+        /// it has at least 2 characters.
         /// </summary>
         private void cbRepeat_CheckedChanged(object sender, EventArgs e)
         {
