@@ -12,7 +12,7 @@ public class WirelessDeviceDetector
   private k.StatusUpdateDelegate m_onStatusUpdate;
   
   /// <summary>
-  /// Frees the native detector, then reports notSearching. Repeated calls are allowed, because
+  /// Frees the native detector, then reports NotSearching. Repeated calls are allowed, because
   /// Clear ignores a null pointer, and each call raises notSearching again.
   /// </summary>
   public void Stop()
