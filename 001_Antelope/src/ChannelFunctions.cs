@@ -223,7 +223,7 @@ public partial class ChannelFunction
             Rectangular
         }
 
-        public OptionType SelectedOption { get { return _settings.DensityType; } set { _settings.DensityType = value; } }
+        public OptionType SelectedOption { get { return (OptionType)_settings.DensityType; } set { _settings.DensityType = (DensityType)value; } }
 
         public string RectangularX { get { return _settings.DensityWidth; } set { _settings.DensityWidth = value; } }
 
