@@ -15,7 +15,7 @@ public partial struct CChannel
     public CChannelId GetId() { return m_id; }
 }
 
-public unsafe struct CHead
+public unsafe partial struct CHead
 {
     public CInstrument* m_instrument;
     public bool m_isOpen;
@@ -46,16 +46,16 @@ public unsafe partial struct CHeadChannel
 }
 
 public struct CMathChannel { public CChannel m_channel; }
-public struct CLogChannel { public CChannel m_channel; public bool m_isHeadChannel; }
-public struct CCommSystem { }
-public struct CLiveChannelGroup
+public partial struct CLogChannel { public CChannel m_channel; public bool m_isHeadChannel; }
+public partial struct CCommSystem { }
+public partial struct CLiveChannelGroup
 {
     public void StartMeasurement() { }
     public void StopMeasurement() { }
     public void TreatData() { }
 }
 
-public struct CMeasuringMain
+public partial struct CMeasuringMain
 {
     public IntPtr m_plugAndPlay;
     public int m_tidyCount;
@@ -65,7 +65,7 @@ public struct CMeasuringMain
     public unsafe bool IsHeadOpen(CHead* head) { return head->m_isOpen; }
 }
 
-public struct CChannelsLog
+public partial struct CChannelsLog
 {
     public struct Status { public bool completed; public double countdown_s; public double elapsedTime_s; public int progressPercent; public int readingCount; }
     public Status m_status;
@@ -125,8 +125,8 @@ public struct CEthernetCommSystem
 public struct GaugeDataCollector { }
 public struct HistogramDataCollector { }
 public struct PositionDataCollector { }
-public struct PulseDataCollector { }
-public struct CXyLineDataCollector { }
+public partial struct PulseDataCollector { }
+public partial struct CXyLineDataCollector { }
 public struct CExposureDataCollector { }
 public struct CFormulaMathOperation { }
 public struct CAddMathOperation { }

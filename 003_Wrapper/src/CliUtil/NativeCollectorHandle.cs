@@ -7,6 +7,11 @@ namespace CliUtil
 	{
 		private unsafe CXyLineDataCollector* m_native;
 
+		unsafe public NativeCollectorHandle(bool isLogViewer, bool isFreezeViewer)
+		{
+			this.m_native = Module1.ConstructXyLineDataCollector((CXyLineDataCollector*)Module1.@new((uint)sizeof(CXyLineDataCollector)), isLogViewer, isFreezeViewer);
+		}
+
 		unsafe private void ReleaseNative()
 		{
 			CXyLineDataCollector* native = this.m_native;
@@ -33,6 +38,11 @@ namespace CliUtil
 	internal class ExposureCollectorPointer : IDisposable
 	{
 		private unsafe CExposureDataCollector* m_native;
+
+		unsafe public ExposureCollectorPointer()
+		{
+			this.m_native = Module1.ConstructExposureDataCollector((CExposureDataCollector*)Module1.@new((uint)sizeof(CExposureDataCollector)));
+		}
 
 		unsafe private void ReleaseNative()
 		{

@@ -11,6 +11,11 @@ namespace CliUtil
 	{
 		private unsafe GaugeDataCollector* m_native;
 
+		unsafe public GaugeCollectorHandle(int dilute)
+		{
+			this.m_native = Module1.ConstructGaugeDataCollector((GaugeDataCollector*)Module1.@new(128u), dilute);
+		}
+
 		unsafe private void ReleaseNative()
 		{
 			GaugeDataCollector* native = this.m_native;
@@ -54,6 +59,11 @@ namespace CliUtil
 	{
 		private unsafe HistogramDataCollector* m_native;
 
+		unsafe public HistogramCollectorHandle()
+		{
+			this.m_native = Module1.ConstructHistogramDataCollector((HistogramDataCollector*)Module1.@new(48u));
+		}
+
 		unsafe private void ReleaseNative()
 		{
 			HistogramDataCollector* native = this.m_native;
@@ -88,6 +98,11 @@ namespace CliUtil
 	internal class PositionCollectorHandle : IDisposable
 	{
 		private unsafe PositionDataCollector* m_native;
+
+		unsafe public PositionCollectorHandle()
+		{
+			this.m_native = Module1.ConstructPositionDataCollector((PositionDataCollector*)Module1.@new(40u));
+		}
 
 		unsafe private void ReleaseNative()
 		{
@@ -124,6 +139,11 @@ namespace CliUtil
 	{
 		private unsafe PulseDataCollector* m_native;
 
+		unsafe public PulseCollector(int pulseCount, [MarshalAs(UnmanagedType.U1)] bool isLogViewer, [MarshalAs(UnmanagedType.U1)] bool isFreezeViewer)
+		{
+			this.m_native = Module1.ConstructPulseDataCollector((PulseDataCollector*)Module1.@new(136u), pulseCount, isLogViewer, isFreezeViewer);
+		}
+
 		unsafe private void ReleaseNative()
 		{
 			PulseDataCollector* native = this.m_native;
@@ -150,6 +170,38 @@ namespace CliUtil
 		unsafe public void Dispose()
 		{
 			this.Dispose(true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+
+	internal class StabilityCollectorHandle : IDisposable
+	{
+		private unsafe StabilityDataCollector* m_native;
+
+		unsafe public StabilityCollectorHandle([MarshalAs(UnmanagedType.U1)] bool isLogViewer, int sampleCount, [MarshalAs(UnmanagedType.U1)] bool autoscale)
+		{
+			this.m_native = Module1.ConstructStabilityDataCollector((StabilityDataCollector*)Module1.@new((uint)sizeof(StabilityDataCollector)), isLogViewer, sampleCount, autoscale);
+		}
+
+		unsafe private void ReleaseNative()
+		{
+			StabilityDataCollector* native = this.m_native;
+			if (native != null)
+			{
+				Module1.DestroyStabilityDataCollector(native);
+				Module1.delete((void*)native, (uint)sizeof(StabilityDataCollector));
+			}
+			this.m_native = null;
+		}
+		[SpecialName]
+		unsafe public StabilityDataCollector* op_MemberSelection()
+		{
+			return this.m_native;
+		}
+		unsafe public void Dispose()
+		{
+			this.ReleaseNative();
 			GC.SuppressFinalize(this);
 			GC.KeepAlive(this);
 		}

@@ -14,6 +14,11 @@ namespace Wrapper
 	{
 		private readonly CliUtil.ExposureCollectorPointer m_exposureGraphDataCollector;
 
+		public ExposureGraphData()
+		{
+			m_exposureGraphDataCollector = new CliUtil.ExposureCollectorPointer();
+		}
+
 		private void provideExposureGraphData()
 		{
 		}

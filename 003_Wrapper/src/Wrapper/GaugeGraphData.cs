@@ -15,6 +15,13 @@ public class GaugeGraphData : IDisposable
     private readonly Dictionary<Wrapper.ChannelId, Wrapper.WChannel> m_channels;
     private Action<GraphData?, double?, double?, List<int>> m_setDataEvent;
 
+    public GaugeGraphData(int dilute, [MarshalAs(UnmanagedType.U1)] bool persistence)
+    {
+        m_gaugeGraphDataCollector = new CliUtil.GaugeCollectorHandle(dilute);
+        m_channels = new Dictionary<Wrapper.ChannelId, Wrapper.WChannel>();
+        SetPersistence(persistence);
+    }
+
     public event Action<GraphData?, double?, double?, List<int>> SetDataEvent
     {
         [MethodImpl(MethodImplOptions.Synchronized)]

@@ -14,6 +14,13 @@ public class HistogramGraphData : IDisposable
     private readonly Dictionary<ChannelId, WChannel> m_channels;
     private Action<WChannel, List<int>> m_setDataEvent;
 
+    public HistogramGraphData(int binsNumber)
+    {
+        m_histogramDataCollector = new CliUtil.HistogramCollectorHandle();
+        m_channels = new Dictionary<ChannelId, WChannel>();
+        ConfigureBinsNumber(binsNumber);
+    }
+
     private void RemoveAllChannels()
     {
         // Copies the values first because RemoveChannel edits the map, which would break

@@ -13,6 +13,11 @@ public class PositionGraphData : IDisposable
     private readonly CliUtil.PositionCollectorHandle m_positionGraphDataCollector;
     private Action<GraphData?, GraphData?, GraphData?> m_setDataEvent;
 
+    public PositionGraphData()
+    {
+        m_positionGraphDataCollector = new CliUtil.PositionCollectorHandle();
+    }
+
     public event Action<GraphData?, GraphData?, GraphData?> SetDataEvent
     {
         [MethodImpl(MethodImplOptions.Synchronized)]

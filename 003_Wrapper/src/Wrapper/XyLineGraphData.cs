@@ -21,6 +21,40 @@ namespace Wrapper
         private readonly Dictionary<ChannelId, List<DateTime>> m_copySeriesDateTime;
         private readonly Dictionary<ChannelId, List<Double>> m_copySeriesValues;
 
+        /// <summary>
+        /// The time period, like the zero and max times, is a time of day counted from tick zero.
+        /// </summary>
+        public XyLineGraphData(DateTime timePeriod, double graphReadingScaling, bool isLogViewer, bool isFreezeViewer)
+        {
+            this.m_XyLineDataCollector = new CliUtil.NativeCollectorHandle(isLogViewer, isFreezeViewer);
+            this.m_dataSeries = new Dictionary<ChannelId, XyDataSeries<DateTime, double>>();
+            this.m_channels = new Dictionary<ChannelId, WChannel>();
+            this.m_copySeriesDateTime = new Dictionary<ChannelId, List<DateTime>>();
+            this.m_copySeriesValues = new Dictionary<ChannelId, List<double>>();
+            this.m_graphReadingScaling = graphReadingScaling;
+            this.SetTimePeriod(timePeriod);
+        }
+
+        public unsafe void SetTimePeriod(DateTime timePeriod)
+        {
+            this.m_XyLineDataCollector.op_MemberSelection()->SetTimePeriod(timePeriod.Ticks);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void SetZeroTime(DateTime zeroTime)
+        {
+            this.m_zeroTime = zeroTime;
+            this.m_XyLineDataCollector.op_MemberSelection()->SetZeroTime(zeroTime.Ticks);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void SetMaxTime(DateTime maxTime)
+        {
+            this.m_maxTime = maxTime;
+            this.m_XyLineDataCollector.op_MemberSelection()->SetMaxTime(maxTime.Ticks);
+            GC.KeepAlive(this);
+        }
+
 
         /// <summary>
         /// Channels are destroyed before the collector itself. The finally block disposes the
