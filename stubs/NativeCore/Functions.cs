@@ -39,7 +39,6 @@ internal partial class Module1
     // measuring main, channels and heads
     internal static unsafe CMeasuringMain* ConstructMeasuringMain(CMeasuringMain* main) { return main; }
     internal static unsafe void DestroyMeasuringMain(CMeasuringMain* main) { }
-    internal static unsafe void AddCommSystem(CMeasuringMain* main, CCommSystem* system) { }
     internal static unsafe void DestroyChannelsLog(CChannelsLog* log) { }
     internal static unsafe void DestroyNativeFile(NativeFile* file) { }
     internal static unsafe CHeadInfo* GetChannelHeadInfo(CHeadChannel* channel) { return &channel->m_headInfo; }

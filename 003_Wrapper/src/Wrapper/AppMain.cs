@@ -128,9 +128,117 @@ namespace Wrapper
         {
             CMeasuringMain*     measuringMain   = this.m_measuringMain.op_MemberSelection();
             CCommSystem*        commSystem      = system.GetNative();
-            Module1.AddCommSystem(measuringMain, commSystem);
+            Module1.CancelDetect(measuringMain, commSystem);
             GC.KeepAlive(this);
         }
+        /// <summary>
+        /// The comm systems detection runs on.
+        /// </summary>
+        public unsafe List<WCommSystem> getWCommSystems()
+        {
+            CMeasuringMain* measuringMain = m_measuringMain.op_MemberSelection();
+            commSystems.Clear();
+            for (int i = 0; i < measuringMain->m_commSystemCount; i++)
+                commSystems.Add(new WCommSystem(&measuringMain->m_commSystems[i]));
+            GC.KeepAlive(this);
+            return commSystems;
+        }
+
+        /// <summary>
+        /// Searches the comm system, telling the callback what is found; returns when the search
+        /// is over or cancelled.
+        /// </summary>
+        public unsafe void Detect(IInstrumentsDetectCallback callback, WCommSystem system)
+        {
+            m_measuringMain.op_MemberSelection()->Detect(system.GetNative(), new DetectListener(callback));
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Passes the core's reports on a detect to the callback.
+        /// </summary>
+        private unsafe class DetectListener : IInstrumentsDetectListener
+        {
+            private readonly IInstrumentsDetectCallback m_callback;
+
+            public DetectListener(IInstrumentsDetectCallback callback)
+            {
+                m_callback = callback;
+            }
+
+            public void BeginSystem(bool searchIndividually) { m_callback.BeginSystem(searchIndividually); }
+            public void InstrumentFound(CInstrument* instrument) { m_callback.InstrumentFound(new InstrumentInfo(instrument)); }
+            public void SystemsDone() { m_callback.SystemsDone(); }
+        }
+
+        private static unsafe CHead*[] NativeHeads(IEnumerable<HeadInfo.HeadPtr> heads)
+        {
+            List<HeadInfo.HeadPtr> list = new List<HeadInfo.HeadPtr>(heads);
+            CHead*[] native = new CHead*[list.Count];
+            for (int i = 0; i < list.Count; i++)
+                native[i] = list[i].value;
+            return native;
+        }
+
+        /// <summary>
+        /// The heads given stay with their instruments through the next detect.
+        /// </summary>
+        public unsafe void UpdateCommSystems(IEnumerable<HeadInfo.HeadPtr> heads)
+        {
+            CHead*[] native = NativeHeads(heads);
+            fixed (CHead** first = native)
+                m_measuringMain.op_MemberSelection()->UpdateCommSystems(first, native.Length);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Closes the instruments found before, but for those of the heads given.
+        /// </summary>
+        public unsafe void TidyInstruments(IEnumerable<HeadInfo.HeadPtr> heads)
+        {
+            CHead*[] native = NativeHeads(heads);
+            fixed (CHead** first = native)
+                m_measuringMain.op_MemberSelection()->TidyInstruments(first, native.Length);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Opens the heads as one live channel group, a head channel for each.
+        /// </summary>
+        public unsafe WLiveChannelGroup CreateLiveChannelGroup(IEnumerable<HeadInfo.HeadPtr> heads)
+        {
+            CHead*[] native = NativeHeads(heads);
+            CLiveChannelGroup* group;
+            fixed (CHead** first = native)
+                group = m_measuringMain.op_MemberSelection()->CreateLiveChannelGroup(first, native.Length);
+            WLiveChannelGroup channelGroup = new WLiveChannelGroup(group);
+            m_dicChannelGroup.Add(channelGroup.Id, channelGroup);
+            GC.KeepAlive(this);
+            return channelGroup;
+        }
+
+        /// <summary>
+        /// Forgets the group and disposes it; a live group's channels are closed in the core.
+        /// </summary>
+        public unsafe void CloseChannelGroup(WChannelGroup group)
+        {
+            foreach (var pair in m_dicChannelGroup)
+            {
+                if (pair.Value == group)
+                {
+                    m_dicChannelGroup.Remove(pair.Key);
+                    break;
+                }
+            }
+            var disposable = group as IDisposable;
+            if (disposable != null)
+                disposable.Dispose();
+            var liveGroup = group as WLiveChannelGroup;
+            if (liveGroup != null)
+                m_measuringMain.op_MemberSelection()->CloseChannelGroup(liveGroup.GetNative());
+            GC.KeepAlive(this);
+        }
+
         /// <summary>
         /// Get back all open heads and close them
         /// </summary>

@@ -4,6 +4,25 @@ namespace Wrapper
 {
 	public class HeadInfo
 	{
+		public HeadInfo()
+		{
+		}
+
+		/// <summary>
+		/// The head as detection found it.
+		/// </summary>
+		public unsafe HeadInfo(CHead* head)
+		{
+			Name = new string(head->m_name);
+			SerialNumber = new string(head->m_serialNumber);
+			TypeName = new string(head->m_typeName);
+			Type = (HeadType)head->m_type;
+			Status = (HardwareStatus)head->m_status;
+			CanBeOpened = head->m_canBeOpened;
+			NextCalibration = head->m_nextCalibration == 0 ? (DateTime?)null : new DateTime(head->m_nextCalibration);
+			Head = new HeadPtr(head);
+		}
+
 		public string Name = null;
 		/// <summary>
 		/// SerialNumber is the alphanumeric serial number of the head.

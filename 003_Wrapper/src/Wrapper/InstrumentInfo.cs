@@ -27,6 +27,9 @@ namespace Wrapper
 			DeviceVersion = new string(instrument->version);
 			DeviceSerialNumber = new string(instrument->serialNumber);
 			Status = (HardwareStatus)instrument->m_hardwareStatus;
+			Heads = new HeadInfo[instrument->m_headCount];
+			for (int i = 0; i < Heads.Length; i++)
+				Heads[i] = new HeadInfo(&instrument->m_heads[i]);
 		}
 
 		public bool IsSingleHeadInstrument;

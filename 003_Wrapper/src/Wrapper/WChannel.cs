@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using CliUtil;
 
 namespace Wrapper
@@ -29,6 +32,127 @@ namespace Wrapper
 		/// </summary>
 		public virtual string HeadName {
 			get { return null; }
+		}
+
+		/// <summary>
+		/// The channel's letter in its group, e.g. "A".
+		/// </summary>
+		public unsafe string Name {
+			get {
+				string name = new string(nativeChannel->m_name);
+				GC.KeepAlive(this);
+				return name;
+			}
+		}
+
+		/// <summary>
+		/// The name, and the head's name where the channel has one, e.g. "A:PD300".
+		/// </summary>
+		public string BriefTitle {
+			get { return HeadName == null ? Name : Name + ":" + HeadName; }
+		}
+
+		public unsafe WMeasurementMode MeasurementMode {
+			get {
+				WMeasurementMode mode = (WMeasurementMode)nativeChannel->m_mode;
+				GC.KeepAlive(this);
+				return mode;
+			}
+		}
+
+		/// <summary>
+		/// Units of the readings with no SI prefix, e.g. "W".
+		/// </summary>
+		public unsafe string UnitsSuffix {
+			get {
+				string units = new string(nativeChannel->m_units);
+				GC.KeepAlive(this);
+				return units;
+			}
+		}
+
+		/// <summary>
+		/// False while the pulses come too seldom for their rate to be measured.
+		/// </summary>
+		public unsafe bool IsValidFrequency {
+			get {
+				bool valid = nativeChannel->m_validFrequency;
+				GC.KeepAlive(this);
+				return valid;
+			}
+		}
+
+		/// <summary>
+		/// The last reading as the numeric display shows it; Empty before the first reading.
+		/// </summary>
+		public unsafe WNumericData NumericResult {
+			get {
+				GraphData last = new GraphData((GraphDataStatus)nativeChannel->m_lastStatus, nativeChannel->m_lastValue, new DateTime(0));
+				bool hasReading = nativeChannel->m_hasReading;
+				GC.KeepAlive(this);
+				return hasReading ? BuildNumericResult(last) : WNumericData.Empty;
+			}
+		}
+
+		/// <summary>
+		/// A missing or failed reading has no text. One over the range is flagged WayOver;
+		/// otherwise, in pass/fail mode, one outside the pass/fail range is flagged under or over.
+		/// </summary>
+		public WNumericData BuildNumericResult(GraphData data)
+		{
+			WNumericData result = WNumericData.Empty;
+			if (data.Status == GraphDataStatus.missing || data.Status == GraphDataStatus.error)
+				return result;
+			result.numericStr = CalculationSettings.FormatNumber(data.Value, UnitsSuffix, string.Empty);
+			if (data.Status == GraphDataStatus.over || data.Status == GraphDataStatus.wayover)
+				result.flag = NumericFlags.WayOver;
+			else if (m_graphSetup.PassFailMode && data.Value < m_graphSetup.PassFailRange.Min)
+				result.flag = NumericFlags.PassFailUnder;
+			else if (m_graphSetup.PassFailMode && data.Value > m_graphSetup.PassFailRange.Max)
+				result.flag = NumericFlags.PassFailOver;
+			return result;
+		}
+
+		/// <summary>
+		/// Text as wide as the widest reading the numeric display shows, to size it by.
+		/// </summary>
+		public string NumericFormat {
+			get { return CalculationSettings.FormatNumber(-888.888, UnitsSuffix, string.Empty); }
+		}
+
+		/// <summary>
+		/// The statistics the core keeps for the channel, as text: counts as whole numbers, the
+		/// pulse rate in Hz, the others in the channel's units.
+		/// </summary>
+		public unsafe IList<WStatisticsItem> StatisticsResults {
+			get {
+				List<WStatisticsItem> items = new List<WStatisticsItem>();
+				WCalculationSettings format = CalculationSettings;
+				for (int i = 0; i < nativeChannel->m_statisticCount; i++) {
+					WStatisticsItem item = new WStatisticsItem { statisticsId = (WStatistics)nativeChannel->m_statisticIds[i] };
+					double value = nativeChannel->m_statistics[i];
+					if (item.statisticsId == WStatistics.Overrange || item.statisticsId == WStatistics.TotalPulses || item.statisticsId == WStatistics.MissingPulses)
+						item.Data = value.ToString("0", CultureInfo.CurrentCulture);
+					else
+						item.Data = format.FormatNumber(value, item.statisticsId == WStatistics.Frequency ? "Hz" : UnitsSuffix, string.Empty);
+					items.Add(item);
+				}
+				GC.KeepAlive(this);
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// Times of the first and last readings; false, with both at tick zero, while there are
+		/// none.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GetMinMaxTimestamps(out DateTime minTime, out DateTime maxTime) {
+			bool hasTimestamps = nativeChannel->m_hasTimestamps;
+			minTime = new DateTime(hasTimestamps ? nativeChannel->m_minTime : 0);
+			maxTime = new DateTime(hasTimestamps ? nativeChannel->m_maxTime : 0);
+			GC.KeepAlive(this);
+			return hasTimestamps;
 		}
 		
 		public unsafe CChannel* GetNative() {

@@ -23,6 +23,12 @@ namespace Wrapper
             m_native = native;
         }
 
+        internal unsafe void Start(CLogConfig* config)
+        {
+            m_native->Start(config);
+            GC.KeepAlive(this);
+        }
+
         public unsafe void Stop()
         {
             m_native->Stop();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Wrapper
 {
@@ -16,5 +17,44 @@ namespace Wrapper
 
         private void handleEvents() { m_channel->HandleEvents(); GC.KeepAlive(this); }
         private void handleIdleEvents() { m_channel->HandleIdleEvents(); GC.KeepAlive(this); }
+
+        public WCsBatteryStatus BatteryStatus { get { var ret = (WCsBatteryStatus)m_channel->m_batteryStatus; GC.KeepAlive(this); return ret; } }
+
+        /// <summary>
+        /// The channel, its head's type and serial number, e.g. "A:PD300 Photodiode s/n:123".
+        /// </summary>
+        public string ChannelInfo { get { return BriefTitle + " " + TypeName + " s/n:" + HeadSerialNumber; } }
+
+        public IList<WHeadSetting> HeadSettings
+        {
+            get
+            {
+                List<WHeadSetting> settings = new List<WHeadSetting>();
+                for (int i = 0; i < m_channel->m_headSettingCount; i++)
+                    settings.Add(new WHeadSetting(&m_channel->m_headSettings[i]));
+                GC.KeepAlive(this);
+                return settings;
+            }
+        }
+
+        /// <summary>
+        /// Writes the head settings into the head, so it starts with them next time.
+        /// </summary>
+        public void SaveHeadSettings() { m_channel->SaveHeadSettings(); GC.KeepAlive(this); }
+
+        /// <summary>
+        /// Null when the head gives no calibration date.
+        /// </summary>
+        public DateTime? GetNextCalibration()
+        {
+            long ticks = Module1.hln(GetNative())->m_nextCalibration;
+            GC.KeepAlive(this);
+            return ticks == 0 ? (DateTime?)null : new DateTime(ticks);
+        }
+
+        public void Start() { m_channel->Start(); GC.KeepAlive(this); }
+        public void Stop() { m_channel->Stop(); GC.KeepAlive(this); }
+
+        public bool IsSingleShotEnergy() { var ret = m_channel->m_singleShotEnergy; GC.KeepAlive(this); return ret; }
     }
 }

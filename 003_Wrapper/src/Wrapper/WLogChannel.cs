@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using cliext;
 using CliUtil;
 
@@ -16,6 +17,49 @@ namespace Wrapper
 				//NOTE: The garbage collection might kill this object:
 				GC.KeepAlive(this);
 				return retb;
+			}
+		}
+
+		public unsafe string SensorType
+		{
+			get
+			{
+				string type = new string(m_channel->m_sensorType);
+				GC.KeepAlive(this);
+				return type;
+			}
+		}
+
+		public unsafe string SerialNumber
+		{
+			get
+			{
+				string serialNumber = new string(m_channel->m_serialNumber);
+				GC.KeepAlive(this);
+				return serialNumber;
+			}
+		}
+
+		/// <summary>
+		/// The channel, its sensor's type and serial number, as the log file names them.
+		/// </summary>
+		public string ChannelInfo
+		{
+			get { return BriefTitle + " " + SensorType + " s/n:" + SerialNumber; }
+		}
+
+		/// <summary>
+		/// The head settings the log file recorded for the channel.
+		/// </summary>
+		public unsafe IList<WLogSetting> LogSettings
+		{
+			get
+			{
+				List<WLogSetting> settings = new List<WLogSetting>();
+				for (int i = 0; i < m_channel->m_settingCount; i++)
+					settings.Add(new WLogSetting(new string(m_channel->m_settings[i].name), new string(m_channel->m_settings[i].value)));
+				GC.KeepAlive(this);
+				return settings;
 			}
 		}
 
