@@ -20,21 +20,17 @@ public unsafe partial struct CChannel
 }
 
 /// <summary>
-/// A head as detection found it; type and status are numbered as HeadType and HardwareStatus,
-/// next calibration in ticks (0 for none).
+/// A head as detection found it, with its settings and the state of its instrument's battery;
+/// type, status and battery are numbered as HeadType, HardwareStatus and WCsBatteryStatus, next
+/// calibration in ticks (0 for none). Head channels keep their core channel first, so what a head
+/// channel adds is kept here.
 /// </summary>
 public unsafe partial struct CHead
 {
     public fixed char m_name[32], m_serialNumber[32], m_typeName[32];
-    public int m_type, m_status;
-    public bool m_canBeOpened;
+    public int m_type, m_status, m_batteryStatus;
+    public bool m_canBeOpened, m_measuring, m_singleShotEnergy;
     public long m_nextCalibration;
-}
-
-public unsafe partial struct CHeadChannel
-{
-    public int m_batteryStatus;
-    public bool m_measuring, m_singleShotEnergy;
     public CHeadSetting* m_headSettings;
     public int m_headSettingCount;
 
@@ -121,6 +117,7 @@ public unsafe partial struct CLiveChannelGroup
 {
     public int m_id, m_headChannelCount, m_lastChannelId;
     public CHeadChannel* m_headChannels;
+    public CChannelsLog* m_log;
 
     public CMathChannel* AddMathChannel()
     {
@@ -156,13 +153,6 @@ public partial struct CChannelsLog
 public unsafe struct CLogSetting
 {
     public fixed char name[32], value[64];
-}
-
-public unsafe partial struct CLogChannel
-{
-    public fixed char m_sensorType[32], m_serialNumber[32];
-    public CLogSetting* m_settings;
-    public int m_settingCount;
 }
 
 /// <summary>

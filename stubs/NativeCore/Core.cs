@@ -46,7 +46,7 @@ public unsafe partial struct CHeadChannel
 }
 
 public struct CMathChannel { public CChannel m_channel; }
-public partial struct CLogChannel { public CChannel m_channel; public bool m_isHeadChannel; }
+public unsafe struct CLogChannel { public CChannel m_channel; public bool m_isHeadChannel; public fixed char m_sensorType[32], m_serialNumber[32]; public CLogSetting* m_settings; public int m_settingCount; }
 public partial struct CCommSystem { }
 public partial struct CLiveChannelGroup
 {

@@ -3,7 +3,11 @@ internal partial class Module1
 {
     internal static unsafe void CancelDetect(CMeasuringMain* main, CCommSystem* system) { main->CancelDetect(system); }
 
-    internal static unsafe CChannelsLog* ConstructChannelsLog(CChannelsLog* log, CLiveChannelGroup* group) { return log; }
+    internal static unsafe CChannelsLog* ConstructChannelsLog(CChannelsLog* log, CLiveChannelGroup* group)
+    {
+        group->m_log = log;
+        return log;
+    }
 
     internal static unsafe CXyLineDataCollector* ConstructXyLineDataCollector(CXyLineDataCollector* collector, bool isLogViewer, bool isFreezeViewer)
     {

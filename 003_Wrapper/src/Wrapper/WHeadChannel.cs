@@ -18,7 +18,7 @@ namespace Wrapper
         private void handleEvents() { m_channel->HandleEvents(); GC.KeepAlive(this); }
         private void handleIdleEvents() { m_channel->HandleIdleEvents(); GC.KeepAlive(this); }
 
-        public WCsBatteryStatus BatteryStatus { get { var ret = (WCsBatteryStatus)m_channel->m_batteryStatus; GC.KeepAlive(this); return ret; } }
+        public WCsBatteryStatus BatteryStatus { get { var ret = (WCsBatteryStatus)Module1.hln(GetNative())->m_batteryStatus; GC.KeepAlive(this); return ret; } }
 
         /// <summary>
         /// The channel, its head's type and serial number, e.g. "A:PD300 Photodiode s/n:123".
@@ -30,8 +30,9 @@ namespace Wrapper
             get
             {
                 List<WHeadSetting> settings = new List<WHeadSetting>();
-                for (int i = 0; i < m_channel->m_headSettingCount; i++)
-                    settings.Add(new WHeadSetting(&m_channel->m_headSettings[i]));
+                CHead* head = Module1.hln(GetNative());
+                for (int i = 0; i < head->m_headSettingCount; i++)
+                    settings.Add(new WHeadSetting(&head->m_headSettings[i]));
                 GC.KeepAlive(this);
                 return settings;
             }
@@ -40,7 +41,7 @@ namespace Wrapper
         /// <summary>
         /// Writes the head settings into the head, so it starts with them next time.
         /// </summary>
-        public void SaveHeadSettings() { m_channel->SaveHeadSettings(); GC.KeepAlive(this); }
+        public void SaveHeadSettings() { Module1.hln(GetNative())->SaveHeadSettings(); GC.KeepAlive(this); }
 
         /// <summary>
         /// Null when the head gives no calibration date.
@@ -52,9 +53,9 @@ namespace Wrapper
             return ticks == 0 ? (DateTime?)null : new DateTime(ticks);
         }
 
-        public void Start() { m_channel->Start(); GC.KeepAlive(this); }
-        public void Stop() { m_channel->Stop(); GC.KeepAlive(this); }
+        public void Start() { Module1.hln(GetNative())->Start(); GC.KeepAlive(this); }
+        public void Stop() { Module1.hln(GetNative())->Stop(); GC.KeepAlive(this); }
 
-        public bool IsSingleShotEnergy() { var ret = m_channel->m_singleShotEnergy; GC.KeepAlive(this); return ret; }
+        public bool IsSingleShotEnergy() { var ret = Module1.hln(GetNative())->m_singleShotEnergy; GC.KeepAlive(this); return ret; }
     }
 }
