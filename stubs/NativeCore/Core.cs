@@ -41,6 +41,7 @@ public unsafe partial struct CHeadChannel
     public bool m_hasInterlock;
     public int m_flags;
     public double m_max, m_readingForCalib, m_maxTemperature, m_flowLowLimit, m_flowHighLimit, m_temperature, m_waterFlow, m_pulseWidth, m_pfpEnergy;
+    public ChannelOperations m_operations;
     public void HandleEvents() { }
     public void HandleIdleEvents() { }
 }

@@ -73,11 +73,6 @@ public partial struct CChannel
     internal CalculationSettings m_calculation;
 }
 
-public unsafe partial struct CHeadChannel
-{
-    public ChannelOperations m_operations;
-}
-
 public unsafe partial struct CHeadSetting
 {
     public fixed char m_name[32];
