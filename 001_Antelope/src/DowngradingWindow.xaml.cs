@@ -1,0 +1,15 @@
+namespace Antelope
+{
+    using System.Windows;
+
+    /// <summary>
+    /// Interaction logic for DowngradingWindow.xaml
+    /// </summary>
+    public partial class DowngradingWindow : Window
+    {
+        public DowngradingWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
