@@ -6,8 +6,8 @@ namespace Wrapper
     /// </summary>
     public class WEthernetDeviceInfo
     {
-        public string Name;
-        public string Address;
+        public string Name { get; set; }
+        public string Address { get; set; }
 
         public WEthernetDeviceInfo(string name, string address)
         {

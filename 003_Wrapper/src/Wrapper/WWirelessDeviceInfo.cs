@@ -5,8 +5,8 @@ namespace Wrapper
     /// </summary>
     public class WWirelessDeviceInfo
     {
-        public string Name;
-        public string Address;
+        public string Name { get; set; }
+        public string Address { get; set; }
 
         /// <summary>
         /// For the settings store, which fills the fields of the devices it reads back.
