@@ -15,14 +15,34 @@ namespace Abt.Controls.SciChart
     {
         private ChartModifiers.ChartModifierBase m_chartModifier;
 
+        public static readonly DependencyProperty XAxesProperty = DependencyProperty.Register("XAxes", typeof(AxisCollection), typeof(SciChartSurface));
+        public static readonly DependencyProperty YAxesProperty = DependencyProperty.Register("YAxes", typeof(AxisCollection), typeof(SciChartSurface));
+        public static readonly DependencyProperty SeriesSourceProperty = DependencyProperty.Register("SeriesSource", typeof(ObservableCollection<IChartSeriesViewModel>), typeof(SciChartSurface));
+
         public SciChartSurface()
         {
             XAxes = new AxisCollection();
             YAxes = new AxisCollection();
         }
 
-        public AxisCollection XAxes { get; set; }
-        public AxisCollection YAxes { get; set; }
+        public AxisCollection XAxes
+        {
+            get { return (AxisCollection)GetValue(XAxesProperty); }
+            set { SetValue(XAxesProperty, value); }
+        }
+
+        public AxisCollection YAxes
+        {
+            get { return (AxisCollection)GetValue(YAxesProperty); }
+            set { SetValue(YAxesProperty, value); }
+        }
+
+        /// <summary>The series the surface shows, each a data series with its renderable series.</summary>
+        public ObservableCollection<IChartSeriesViewModel> SeriesSource
+        {
+            get { return (ObservableCollection<IChartSeriesViewModel>)GetValue(SeriesSourceProperty); }
+            set { SetValue(SeriesSourceProperty, value); }
+        }
 
         public ChartModifiers.ChartModifierBase ChartModifier
         {
