@@ -11,5 +11,10 @@ namespace Antelope
         {
             InitializeComponent();
         }
+
+        private void OK_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
     }
 }

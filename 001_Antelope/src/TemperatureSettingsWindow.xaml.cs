@@ -3,13 +3,19 @@ namespace Antelope
     using System.Windows;
 
     /// <summary>
-    /// Interaction logic for TemperatureSettingsWindow.xaml
+    /// Interaction logic for TemperatureSettingsWindow.xaml. Save writes straight into the head's
+    /// settings and leaves the window open.
     /// </summary>
     public partial class TemperatureSettingsWindow : Window
     {
         public TemperatureSettingsWindow()
         {
             InitializeComponent();
+        }
+
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
         }
     }
 }

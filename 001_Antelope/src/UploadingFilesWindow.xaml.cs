@@ -1,5 +1,6 @@
 namespace Antelope
 {
+    using System.ComponentModel;
     using System.Windows;
 
     /// <summary>
@@ -10,6 +11,20 @@ namespace Antelope
         public UploadingFilesWindow()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Every way of closing ends a running upload before the view model goes.
+        /// </summary>
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            UploadingFilesWindowViewModel vm = this.DataContext as UploadingFilesWindowViewModel;
+            vm.ExitUploading();
+        }
+
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
         }
     }
 }
