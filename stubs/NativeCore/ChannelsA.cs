@@ -111,6 +111,32 @@ public unsafe partial struct CMeasuringMain
         Module1.delete(group->m_headChannels, (uint)(group->m_headChannelCount * sizeof(CHeadChannel)));
         Module1.delete(group, (uint)sizeof(CLiveChannelGroup));
     }
+
+    /// <summary>
+    /// The core reads the log file's header, channels and readings into a group, the error
+    /// numbered as LogError with the line it was met at. There is no log file reader here: a file
+    /// that cannot be opened gives fileNotFound, any other a group without channels and noData.
+    /// </summary>
+    public CLogChannelGroup* OpenLogChannelGroup(string fileName, int* error, int* errorLine)
+    {
+        CLogChannelGroup* group = (CLogChannelGroup*)Module1.@new((uint)sizeof(CLogChannelGroup));
+        *errorLine = 0;
+        try
+        {
+            System.IO.File.OpenRead(fileName).Dispose();
+            *error = 7;     // noData
+        }
+        catch (Exception)
+        {
+            *error = 2;     // fileNotFound
+        }
+        return group;
+    }
+
+    public void CloseLogChannelGroup(CLogChannelGroup* group)
+    {
+        Module1.delete(group, (uint)sizeof(CLogChannelGroup));
+    }
 }
 
 public unsafe partial struct CLiveChannelGroup

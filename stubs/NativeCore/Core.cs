@@ -90,11 +90,11 @@ public unsafe struct WirelessDeviceInfo
 }
 
 public partial struct EthernetDeviceInfo { }
-public struct CCalibration { public struct CFactors { } }
+public partial struct CCalibration { }
 public partial struct CAdvanceFunctionMultiOptionsSetting { }
 public partial struct CFlowRateSettings { }
 public partial struct CTemperatureSettings { }
-public struct CTriggerConfiguration { }
+public partial struct CTriggerConfiguration { }
 public partial struct CTurbo { }
 public partial struct CLimitsSetting { }
 public struct CResponseFactor { }

@@ -1,4 +1,4 @@
-// Stand-in for the native core's device records and head operations (detected devices, calculation settings, head settings, multi-option and limit settings, turbo, zeroing, upgrading, file uploading, flow rate and temperature settings): each keeps what the wrapper sets and hands it back; nothing here talks to a device, so what only a device would give stays as whoever made the record filled it.
+// Stand-in for the native core's device records and head operations (detected devices, calculation settings, head settings, multi-option and limit settings, turbo, zeroing, upgrading, file uploading, flow rate and temperature settings, calibration factors, instrument trigger): each keeps what the wrapper sets and hands it back; nothing here talks to a device, so what only a device would give stays as whoever made the record filled it.
 using System;
 
 public unsafe partial struct EthernetDeviceInfo
@@ -207,4 +207,46 @@ public unsafe partial struct CInstrument
     /// EnumLoadFileSuccess. There is no device to read here.
     /// </summary>
     public int UploadFile(uint fileIndex, uint recordCount, bool regularFormat, string fileName, Func<int, bool> progress) { return 0; }
+}
+
+public partial struct CCalibration
+{
+    /// <summary>
+    /// The factors as the wrapper reads them: mode (numbered as EnumCalibMode) and overall factor,
+    /// then laser-specific, laser overall and sensitivity, each a flag byte that says whether the
+    /// head has it and the value 8 bytes on.
+    /// </summary>
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit, Size = 64)]
+    public struct CFactors
+    {
+        [System.Runtime.InteropServices.FieldOffset(0)] public int mode;
+        [System.Runtime.InteropServices.FieldOffset(8)] public double overall;
+        [System.Runtime.InteropServices.FieldOffset(16)] public bool hasLaserSpecific;
+        [System.Runtime.InteropServices.FieldOffset(24)] public double laserSpecific;
+        [System.Runtime.InteropServices.FieldOffset(32)] public bool hasLaserOverall;
+        [System.Runtime.InteropServices.FieldOffset(40)] public double laserOverall;
+        [System.Runtime.InteropServices.FieldOffset(48)] public bool hasSensitivity;
+        [System.Runtime.InteropServices.FieldOffset(56)] public double sensitivity;
+    }
+
+    public CFactors m_factors;
+
+    // The core writes the factors into the head; here they are kept.
+    public void SetFactors(double overall, double laserSpecific)
+    {
+        m_factors.overall = overall;
+        if (m_factors.hasLaserSpecific)
+            m_factors.laserSpecific = laserSpecific;
+    }
+}
+
+public partial struct CTriggerConfiguration
+{
+    /// <summary>
+    /// Numbered as the wrapper's EnumInstrumentTriggerConfiguration; the window time of an
+    /// external trigger.
+    /// </summary>
+    public int m_mode, m_windowTime;
+
+    public void Set(int mode, int windowTime) { m_mode = mode; m_windowTime = windowTime; }
 }

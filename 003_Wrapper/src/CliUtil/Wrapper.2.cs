@@ -169,6 +169,23 @@ namespace Wrapper
             // wrapper.
             m_pCalibration = pCalibration;
         }
+
+        public unsafe WFactors GetFactors()
+        {
+            CCalibration.CFactors* factors = &m_pCalibration->m_factors;
+            var ret = new WFactors(factors);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Writes the overall factor, and the laser-specific one where the head has it.
+        /// </summary>
+        public unsafe void SetFactors(WFactors factors)
+        {
+            m_pCalibration->SetFactors(factors.overall, factors.laserSpecific.GetValueOrDefault());
+            GC.KeepAlive(this);
+        }
     };
 
 	public class WException : Exception
@@ -413,7 +430,18 @@ namespace Wrapper
 			m_pTrigger = pTrigger;
         }
 
-		
+		public unsafe InstrTriggerConfiguration Get()
+		{
+			var ret = new InstrTriggerConfiguration { enumInstrumentTriggerConfiguration = (EnumInstrumentTriggerConfiguration)m_pTrigger->m_mode, extTriggerWindowTime = m_pTrigger->m_windowTime };
+			GC.KeepAlive(this);
+			return ret;
+		}
+
+		public unsafe void Set(InstrTriggerConfiguration configuration)
+		{
+			m_pTrigger->Set((int)configuration.enumInstrumentTriggerConfiguration, configuration.extTriggerWindowTime);
+			GC.KeepAlive(this);
+		}
 	};
 }
 

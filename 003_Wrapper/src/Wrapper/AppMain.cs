@@ -218,7 +218,23 @@ namespace Wrapper
         }
 
         /// <summary>
-        /// Forgets the group and disposes it; a live group's channels are closed in the core.
+        /// Reads the log file into a channel group. The group comes back even when the file
+        /// cannot be shown, then without channels, with the error and the line it was met at; the
+        /// caller closes it with CloseChannelGroup.
+        /// </summary>
+        public unsafe WLogChannelGroup OpenLogChannelGroup(string fileName, out LogError error, out int errorLine)
+        {
+            int nativeError, line;
+            CLogChannelGroup* group = m_measuringMain.op_MemberSelection()->OpenLogChannelGroup(fileName, &nativeError, &line);
+            error = (LogError)nativeError;
+            errorLine = line;
+            GC.KeepAlive(this);
+            return new WLogChannelGroup(group);
+        }
+
+        /// <summary>
+        /// Forgets the group and disposes it; a live group's channels are closed in the core, a
+        /// log group is released there.
         /// </summary>
         public unsafe void CloseChannelGroup(WChannelGroup group)
         {
@@ -236,6 +252,9 @@ namespace Wrapper
             var liveGroup = group as WLiveChannelGroup;
             if (liveGroup != null)
                 m_measuringMain.op_MemberSelection()->CloseChannelGroup(liveGroup.GetNative());
+            var logGroup = group as WLogChannelGroup;
+            if (logGroup != null)
+                m_measuringMain.op_MemberSelection()->CloseLogChannelGroup(logGroup.GetNative());
             GC.KeepAlive(this);
         }
 

@@ -18,7 +18,8 @@ namespace Wrapper
 		}
 
 		/// <summary>
-		/// Copies the native instrument's identity and status.
+		/// Copies the native instrument's identity and status; the files it logged are reached
+		/// through UploadingFiles.
 		/// </summary>
 		public unsafe InstrumentInfo(CInstrument* instrument)
 			: this()
@@ -30,6 +31,7 @@ namespace Wrapper
 			Heads = new HeadInfo[instrument->m_headCount];
 			for (int i = 0; i < Heads.Length; i++)
 				Heads[i] = new HeadInfo(&instrument->m_heads[i]);
+			UploadingFiles = new CWUploadingFiles(instrument);
 		}
 
 		public bool IsSingleHeadInstrument;

@@ -14,6 +14,10 @@ namespace Wrapper
 		public SharedGraphSetup(bool isLogViewer)
 		{
 			m_isLogViewer = isLogViewer;
+			// A live graph needs a period of at least a second from the start; it starts at a
+			// minute.
+			if (!isLogViewer)
+				m_timePeriod = new TimeSpan(0, 1, 0);
 		}
 		
 		public bool IsLogViewer

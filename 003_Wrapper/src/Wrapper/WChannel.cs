@@ -261,7 +261,7 @@ namespace Wrapper
 		{ 
 			get 
 			{	
-				return new WCalculationSettings(nativeChannel);
+				return new WCalculationSettings(nativeChannel) { m_changed = onCalculationChanged };
 			} 
 		}
 

@@ -26,6 +26,11 @@ namespace Wrapper
             }
         }
 
+        internal unsafe CLogChannelGroup* GetNative()
+        {
+            return m_native;
+        }
+
         public override IEnumerable<WChannel> Channels { get { return m_channels; } }
 
         public override void RemoveChannel(WChannel channel)
