@@ -35,6 +35,21 @@ namespace Settings
         }
 
         /// <summary>
+        /// The windows written to the file; null when it cannot be read as a configuration.
+        /// </summary>
+        public static List<Window> Get(string fileName)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<List<Window>>(File.ReadAllText(fileName));
+            }
+            catch (System.Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Writes the windows to the file, which then serves as the fixed configuration.
         /// </summary>
         public static void SetFixed(IEnumerable<Window> windows, string fileName)

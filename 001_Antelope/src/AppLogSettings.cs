@@ -29,5 +29,10 @@ namespace Settings
         {
             AppSettings.Save(_perWindowName, settings);
         }
+
+        public static void Set(LogPerApplicationSettings settings)
+        {
+            AppSettings.Save(_perApplicationName, settings);
+        }
     }
 }

@@ -12,12 +12,12 @@ namespace Settings
         private const string _storeName = "GeneralSettings";
 
         /// <summary>
-        /// What a start with StartupRestartDevices reopens: the devices of the last session, or
-        /// those of the fixed configuration file.
+        /// What a start with StartupRestartDevices opens without asking: every device found, or
+        /// the heads of the fixed configuration file.
         /// </summary>
         public enum OpenDeviceType
         {
-            LastConfiguration,
+            AllDevices,
             FixedConfiguration
         }
 
@@ -35,7 +35,7 @@ namespace Settings
 
         private GeneralSettings()
         {
-            OnStartup = OpenDeviceType.LastConfiguration;
+            OnStartup = OpenDeviceType.AllDevices;
             FixedConfigFilename = string.Empty;
             UseUsbDevices = true;
             WirelessDevices = new List<WWirelessDeviceInfo>();

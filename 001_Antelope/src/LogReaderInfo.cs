@@ -13,6 +13,13 @@ namespace Antelope
             EnumVal = enumVal;
         }
 
+        public LogReaderInfo(LogError enumVal, int intVal, string stringVal)
+            : this(enumVal)
+        {
+            IntVal = intVal;
+            StringVal = stringVal;
+        }
+
         public LogError EnumVal { get; private set; }
         public int IntVal { get; private set; }
         public string StringVal { get; private set; }

@@ -8,7 +8,7 @@ namespace Antelope
     /// </summary>
     public class MathChannelViewModel : ChannelViewModelBase
     {
-        public MathChannelViewModel(WLiveChannelGroup liveChannelGroup, WMathChannel channel, ChannelWindowViewModel windowViewModel)
+        public MathChannelViewModel(WLiveChannelGroup liveChannelGroup, WMathChannel channel, LiveChannelWindowViewModel windowViewModel)
             : base(channel, windowViewModel)
         {
         }
