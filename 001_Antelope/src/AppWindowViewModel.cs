@@ -32,13 +32,13 @@ namespace Antelope
             _appWindow = appWindow;
             _appWindowCommands = new AppWindowCommands
             {
-                // With no file name the user picks the log file.
-                openLogViewerCommand = new RelayCommand(param => OpenLogViewer(param as string), param => param == null || File.Exists(param as string)),
+                // With no file name the user picks the log file; a closing window opens none.
+                openLogViewerCommand = new RelayCommand(param => OpenLogViewer(param as string), param => RunningAppVMs.Contains(this) && (param == null || File.Exists(param as string))),
                 selectDeviceCommand = new RelayCommand(param => SelectDevice(new SelectWindowData(), null)),
                 captureScreenCommand = new RelayCommand(param => CaptureScreen())
             };
             OpenConfigurationCommand = new RelayCommand(param => OpenConfiguration(param as string));
-            SaveConfigurationCommand = new RelayCommand(param => SaveConfiguration(), param => GetAllWindowsConfiguration().Any());
+            SaveConfigurationCommand = new RelayCommand(param => SaveConfiguration(), param => RunningAppVMs.Any(vm => vm._currentPage is LiveChannelWindowViewModel));
             PreferencesCommand = new RelayCommand(param => ShowPreferences());
             AboutCommand = new RelayCommand(param => ShowAbout());
             ExitCommand = new RelayCommand(param => Application.Current.Shutdown());
@@ -175,15 +175,16 @@ namespace Antelope
 
         /// <summary>
         /// Shows the select window; the heads chosen open in this window if it shows nothing, or
-        /// join its heads where the user keeps them here, else in a new window. With
-        /// configurations, each group of heads found opens with its window's configuration, the
-        /// groups after the first in new windows.
+        /// join the heads it measures unless the user asks for a new window, else in a new window.
+        /// With configurations, each group of heads found opens with its window's configuration,
+        /// the groups after the first, and all of them if this window shows something, in new
+        /// windows.
         /// </summary>
         void SelectDevice(SelectWindowData data, IList<AppConfigurationSettings.Window> configurations)
         {
             LiveChannelWindowViewModel liveChannelWindow = _currentPage as LiveChannelWindowViewModel;
-            data.canChangeOpenHeadsInNewWindow = liveChannelWindow != null && liveChannelWindow.CanAddHeads;
-            data.openHeadsInNewWindow = !(_currentPage is EmptyViewViewModel);
+            data.canChangeOpenHeadsInNewWindow = configurations == null && liveChannelWindow != null && liveChannelWindow.CanAddHeads;
+            data.openHeadsInNewWindow = !(_currentPage is EmptyViewViewModel) && !data.canChangeOpenHeadsInNewWindow;
 
             SelectWindow dialog = new SelectWindow { Owner = _appWindow };
             dialog.DataContext = new SelectWindowViewModel(_appWindow, data);
