@@ -335,7 +335,6 @@ namespace Antelope
                     CalibThPowWindowViewModel vm = new CalibThPowWindowViewModel(data, out error);
                     if (new CalibThPowWindow { Owner = _appWindow, DataContext = vm }.ShowDialog() == true)
                     {
-                        vm.Save();
                         factors.overall = data._factorOverall;
                         factors.laserSpecific = data._factorLaser;
                         calibration.SetFactors(factors);
@@ -348,7 +347,6 @@ namespace Antelope
                     CalibPyDiscrWindowViewModel vm = new CalibPyDiscrWindowViewModel(data, out error);
                     if (new CalibPyDiscrWindow { Owner = _appWindow, DataContext = vm }.ShowDialog() == true)
                     {
-                        vm.Save();
                         factors.overall = data._factorOverall;
                         factors.laserSpecific = data._factorLaser;
                         calibration.SetFactors(factors);
@@ -361,7 +359,6 @@ namespace Antelope
                     CalibSimpleWindowViewModel vm = new CalibSimpleWindowViewModel(data);
                     if (new CalibSimpleWindow { Owner = _appWindow, DataContext = vm }.ShowDialog() == true)
                     {
-                        vm.Save();
                         factors.overall = data._factor;
                         calibration.SetFactors(factors);
                     }
@@ -409,7 +406,6 @@ namespace Antelope
                     TriggerConfigurationWindowViewModelForPulsar vm = new TriggerConfigurationWindowViewModelForPulsar(data);
                     if (new TriggerConfigurationWindowForPulsar { Owner = _appWindow, DataContext = vm }.ShowDialog() == true)
                     {
-                        vm.Save();
                         configuration.enumInstrumentTriggerConfiguration = data._instrTriggerConfiguration;
                         configuration.extTriggerWindowTime = data._extTriggerWindowTime;
                         trigger.Set(configuration);
@@ -421,10 +417,7 @@ namespace Antelope
                     // channels to switch.
                     TriggerConfigurationWindowViewModel vm = new TriggerConfigurationWindowViewModel(channel.InstrumentInformation.Heads, channel.ChannelInfo,
                         operations.TriggerMode, new List<CWAdvanceFunctionMultiOptionsSetting>(), operations.TriggerWindowTime);
-                    if (new TriggerConfigurationWindow { Owner = _appWindow, DataContext = vm }.ShowDialog() == true)
-                    {
-                        vm.Save();
-                    }
+                    new TriggerConfigurationWindow { Owner = _appWindow, DataContext = vm }.ShowDialog();
                 }
                 updateAdvancedFunctions();
             }

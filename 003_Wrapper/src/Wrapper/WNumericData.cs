@@ -10,8 +10,8 @@ namespace Wrapper
     {
         public static readonly WNumericData Empty = new WNumericData { flag = NumericFlags.Regular, numericStr = string.Empty };
 
-        public NumericFlags flag;
-        public string numericStr;
+        public NumericFlags flag { get; set; }
+        public string numericStr { get; set; }
     }
 
     /// <summary>
