@@ -12,7 +12,11 @@ public partial struct CChannel
     public CChannelId m_id;
     public uint m_color;
     public bool m_canLog;
+    // Called by the core when TreatData has taken in a reading for the channel, and when its
+    // data is cleared; kept as given.
+    public IntPtr m_newData, m_dataCleared;
     public CChannelId GetId() { return m_id; }
+    public void SetDataCallbacks(IntPtr newData, IntPtr dataCleared) { m_newData = newData; m_dataCleared = dataCleared; }
 }
 
 public unsafe partial struct CHead

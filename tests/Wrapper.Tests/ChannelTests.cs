@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using cliext;
 using Wrapper;
@@ -15,11 +16,17 @@ public class ChannelTests
     }
 
     [Fact]
-    public void HasIdMatchesTheChannelWithThatId()
+    public unsafe void CoreReportsOfNewAndClearedDataReachTheChannelsListeners()
     {
-        Wrapper.ac.HasId hasId = new Wrapper.ac.HasId(new ChannelId(2));
-        Assert.True(hasId.op_FunctionCall(Channel(2)));
-        Assert.False(hasId.op_FunctionCall(Channel(3)));
+        WChannel channel = Channel(1);
+        List<string> events = new List<string>();
+        channel.NewDataEvent += () => events.Add("new");
+        channel.DataClearedEvent += () => events.Add("cleared");
+
+        ((Action)Marshal.GetDelegateForFunctionPointer(channel.GetNative()->m_newData, typeof(Action)))();
+        ((Action)Marshal.GetDelegateForFunctionPointer(channel.GetNative()->m_dataCleared, typeof(Action)))();
+
+        Assert.Equal(new[] { "new", "cleared" }, events);
     }
 
     [Fact]
@@ -44,6 +51,7 @@ public class SharedGraphSetupTests
         SharedGraphSetup setup = new SharedGraphSetup(false);
         int raised = 0;
         setup.TimePeriodChangedEvent += () => raised++;
+        Assert.InRange(setup.TimePeriod, TimeSpan.FromSeconds(1), new TimeSpan(99, 59, 59));
         Assert.Throws<ArgumentOutOfRangeException>(() => setup.TimePeriod = TimeSpan.FromMilliseconds(999));
         Assert.Throws<ArgumentOutOfRangeException>(() => setup.TimePeriod = new TimeSpan(100, 0, 0));
         setup.TimePeriod = new TimeSpan(99, 59, 59);

@@ -17,7 +17,13 @@ namespace Wrapper
 			nativeChannel = channel;
 			m_graphSetup = graphSetup;
 			m_timeStamper = new CliUtil.NativeTimeStamper();
+			// The core tells the channel of new readings and of cleared data through these.
+			m_onNewData = onNewData;
+			m_onDataCleared = onDataCleared;
+			channel->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onNewData), Marshal.GetFunctionPointerForDelegate(m_onDataCleared));
 		}
+
+		private readonly Action m_onNewData, m_onDataCleared;
 
 		public unsafe ChannelId Id {
 			get {
@@ -46,7 +52,7 @@ namespace Wrapper
 		}
 
 		/// <summary>
-		/// The name, and the head's name where the channel has one, e.g. "A:PD300".
+		/// The name, and the head's name where the channel has one, e.g. "A:Probe".
 		/// </summary>
 		public string BriefTitle {
 			get { return HeadName == null ? Name : Name + ":" + HeadName; }
