@@ -503,7 +503,7 @@ namespace Antelope
 
 
         /// <summary>
-        /// The channels' titles, e.g. "A:PD300, B:3A".
+        /// The channels' titles, e.g. "A:Probe, B:Disk".
         /// </summary>
         public override string WindowTitle
         {

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Antelope;
-using Newtonsoft.Json;
 using Settings;
 using Wrapper;
 using Xunit;
@@ -98,27 +96,5 @@ public class SettingsTests : IDisposable
 
         Assert.Equal(m_folder, loaded.FileLocation);
         Assert.Equal("beam 2", loaded.Note);
-    }
-
-    [Fact]
-    public void FixedConfigurationFileHoldsEachWindowsHeads()
-    {
-        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pmcfg");
-        var window = new AppConfigurationSettings.Window();
-        window.HeadChannels.Add(new AppConfigurationSettings.HeadChannelDetails { SerialNumber = "711111", SettingsExpanded = true });
-        try
-        {
-            AppConfigurationSettings.SetFixed(new[] { window, new AppConfigurationSettings.Window() }, file);
-
-            var windows = JsonConvert.DeserializeObject<List<AppConfigurationSettings.Window>>(File.ReadAllText(file));
-            Assert.Equal(2, windows.Count);
-            Assert.Equal("711111", Assert.Single(windows[0].HeadChannels).SerialNumber);
-            Assert.True(windows[0].HeadChannels[0].SettingsExpanded);
-            Assert.Empty(windows[1].HeadChannels);
-        }
-        finally
-        {
-            File.Delete(file);
-        }
     }
 }

@@ -15,7 +15,7 @@ public class ChannelGroupTests : IDisposable
     public ChannelGroupTests()
     {
         AppSettings.FilePath = Path.Combine(m_folder, "settings.json");
-        m_group = m_main.CreateLiveChannelGroup(Heads("PD300", "3A"));
+        m_group = m_main.CreateLiveChannelGroup(Heads("Probe", "Disk"));
     }
 
     public void Dispose()
@@ -42,9 +42,9 @@ public class ChannelGroupTests : IDisposable
     [Fact]
     public void OpenedHeadsGiveAGroupWithAHeadChannelEach()
     {
-        Assert.Equal(new[] { "A:PD300", "B:3A" }, m_group.Channels.Select(c => c.BriefTitle));
-        Assert.Equal("S-3A", m_group.GetHeadChannel(m_group.Channels.Last().Id).HeadSerialNumber);
-        Assert.Equal(m_group.Id + 1, m_main.CreateLiveChannelGroup(Heads("PE50")).Id);
+        Assert.Equal(new[] { "A:Probe", "B:Disk" }, m_group.Channels.Select(c => c.BriefTitle));
+        Assert.Equal("S-Disk", m_group.GetHeadChannel(m_group.Channels.Last().Id).HeadSerialNumber);
+        Assert.Equal(m_group.Id + 1, m_main.CreateLiveChannelGroup(Heads("Pyro")).Id);
     }
 
     [Fact]

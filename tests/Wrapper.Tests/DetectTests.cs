@@ -33,8 +33,8 @@ public class DetectTests : IDisposable
         NumericTests.Text(system->m_instruments->serialNumber, "123");
         system->m_instruments->m_headCount = 2;
         system->m_instruments->m_heads = (CHead*)Module1.@new((uint)(2 * sizeof(CHead)));
-        NumericTests.Text(system->m_instruments->m_heads[0].m_name, "PD300");
-        NumericTests.Text(system->m_instruments->m_heads[1].m_name, "3A");
+        NumericTests.Text(system->m_instruments->m_heads[0].m_name, "Probe");
+        NumericTests.Text(system->m_instruments->m_heads[1].m_name, "Disk");
         m_system = new WCommSystem(system);
     }
 
@@ -47,7 +47,7 @@ public class DetectTests : IDisposable
     public void DetectTellsOfEachInstrumentFoundWithItsHeads()
     {
         m_main.Detect(new Callback(m_reports), m_system);
-        Assert.Equal(new[] { "begin", "123 PD300 3A", "done" }, m_reports);
+        Assert.Equal(new[] { "begin", "123 Probe Disk", "done" }, m_reports);
     }
 
     [Fact]
@@ -56,6 +56,6 @@ public class DetectTests : IDisposable
         m_main.CancelDetect(m_system);
         m_main.Detect(new Callback(m_reports), m_system);
         m_main.Detect(new Callback(m_reports), m_system);
-        Assert.Equal(new[] { "begin", "done", "begin", "123 PD300 3A", "done" }, m_reports);
+        Assert.Equal(new[] { "begin", "done", "begin", "123 Probe Disk", "done" }, m_reports);
     }
 }

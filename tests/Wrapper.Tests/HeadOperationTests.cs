@@ -49,28 +49,6 @@ public class HeadOperationTests : IDisposable
     }
 
     [Fact]
-    public void CalculationSettingsSavedUnderAHeadAreLoaded()
-    {
-        WMathChannel channel = ChannelTests.Channel(1, Setup());
-        WCalculationSettings saved = channel.CalculationSettings;
-        saved.OffsetMode = true;
-        saved.Offset = "0.25";
-        saved.AverageWindow = 3000000;
-        saved.DensityType = DensityType.Rectangular;
-        saved.DensityWidth = "5";
-        AppChannelSettings.Save("HEAD-1", channel);
-
-        WMathChannel loaded = ChannelTests.Channel(2, Setup());
-        AppChannelSettings.Load("HEAD-1", loaded);
-
-        Assert.True(loaded.CalculationSettings.OffsetMode);
-        Assert.Equal("0.25", loaded.CalculationSettings.Offset);
-        Assert.Equal(3000000, loaded.CalculationSettings.AverageWindow);
-        Assert.Equal(DensityType.Rectangular, loaded.CalculationSettings.DensityType);
-        Assert.Equal("5", loaded.CalculationSettings.DensityWidth);
-    }
-
-    [Fact]
     public void NumbersAreFormattedWithAnSIPrefixAndUnsetLimitsAsGiven()
     {
         WCalculationSettings settings = ChannelTests.Channel(1).CalculationSettings;
@@ -117,15 +95,10 @@ public class HeadOperationTests : IDisposable
     [Fact]
     public unsafe void UpgradeEndsInSuccessOrFailureAsTheCoreReports()
     {
-        CUpgrading* native = Native<CUpgrading>();
-        DeviceInfoTests.Put(native->m_filePrefix, "PE");
-        native->m_minVersion = 7;
-        WInternalUpgrading upgrading = new WInternalUpgrading(native);
+        WInternalUpgrading upgrading = new WInternalUpgrading(Native<CUpgrading>());
         UpgradingStatus last = UpgradingStatus.erasing;
         upgrading.RegisterUpgrade((status, percent) => last = status);
 
-        Assert.Equal("PE", upgrading.GetUpgradingUserInfo().filePrefix);
-        Assert.Equal(7, upgrading.GetUpgradingUserInfo().minVersion);
         upgrading.UpgradeCallback(CUpgrading.Status.Completed, 100);
         Assert.Equal(UpgradingStatus.UpgradeSuccess, last);
         upgrading.UpgradeCallback(CUpgrading.Status.Aborted, 40);

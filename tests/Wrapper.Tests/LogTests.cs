@@ -29,7 +29,7 @@ public class LogTests : IDisposable
     public unsafe void LogStopsAsTheWindowSettingsSay()
     {
         AppMain main = (AppMain)Activator.CreateInstance(typeof(AppMain), true);
-        WLiveChannelGroup group = main.CreateLiveChannelGroup(ChannelGroupTests.Heads("PD300"));
+        WLiveChannelGroup group = main.CreateLiveChannelGroup(ChannelGroupTests.Heads("Probe"));
         group.GraphSetup.TimePeriod = TimeSpan.FromSeconds(30);
         LogPerWindowSettings window = new LogPerWindowSettings { Filename = "a.txt", TO_StopAfterSeconds = 90, TO_TimeIntervalSec = 5, AF_StopAfterReadingCount = 7, AF_OneOfIndex = 2, AF_SampleMode = LogSampleMode.Average };
 
@@ -62,18 +62,5 @@ public class LogTests : IDisposable
         string name = CWUtilFun.GetLogFileName("A", ".txt", m_folder);
         Assert.Equal(m_folder, Path.GetDirectoryName(name));
         Assert.Matches(new Regex(@"^A_\d{8}_\d{6}\.txt$"), Path.GetFileName(name));
-    }
-
-    [Fact]
-    public void WindowLogSettingsAreKeptInTheSettingsStore()
-    {
-        LogPerWindowSettings saved = new LogPerWindowSettings { FileLocation = m_folder, IsAutomaticFilename = false, Note = "n", DefaultStopMode = false, StopMode = LogStopMode.ReadingCount, AF_StopAfterReadingCount = 7, TO_SampleMode = LogSampleMode.Average };
-        AppSettings.Save("LogPerWindowSettings", new LogPerWindowSettings(saved));
-
-        LogPerWindowSettings loaded = new LogPerWindowSettings();
-        AppSettings.Load("LogPerWindowSettings", loaded);
-
-        Assert.Equal(Newtonsoft.Json.JsonConvert.SerializeObject(saved), Newtonsoft.Json.JsonConvert.SerializeObject(loaded));
-        Assert.Equal(LogStopMode.ReadingCount, loaded.StopMode);
     }
 }

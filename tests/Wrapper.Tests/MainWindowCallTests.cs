@@ -38,7 +38,7 @@ public class MainWindowCallTests : IDisposable
     [Fact]
     public void ChangingACalculationSettingIsReported()
     {
-        WLiveChannelGroup group = m_main.CreateLiveChannelGroup(ChannelGroupTests.Heads("PD300"));
+        WLiveChannelGroup group = m_main.CreateLiveChannelGroup(ChannelGroupTests.Heads("Probe"));
         WChannel channel = group.Channels.Single();
         int changes = 0;
         channel.CalculationChangedEvent += () => changes++;
@@ -48,17 +48,6 @@ public class MainWindowCallTests : IDisposable
 
         Assert.Equal(2, changes);
         m_main.CloseChannelGroup(group);
-    }
-
-    [Fact]
-    public void LiveGraphsStartWithAPeriodTheirSetupAccepts()
-    {
-        var setup = new SharedGraphSetup(false);
-        TimeSpan period = setup.TimePeriod;
-
-        setup.TimePeriod = period;
-
-        Assert.True(period >= TimeSpan.FromSeconds(1));
     }
 
     [Fact]

@@ -34,12 +34,20 @@ public class SettingsTests : IDisposable
         saved.CurrentRange = new Range(0, 5);
         saved.PassFailMode = true;
         saved.PassFailRange = new Range(1, 2);
-        AppChannelSettings.Save("HEAD-1", ChannelTests.Channel(1, saved));
+        WMathChannel channel = ChannelTests.Channel(1, saved);
+        channel.CalculationSettings.OffsetMode = true;
+        channel.CalculationSettings.AverageWindow = 3000000;
+        channel.CalculationSettings.DensityType = DensityType.Rectangular;
+        AppChannelSettings.Save("HEAD-1", channel);
         AppChannelSettings.Save("HEAD-2", ChannelTests.Channel(2, Setup()));
 
         GraphChannelSetup loaded = Setup();
-        AppChannelSettings.Load("HEAD-1", ChannelTests.Channel(1, loaded));
+        WMathChannel loadedChannel = ChannelTests.Channel(1, loaded);
+        AppChannelSettings.Load("HEAD-1", loadedChannel);
 
+        Assert.True(loadedChannel.CalculationSettings.OffsetMode);
+        Assert.Equal(3000000, loadedChannel.CalculationSettings.AverageWindow);
+        Assert.Equal(DensityType.Rectangular, loadedChannel.CalculationSettings.DensityType);
         Assert.Same(GraphType.Histogram, loaded.Type);
         Assert.Equal(20, loaded.HistogramBinCount);
         Assert.Equal(new Range(0, 5), loaded.CurrentRange);

@@ -21,7 +21,7 @@ namespace Wrapper
         public WCsBatteryStatus BatteryStatus { get { var ret = (WCsBatteryStatus)Module1.hln(GetNative())->m_batteryStatus; GC.KeepAlive(this); return ret; } }
 
         /// <summary>
-        /// The channel, its head's type and serial number, e.g. "A:PD300 Photodiode s/n:123".
+        /// The channel, its head's type and serial number, e.g. "A:Probe Photodiode s/n:123".
         /// </summary>
         public string ChannelInfo { get { return BriefTitle + " " + TypeName + " s/n:" + HeadSerialNumber; } }
 
