@@ -13,8 +13,6 @@ namespace Abt.Controls.SciChart
 {
     public class SciChartSurface : Control
     {
-        private ChartModifiers.ChartModifierBase m_chartModifier;
-
         public static readonly DependencyProperty XAxesProperty = DependencyProperty.Register("XAxes", typeof(AxisCollection), typeof(SciChartSurface));
         public static readonly DependencyProperty YAxesProperty = DependencyProperty.Register("YAxes", typeof(AxisCollection), typeof(SciChartSurface));
         public static readonly DependencyProperty SeriesSourceProperty = DependencyProperty.Register("SeriesSource", typeof(ObservableCollection<IChartSeriesViewModel>), typeof(SciChartSurface));
@@ -42,17 +40,6 @@ namespace Abt.Controls.SciChart
         {
             get { return (ObservableCollection<IChartSeriesViewModel>)GetValue(SeriesSourceProperty); }
             set { SetValue(SeriesSourceProperty, value); }
-        }
-
-        public ChartModifiers.ChartModifierBase ChartModifier
-        {
-            get { return m_chartModifier; }
-            set
-            {
-                if (m_chartModifier != null) m_chartModifier.ParentSurface = null;
-                m_chartModifier = value;
-                if (value != null) value.ParentSurface = this;
-            }
         }
     }
 
@@ -90,12 +77,6 @@ namespace Abt.Controls.SciChart.Visuals.Annotations
     {
         public static readonly DependencyProperty IsHiddenProperty = DependencyProperty.Register("IsHidden", typeof(bool), typeof(AnnotationBase));
         public static readonly DependencyProperty X1Property = DependencyProperty.Register("X1", typeof(IComparable), typeof(AnnotationBase));
-
-        public bool IsHidden
-        {
-            get { return (bool)GetValue(IsHiddenProperty); }
-            set { SetValue(IsHiddenProperty, value); }
-        }
 
         public IComparable X1
         {
