@@ -33,6 +33,9 @@ public unsafe partial struct CHead
     public long m_nextCalibration;
     public CHeadSetting* m_headSettings;
     public int m_headSettingCount;
+    public fixed char m_fullCaption[64];
+    public bool m_isIntegrated;
+    public CUpgrading* m_upgrading;
 
     public void Start() { m_measuring = true; }
     public void Stop() { m_measuring = false; }
@@ -44,6 +47,10 @@ public unsafe partial struct CInstrument
 {
     public CHead* m_heads;
     public int m_headCount;
+    public fixed char m_caption[64], m_identifyingAddress[64];
+    public bool m_isSingleHead, m_hasIntegratedHead;
+    public long m_nextCalibration;
+    public CUpgrading* m_upgrading;
 }
 
 public unsafe partial struct CCommSystem

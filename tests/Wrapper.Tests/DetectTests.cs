@@ -20,7 +20,7 @@ public class DetectTests : IDisposable
         public void SystemsDone() { m_reports.Add("done"); }
         public void BeginSystem(bool searchIndividually) { m_reports.Add("begin"); }
         public void BeginDevice(string name) { }
-        public void InstrumentFound(InstrumentInfo instrument) { m_reports.Add(instrument.DeviceSerialNumber + " " + instrument.Heads[0].Name + " " + instrument.Heads[1].Name); }
+        public void InstrumentFound(InstrumentInfo instrument) { m_reports.Add(instrument.DeviceSerialNumber + " " + instrument.Heads[0].Name + " " + instrument.Heads[1].Name + (instrument.Upgrading != null ? " upgrade" : "")); }
         public void DeviceNotFound() { }
         public void PairingRetry() { }
     }
@@ -35,6 +35,7 @@ public class DetectTests : IDisposable
         system->m_instruments->m_heads = (CHead*)Module1.@new((uint)(2 * sizeof(CHead)));
         NumericTests.Text(system->m_instruments->m_heads[0].m_name, "Probe");
         NumericTests.Text(system->m_instruments->m_heads[1].m_name, "Disk");
+        system->m_instruments->m_upgrading = (CUpgrading*)Module1.@new((uint)sizeof(CUpgrading));
         m_system = new WCommSystem(system);
     }
 
@@ -44,10 +45,10 @@ public class DetectTests : IDisposable
     }
 
     [Fact]
-    public void DetectTellsOfEachInstrumentFoundWithItsHeads()
+    public void DetectTellsOfEachInstrumentFoundWithItsHeadsAndUpgrade()
     {
         m_main.Detect(new Callback(m_reports), m_system);
-        Assert.Equal(new[] { "begin", "123 Probe Disk", "done" }, m_reports);
+        Assert.Equal(new[] { "begin", "123 Probe Disk upgrade", "done" }, m_reports);
     }
 
     [Fact]
@@ -56,6 +57,6 @@ public class DetectTests : IDisposable
         m_main.CancelDetect(m_system);
         m_main.Detect(new Callback(m_reports), m_system);
         m_main.Detect(new Callback(m_reports), m_system);
-        Assert.Equal(new[] { "begin", "done", "begin", "123 Probe Disk", "done" }, m_reports);
+        Assert.Equal(new[] { "begin", "done", "begin", "123 Probe Disk upgrade", "done" }, m_reports);
     }
 }

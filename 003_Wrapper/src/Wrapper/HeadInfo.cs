@@ -21,6 +21,9 @@ namespace Wrapper
 			CanBeOpened = head->m_canBeOpened;
 			NextCalibration = head->m_nextCalibration == 0 ? (DateTime?)null : new DateTime(head->m_nextCalibration);
 			Head = new HeadPtr(head);
+			FullCaption = new string(head->m_fullCaption);
+			IsIntegratedHead = head->m_isIntegrated;
+			Upgrading = head->m_upgrading == null ? null : new WInternalUpgrading(head->m_upgrading);
 		}
 
 		public string Name = null;

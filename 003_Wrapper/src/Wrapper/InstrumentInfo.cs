@@ -18,8 +18,8 @@ namespace Wrapper
 		}
 
 		/// <summary>
-		/// Copies the native instrument's identity and status; the files it logged are reached
-		/// through UploadingFiles.
+		/// Copies what the native instrument tells of itself and its heads; the files it logged are
+		/// reached through UploadingFiles.
 		/// </summary>
 		public unsafe InstrumentInfo(CInstrument* instrument)
 			: this()
@@ -32,6 +32,12 @@ namespace Wrapper
 			for (int i = 0; i < Heads.Length; i++)
 				Heads[i] = new HeadInfo(&instrument->m_heads[i]);
 			UploadingFiles = new CWUploadingFiles(instrument);
+			Caption = new string(instrument->m_caption);
+			IsSingleHeadInstrument = instrument->m_isSingleHead;
+			HasIntegratedHead = instrument->m_hasIntegratedHead;
+			IdentifyingAddress = new string(instrument->m_identifyingAddress);
+			NextCalibration = instrument->m_nextCalibration == 0 ? (DateTime?)null : new DateTime(instrument->m_nextCalibration);
+			Upgrading = instrument->m_upgrading == null ? null : new WInternalUpgrading(instrument->m_upgrading);
 		}
 
 		public bool IsSingleHeadInstrument;
