@@ -2,9 +2,12 @@ using System;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using Abt.Controls.SciChart;
+using Abt.Controls.SciChart.Visuals.Axes;
+using Abt.Controls.SciChart.Visuals.RenderableSeries;
 using Abt.Controls.SciChart.Model;
 using Abt.Controls.SciChart.Model.DataSeries;
 using System.Runtime.InteropServices;
+using Abt.Controls.SciChart.Visuals.Annotations;
 
 // Log configuration
 [StructLayout(LayoutKind.Sequential, Size = 124)]
