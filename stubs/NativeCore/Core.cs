@@ -46,6 +46,10 @@ public unsafe partial struct CHeadChannel
     public int m_flags;
     public double m_max, m_readingForCalib, m_maxTemperature, m_flowLowLimit, m_flowHighLimit, m_temperature, m_waterFlow, m_pulseWidth, m_pfpEnergy;
     public ChannelOperations m_operations;
+    // Called by the core on a head event (idle or not), a range change and a settings change;
+    // kept as given.
+    public IntPtr m_headEvent, m_rangeChanged, m_headSettingsChanged;
+    public void SetHeadCallbacks(IntPtr headEvent, IntPtr rangeChanged, IntPtr headSettingsChanged) { m_headEvent = headEvent; m_rangeChanged = rangeChanged; m_headSettingsChanged = headSettingsChanged; }
     public void HandleEvents() { }
     public void HandleIdleEvents() { }
 }

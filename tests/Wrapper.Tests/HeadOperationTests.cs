@@ -71,6 +71,24 @@ public class HeadOperationTests : IDisposable
     }
 
     [Fact]
+    public unsafe void CoreReportsOfARangeAndASettingsChangeReachTheHeadChannelsListeners()
+    {
+        CHeadChannel* native = Native<CHeadChannel>();
+        native->m_max = 2;
+        WHeadChannel channel = new WHeadChannel(native, Setup(), new HeadInfo());
+        int settingsChanges = 0;
+        channel.HeadSettingsChangedEvent += () => settingsChanges++;
+        Range range = default(Range);
+        channel.RangeChangedEvent += () => range = channel.GraphSetup.CurrentRange;
+
+        ((Action)Marshal.GetDelegateForFunctionPointer(native->m_rangeChanged, typeof(Action)))();
+        ((Action)Marshal.GetDelegateForFunctionPointer(native->m_headSettingsChanged, typeof(Action)))();
+
+        Assert.Equal(new Range(0, 2), range);
+        Assert.Equal(1, settingsChanges);
+    }
+
+    [Fact]
     public unsafe void UploadListsTheLoggedFilesAndWritesOnlyIntoAFolderThatExists()
     {
         CInstrument* instrument = Native<CInstrument>();

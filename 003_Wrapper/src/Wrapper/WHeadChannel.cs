@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
 namespace Wrapper
 {
@@ -13,7 +14,18 @@ namespace Wrapper
         {
             m_info = info;
             m_dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            // The core tells the head channel of its events, range changes and settings changes
+            // through these.
+            m_onHeadEvent = onHeadEvent;
+            m_onRangeChanged = onRangeChanged;
+            m_onHeadSettingsChanged = onHeadSettingsChanged;
+            channel->SetHeadCallbacks(Marshal.GetFunctionPointerForDelegate(m_onHeadEvent), Marshal.GetFunctionPointerForDelegate(m_onRangeChanged),
+                Marshal.GetFunctionPointerForDelegate(m_onHeadSettingsChanged));
         }
+
+        private delegate void HeadEventDelegate([MarshalAs(UnmanagedType.U1)] bool isIdleEvent);
+        private readonly HeadEventDelegate m_onHeadEvent;
+        private readonly Action m_onRangeChanged, m_onHeadSettingsChanged;
 
         private void handleEvents() { m_channel->HandleEvents(); GC.KeepAlive(this); }
         private void handleIdleEvents() { m_channel->HandleIdleEvents(); GC.KeepAlive(this); }
