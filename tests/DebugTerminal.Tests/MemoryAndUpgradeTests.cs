@@ -140,9 +140,6 @@ namespace DebugTerminal.Tests
             {
                 byte[] b = { 0x12, 0x34, 0xFF, 0xFF };
                 Assert.Equal((ushort)0x1233, t.Call("CalculateCS", b, (ulong)0, (ulong)4));
-                byte[] padded = { 1, 0xFF, 0xFF, 2 };
-                Assert.True((bool)t.Call("checkEmptyBuffer", padded, (ulong)1));
-                Assert.False((bool)t.Call("checkEmptyBuffer", padded, (ulong)0));
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -87,22 +88,40 @@ namespace DebugTerminal.Tests
         }
 
         [Fact]
-        public void SettingsDialogSavesWhatTheTerminalReadsBack()
+        public void SettingsAndHelpOpenFromTheToolbarAndTheSettingsAreReadBack()
         {
             using (var t = new Terminal())
-            using (var settings = new frmSettings())
             {
-                settings.Show();
+                bool dollar = false;
+                string end = "LF", help = null;
+                var user = new Timer { Interval = 100 };
+                user.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                        if (f is frmSettings)
+                        {
+                            f.Controls.OfType<CheckBox>().First(c => c.Text.Contains("$")).Checked = dollar;
+                            f.Controls.OfType<ComboBox>().First().SelectedItem = end;
+                            ((Button)f.AcceptButton).PerformClick();
+                        }
+                        else if (f is frmHelp)
+                        {
+                            help = f.Controls[0].Text;
+                            f.Close();
+                        }
+                };
+                user.Start();
                 Assert.Equal("$", t.Get<string>("sAppendStart"));
-                ((CheckBox)settings.Controls[0]).Checked = false;
-                ((ComboBox)settings.Controls[4]).SelectedItem = "LF";
-                ((Button)settings.Controls[5]).PerformClick();
-                t.Call("RefreshDevices");
+                t.Call("toolStripbtnSettings_Click", null, null);
                 Assert.Equal("", t.Get<string>("sAppendStart"));
                 Assert.Equal("\n", t.Get<string>("sAppendEnd"));
-                ((CheckBox)settings.Controls[0]).Checked = true;
-                ((ComboBox)settings.Controls[4]).SelectedItem = "CRLF";
-                ((Button)settings.Controls[5]).PerformClick();
+                dollar = true;
+                end = "CRLF";
+                t.Call("toolStripbtnSettings_Click", null, null);
+                Assert.Equal("$", t.Get<string>("sAppendStart"));
+                t.Call("toolStripButtonHelp_Click", null, null);
+                user.Dispose();
+                Assert.Contains("@MSDELAY", help);
             }
         }
     }

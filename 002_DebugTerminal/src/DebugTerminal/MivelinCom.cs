@@ -6,10 +6,6 @@ namespace DebugTerminal
     using System.IO;
     using System.Diagnostics;
 
-    /// <summary>
-    /// Wraps the COM object mycom to talk to USB meters, keeps the per-handle list of device names,
-    /// serial numbers and versions, and manages the text log and its rotated copies.
-    /// </summary>
     public struct DEVICE
     {
         public int handle;
@@ -18,6 +14,10 @@ namespace DebugTerminal
         public string version;
     }
 
+    /// <summary>
+    /// Wraps the COM object mycom to talk to USB meters, keeps the per-handle list of device names,
+    /// serial numbers and versions, and manages the text log and its rotated copies.
+    /// </summary>
     public class MivelinCom
     {
         /// <summary>

@@ -2199,9 +2199,9 @@ namespace DebugTerminal
         }
 
         /// <summary>
-        /// Both cbRepeat and cbRepeatTextCmd are wired here; either one starts or stops the
-        /// timerMeas loop as cbRepeat is ticked or not. The streaming command is saved only when
-        /// it has at least 2 characters.
+        /// Both cbRepeat and cbRepeatTextCmd are wired here, so ticking either starts the timerMeas
+        /// loop and ticks cbRepeat. The streaming command is saved only when it has at least 2
+        /// characters.
         /// </summary>
         private void cbRepeat_CheckedChanged(object sender, EventArgs e)
         {
