@@ -10,8 +10,8 @@ namespace MivelinLMMeasurementLib
 {
     public class Meter
     {
-        public string Type = "NOVA", SerialNumber = "SPO6705F", Name = "NovaII", Version = "1.23";
-        public string HeadType = "TH", HeadSerial = "123456", HeadName = "3A";
+        public string Type = "LMT", SerialNumber = "LM100001", Name = "LaserMeter", Version = "1.23";
+        public string HeadType = "TH", HeadSerial = "123456", HeadName = "T30";
         public List<int> Modes = new List<int> { 2, 3 };
         public int Mode = 2;
         public List<string> Ranges = new List<string> { "AUTO", "3W", "300mW", "30mW" };

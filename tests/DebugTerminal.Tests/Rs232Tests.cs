@@ -60,7 +60,7 @@ namespace DebugTerminal.Tests
                 Assert.Contains(line.Port + "Opened.", t.Text);
                 Assert.Equal(9600, t.Form.ComPort.BaudRate);
                 t.Send("II");
-                Assert.True(Dialogs.Until(() => t.Text.Contains("$II\n*JNRS SPO6705F NovaII"), 5000), t.Text);
+                Assert.True(Dialogs.Until(() => t.Text.Contains("$II\n*JNRS LM100001 LaserMeter"), 5000), t.Text);
             }
         }
 

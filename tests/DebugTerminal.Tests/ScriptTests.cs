@@ -22,7 +22,7 @@ namespace DebugTerminal.Tests
             using (var t = new Terminal())
             {
                 t.Send("II; HI,*TH ;VE,XYZ");
-                Assert.Matches(@"^II\n\*NOVA[^\n]*\nHI\n\*TH 123456 3A\nPASSED\nVE\n\*VE1.23\n >>>>>> FAILED \(""XYZ"" Expected. <<<<<<\n$", t.Text);
+                Assert.Matches(@"^II\n\*LMT[^\n]*\nHI\n\*TH 123456 T30\nPASSED\nVE\n\*VE1.23\n >>>>>> FAILED \(""XYZ"" Expected. <<<<<<\n$", t.Text);
                 Assert.Equal(Color.Green.ToArgb(), ColourOf(t, "PASSED").ToArgb());
                 Assert.Equal(Color.Red.ToArgb(), ColourOf(t, "FAILED").ToArgb());
             }
@@ -45,7 +45,7 @@ namespace DebugTerminal.Tests
         public void DroppedCmsFilesRunAfterTheirHeaderAndOneWithoutItIsRefused()
         {
             string good = Path.GetTempFileName(), bad = Path.GetTempFileName();
-            File.WriteAllText(good, "[cms-commands] check\r\nII,NOVA\r\nVE,1.23\r\n");
+            File.WriteAllText(good, "[cms-commands] check\r\nII,LMT\r\nVE,1.23\r\n");
             File.WriteAllText(bad, "HI,*\r\nVE\r\n");
             using (var t = new Terminal())
             {

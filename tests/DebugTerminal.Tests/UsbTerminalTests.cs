@@ -13,12 +13,12 @@ namespace DebugTerminal.Tests
         {
             using (var t = new Terminal())
             {
-                Assert.Equal("SPO6705F NovaII", t.Get<ComboBox>("cbDevices").Text);
+                Assert.Equal("LM100001 LaserMeter", t.Get<ComboBox>("cbDevices").Text);
                 t.Send("II");
                 t.Get<TextBox>("textCommand").Text = "";
                 t.Get<Button>("btnSend").PerformClick();
                 t.Send("XX 1");
-                Assert.Equal(2, Regex.Matches(t.Text, @"\$II\n\*NOVA SPO6705F NovaII\n").Count);
+                Assert.Equal(2, Regex.Matches(t.Text, @"\$II\n\*LMT LM100001 LaserMeter\n").Count);
                 Assert.Contains("$XX 1\n?", t.Text);
             }
         }
