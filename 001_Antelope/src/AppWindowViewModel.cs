@@ -266,7 +266,7 @@ namespace Antelope
         {
             if (fileName == null)
             {
-                fileName = browseFile("Open Log File", "Log files|*.txt|All files|*.*", AppConsts.LogFileSuffix);
+                fileName = browseFile(new Microsoft.Win32.OpenFileDialog(), "Open Log File", "Log files|*.txt|All files|*.*", AppConsts.LogFileSuffix);
                 if (fileName == null)
                 {
                     return;
@@ -327,7 +327,7 @@ namespace Antelope
         {
             if (fileName == null)
             {
-                fileName = browseFile("Open Configuration", "Configurations|*.pmcfg", ".pmcfg");
+                fileName = browseFile(new Microsoft.Win32.OpenFileDialog(), "Open Configuration", "Configurations|*.pmcfg", ".pmcfg");
             }
             OpenConfigurationFile(fileName);
         }
@@ -335,15 +335,11 @@ namespace Antelope
 
         void SaveConfiguration()
         {
-            Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
-            dlg.InitialDirectory = CWUtilFun.GetLogFilesFolderPath();
-            dlg.DefaultExt = ".pmcfg";
-            dlg.Filter = "Configurations|*.pmcfg";
-            dlg.Title = "Save Current Configuration";
-            if (dlg.ShowDialog(_appWindow) == true)
+            string fileName = browseFile(new Microsoft.Win32.SaveFileDialog(), "Save Current Configuration", "Configurations|*.pmcfg", ".pmcfg");
+            if (fileName != null)
             {
-                AppConfigurationSettings.SetFixed(GetAllWindowsConfiguration(), dlg.FileName);
-                AddConfigurationFileToRecentList(dlg.FileName);
+                AppConfigurationSettings.SetFixed(GetAllWindowsConfiguration(), fileName);
+                AddConfigurationFileToRecentList(fileName);
             }
         }
 
@@ -360,9 +356,8 @@ namespace Antelope
         /// <summary>
         /// Null when the user cancels.
         /// </summary>
-        string browseFile(string title, string filter, string defaultExt)
+        string browseFile(Microsoft.Win32.FileDialog dlg, string title, string filter, string defaultExt)
         {
-            Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
             dlg.InitialDirectory = CWUtilFun.GetLogFilesFolderPath();
             dlg.DefaultExt = defaultExt;
             dlg.Filter = filter;
@@ -426,14 +421,10 @@ namespace Antelope
             {
                 if (settings.option == CaptureOption.SaveToImage)
                 {
-                    Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
-                    dlg.InitialDirectory = CWUtilFun.GetLogFilesFolderPath();
-                    dlg.DefaultExt = ".png";
-                    dlg.Filter = "PNG images|*.png";
-                    dlg.Title = "Save Screen Capture";
-                    if (dlg.ShowDialog(_appWindow) == true)
+                    string fileName = browseFile(new Microsoft.Win32.SaveFileDialog(), "Save Screen Capture", "PNG images|*.png", ".png");
+                    if (fileName != null)
                     {
-                        File.Copy(captureFile, dlg.FileName, true);
+                        File.Copy(captureFile, fileName, true);
                     }
                 }
                 else
