@@ -218,7 +218,9 @@ public partial struct CXyLineDataCollector
 {
     public long m_timePeriod, m_zeroTime, m_maxTime;
     public bool m_isLogViewer, m_isFreezeViewer;
+    public IntPtr m_addData;
 
+    public void SetDataCallback(IntPtr addData) { m_addData = addData; }
     public void SetTimePeriod(long ticks) { m_timePeriod = ticks; }
     public void SetZeroTime(long ticks) { m_zeroTime = ticks; }
     public void SetMaxTime(long ticks) { m_maxTime = ticks; }
@@ -228,7 +230,9 @@ public partial struct PulseDataCollector
 {
     public int m_pulseCount, m_pageIndex;
     public bool m_isLogViewer, m_isFreezeViewer;
+    public IntPtr m_setData, m_setTotalPulses;
 
+    public void SetDataCallbacks(IntPtr setData, IntPtr setTotalPulses) { m_setData = setData; m_setTotalPulses = setTotalPulses; }
     public unsafe void AddChannel(CChannel* channel) { }
     public unsafe void RemoveChannel(CChannel* channel) { }
     public unsafe void Clear(CChannel* channel) { }
@@ -245,7 +249,9 @@ public struct StabilityDataCollector
     public bool m_isLogViewer, m_autoscale;
     public int m_sampleCount;
     public double m_centerX, m_centerY, m_cellSize;
+    public IntPtr m_setData, m_setGraphLimits;
 
+    public void SetDataCallbacks(IntPtr setData, IntPtr setGraphLimits) { m_setData = setData; m_setGraphLimits = setGraphLimits; }
     public unsafe void AddChannel(CChannel* channel) { }
     public unsafe void RemoveChannel(CChannel* channel) { }
     public void SetSampleCount(int sampleCount) { m_sampleCount = sampleCount; }

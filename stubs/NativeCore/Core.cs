@@ -2,7 +2,8 @@
 using System;
 
 public struct CChannelId { public int value; }
-public struct StabilityNumeric { }
+// The stability figures handed over with the cells: elapsed time in ticks, then as WStabilityNumeric.
+public struct StabilityNumeric { public long elapsedTime; public int samplesSize, errorCount; public double lastPositionX, lastPositionY, dXCenter, dYCenter, dAzimuth, dXStability, dYStability, dPosStability; }
 
 public enum EnergyReadyFlag { ENERGY_READY_FLAG_READY, ENERGY_READY_FLAG_UNREADY }
 public enum GraphChannelSetupType { GRAPH_SETUP_DEFAULT }
@@ -46,10 +47,10 @@ public unsafe partial struct CHeadChannel
     public int m_flags;
     public double m_max, m_readingForCalib, m_maxTemperature, m_flowLowLimit, m_flowHighLimit, m_temperature, m_waterFlow, m_pulseWidth, m_pfpEnergy;
     public ChannelOperations m_operations;
-    // Called by the core on a head event (idle or not), a range change and a settings change;
-    // kept as given.
-    public IntPtr m_headEvent, m_rangeChanged, m_headSettingsChanged;
-    public void SetHeadCallbacks(IntPtr headEvent, IntPtr rangeChanged, IntPtr headSettingsChanged) { m_headEvent = headEvent; m_rangeChanged = rangeChanged; m_headSettingsChanged = headSettingsChanged; }
+    // Called by the core on a head event (idle or not), a range change, a settings change and a
+    // mode change; kept as given.
+    public IntPtr m_headEvent, m_rangeChanged, m_headSettingsChanged, m_modeChanged;
+    public void SetHeadCallbacks(IntPtr headEvent, IntPtr rangeChanged, IntPtr headSettingsChanged, IntPtr modeChanged) { m_headEvent = headEvent; m_rangeChanged = rangeChanged; m_headSettingsChanged = headSettingsChanged; m_modeChanged = modeChanged; }
     public void HandleEvents() { }
     public void HandleIdleEvents() { }
 }
@@ -131,12 +132,14 @@ public struct CEthernetCommSystem
     public struct DeviceDetector { public enum Status { Searching, CantSearch, NotSearching } }
     public struct NetworkDetector { public struct NetworkInfo { } }
 }
-public struct GaugeDataCollector { }
-public struct HistogramDataCollector { }
-public struct PositionDataCollector { }
+// Graph data collectors: the core hands what a collector gathered to the callbacks it was
+// given; kept as given.
+public struct GaugeDataCollector { public IntPtr m_setData; public void SetDataCallback(IntPtr setData) { m_setData = setData; } }
+public struct HistogramDataCollector { public IntPtr m_setData; public void SetDataCallback(IntPtr setData) { m_setData = setData; } }
+public struct PositionDataCollector { public IntPtr m_setData; public void SetDataCallback(IntPtr setData) { m_setData = setData; } }
 public partial struct PulseDataCollector { }
 public partial struct CXyLineDataCollector { }
-public struct CExposureDataCollector { }
+public struct CExposureDataCollector { public IntPtr m_setData, m_stopped; public void SetDataCallbacks(IntPtr setData, IntPtr stopped) { m_setData = setData; m_stopped = stopped; } }
 public struct CFormulaMathOperation { }
 public struct CAddMathOperation { }
 public struct CSubtractMathOperation { }

@@ -1,4 +1,4 @@
-// Stand-in for the C++ runtime shapes (std, boost, msclr, callback roots, placement-new tags) the wrapper points at: opaque native layouts, reached only through pointers.
+// Stand-in for the C++ runtime shapes (std, boost, msclr, callback roots, placement-new tags) the wrapper points at: opaque native layouts, reached only through pointers; the readings and containers that collectors hand over have their fields.
 namespace std
 {
     internal struct ChannelKeyCompare { }
@@ -19,9 +19,10 @@ namespace std
     internal struct NarrowString { }
     internal struct NarrowStringPair { }
     internal struct NarrowStringValue { internal struct _Bxty { } }
-    internal struct NativeArray { }
-    internal struct NativeList { }
-    internal struct NativeVector { }
+    // What collectors hand over: pulses, points and counts from first to last.
+    internal unsafe struct NativeArray { public PulseDataBlock* m_first, m_last; }
+    internal unsafe struct NativeList { public boost.NativeRange* m_first, m_last; }
+    internal unsafe struct NativeVector { public int* m_first, m_last; }
     internal struct NetworkInfoBuffer { }
     internal struct NetworkInfoVector { }
     internal struct NetworkInfoVectorOwner { }
@@ -69,8 +70,9 @@ namespace boost
     internal struct EmptyFunctor { }
     internal struct NativeConnectionBase { }
     internal struct NativeHandle { }
-    internal struct NativeOptionalValue { }
-    internal struct NativeRange { }
+    internal struct NativeOptionalValue { public byte m_initialized; public double m_value; }
+    // A reading: status numbered as GraphDataStatus, value, time in ticks.
+    internal struct NativeRange { public int m_status; public double m_value; public long m_time; }
     internal struct OptionalFlag { }
     internal struct OptionalLocale { }
     internal struct OptionalString { }
@@ -235,7 +237,7 @@ internal struct NativeRecordData { }
 internal struct NativeSnapshotData { }
 internal struct NativeTableData { }
 internal struct NativeQueueData { }
-internal struct PulseDataBlock { }
+internal struct PulseDataBlock { public CChannelId m_channelId; public boost.NativeRange m_pulse; }
 internal struct HistogramBlock { }
 internal struct PositionRecord { }
 internal struct PositionBlock { }

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Versioning;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using CliUtil;
 
 namespace Wrapper
@@ -14,9 +15,21 @@ namespace Wrapper
 	{
 		private readonly CliUtil.ExposureCollectorPointer m_exposureGraphDataCollector;
 
-		public ExposureGraphData()
+		public unsafe ExposureGraphData()
 		{
 			m_exposureGraphDataCollector = new CliUtil.ExposureCollectorPointer();
+			// The core hands over the exposure, and tells of its stop, through these.
+			m_onSetData = onSetData;
+			m_onStopped = raise_StopEvent;
+			m_exposureGraphDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onStopped));
+		}
+
+		private readonly ad.SetDataDelegate m_onSetData;
+		private readonly ad.StoppedDelegate m_onStopped;
+
+		private unsafe void onSetData(boost.NativeRange* data)
+		{
+			raise_SetDataEvent(data == null ? (GraphData?)null : new GraphData((GraphDataStatus)data->m_status, data->m_value, new DateTime(data->m_time)));
 		}
 
 		private void provideExposureGraphData()

@@ -15,11 +15,26 @@ public class GaugeGraphData : IDisposable
     private readonly Dictionary<Wrapper.ChannelId, Wrapper.WChannel> m_channels;
     private Action<GraphData?, double?, double?, List<int>> m_setDataEvent;
 
-    public GaugeGraphData(int dilute, [MarshalAs(UnmanagedType.U1)] bool persistence)
+    public unsafe GaugeGraphData(int dilute, [MarshalAs(UnmanagedType.U1)] bool persistence)
     {
         m_gaugeGraphDataCollector = new CliUtil.GaugeCollectorHandle(dilute);
         m_channels = new Dictionary<Wrapper.ChannelId, Wrapper.WChannel>();
+        // The core hands over the last reading, the lowest and highest, and the needle positions
+        // kept for persistence through this.
+        m_onSetData = onSetData;
+        m_gaugeGraphDataCollector.op_MemberSelection()->SetDataCallback(Marshal.GetFunctionPointerForDelegate(m_onSetData));
         SetPersistence(persistence);
+    }
+
+    private readonly af.SetDataDelegate m_onSetData;
+
+    private unsafe void onSetData(boost.NativeRange* data, boost.NativeOptionalValue lower, boost.NativeOptionalValue upper, std.NativeVector* values)
+    {
+        List<int> positions = new List<int>();
+        for (int* position = values->m_first; position != values->m_last; position++)
+            positions.Add(*position);
+        raise_SetDataEvent(data == null ? (GraphData?)null : new GraphData((GraphDataStatus)data->m_status, data->m_value, new DateTime(data->m_time)),
+            *(byte*)&lower != 0 ? (double?)*Module1.iab(&lower) : null, *(byte*)&upper != 0 ? (double?)*Module1.iab(&upper) : null, positions);
     }
 
     public event Action<GraphData?, double?, double?, List<int>> SetDataEvent

@@ -14,11 +14,24 @@ public class HistogramGraphData : IDisposable
     private readonly Dictionary<ChannelId, WChannel> m_channels;
     private Action<WChannel, List<int>> m_setDataEvent;
 
-    public HistogramGraphData(int binsNumber)
+    public unsafe HistogramGraphData(int binsNumber)
     {
         m_histogramDataCollector = new CliUtil.HistogramCollectorHandle();
         m_channels = new Dictionary<ChannelId, WChannel>();
+        // The core hands over a channel's bin counts through this.
+        m_onSetData = onSetData;
+        m_histogramDataCollector.op_MemberSelection()->SetDataCallback(Marshal.GetFunctionPointerForDelegate(m_onSetData));
         ConfigureBinsNumber(binsNumber);
+    }
+
+    private readonly u.SetDataDelegate m_onSetData;
+
+    private unsafe void onSetData(CChannelId channelId, std.NativeVector* values)
+    {
+        List<int> bins = new List<int>();
+        for (int* bin = values->m_first; bin != values->m_last; bin++)
+            bins.Add(*bin);
+        raise_SetDataEvent(m_channels[new ChannelId(channelId.value)], bins);
     }
 
     private void RemoveAllChannels()

@@ -13,9 +13,25 @@ public class PositionGraphData : IDisposable
     private readonly CliUtil.PositionCollectorHandle m_positionGraphDataCollector;
     private Action<GraphData?, GraphData?, GraphData?> m_setDataEvent;
 
-    public PositionGraphData()
+    public unsafe PositionGraphData()
     {
         m_positionGraphDataCollector = new CliUtil.PositionCollectorHandle();
+        // The core hands over the beam's x, y and size through this.
+        m_onSetData = onSetData;
+        m_positionGraphDataCollector.op_MemberSelection()->SetDataCallback(Marshal.GetFunctionPointerForDelegate(m_onSetData));
+    }
+
+    private readonly q.SetDataDelegate m_onSetData;
+
+    private unsafe void onSetData(boost.NativeRange* x, boost.NativeRange* y, boost.NativeRange* size)
+    {
+        raise_SetDataEvent(Reading(x), Reading(y), Reading(size));
+    }
+
+    // None where the core has no reading.
+    private static unsafe GraphData? Reading(boost.NativeRange* reading)
+    {
+        return reading == null ? (GraphData?)null : new GraphData((GraphDataStatus)reading->m_status, reading->m_value, new DateTime(reading->m_time));
     }
 
     public event Action<GraphData?, GraphData?, GraphData?> SetDataEvent

@@ -15,9 +15,25 @@ public class PulseGraphData : IDisposable
     private Action<List<WPulseInfo>> m_setDataEvent;
     private Action<int> m_setTotalPulsesCountEvent;
 
-    public PulseGraphData(int pulseCount, [MarshalAs(UnmanagedType.U1)] bool isLogViewer, [MarshalAs(UnmanagedType.U1)] bool isFreezeViewer)
+    public unsafe PulseGraphData(int pulseCount, [MarshalAs(UnmanagedType.U1)] bool isLogViewer, [MarshalAs(UnmanagedType.U1)] bool isFreezeViewer)
     {
         m_pulseDataCollector = new CliUtil.PulseCollector(pulseCount, isLogViewer, isFreezeViewer);
+        // The core hands over the page's pulses, each with its channel, and the total pulse count
+        // through these.
+        m_onSetData = onSetData;
+        m_onSetTotalPulses = raise_SetTotalPulsesCountEvent;
+        m_pulseDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onSetTotalPulses));
+    }
+
+    private readonly ai.SetDataDelegate m_onSetData;
+    private readonly ai.SetTotalPulsesDelegate m_onSetTotalPulses;
+
+    private unsafe void onSetData(std.NativeArray* data)
+    {
+        List<WPulseInfo> pulses = new List<WPulseInfo>();
+        for (PulseDataBlock* pulse = data->m_first; pulse != data->m_last; pulse++)
+            pulses.Add(new WPulseInfo(new ChannelId(pulse->m_channelId.value), new GraphData((GraphDataStatus)pulse->m_pulse.m_status, pulse->m_pulse.m_value, new DateTime(pulse->m_pulse.m_time))));
+        raise_SetDataEvent(pulses);
     }
 
     public event Action<List<WPulseInfo>> SetDataEvent

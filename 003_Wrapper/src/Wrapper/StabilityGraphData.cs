@@ -1,6 +1,7 @@
 namespace Wrapper;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
@@ -15,9 +16,27 @@ public class StabilityGraphData : IDisposable
     private Action<List<int>, int, WStabilityNumeric> m_setDataEvent;
     private Action<double, double, double> m_setGraphLimitsEvent;
 
-    public StabilityGraphData([MarshalAs(UnmanagedType.U1)] bool isLogViewer, int sampleCount, [MarshalAs(UnmanagedType.U1)] bool autoscale)
+    public unsafe StabilityGraphData([MarshalAs(UnmanagedType.U1)] bool isLogViewer, int sampleCount, [MarshalAs(UnmanagedType.U1)] bool autoscale)
     {
         m_stabilityDataCollector = new CliUtil.StabilityCollectorHandle(isLogViewer, sampleCount, autoscale);
+        // The core hands over the cell counts and the stability figures, and the limits it moved
+        // to, through these.
+        m_onSetData = onSetData;
+        m_onSetGraphLimits = raise_SetGraphLimitsEvent;
+        m_stabilityDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onSetGraphLimits));
+    }
+
+    private readonly l.SetDataDelegate m_onSetData;
+    private readonly l.SetGraphLimitsDelegate m_onSetGraphLimits;
+
+    private unsafe void onSetData(std.NativeVector* values, int count, StabilityNumeric numeric)
+    {
+        List<int> cells = new List<int>();
+        for (int i = 0; i < count; i++)
+            cells.Add(values->m_first[i]);
+        raise_SetDataEvent(cells, count == 0 ? 0 : cells.Max(), new WStabilityNumeric { elapsedTime = new TimeSpan(numeric.elapsedTime), samplesSize = numeric.samplesSize, errorCount = numeric.errorCount,
+            lastPositionX = numeric.lastPositionX, lastPositionY = numeric.lastPositionY, dXCenter = numeric.dXCenter, dYCenter = numeric.dYCenter, dAzimuth = numeric.dAzimuth,
+            dXStability = numeric.dXStability, dYStability = numeric.dYStability, dPosStability = numeric.dPosStability });
     }
 
     /// <summary>

@@ -14,18 +14,20 @@ namespace Wrapper
         {
             m_info = info;
             m_dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            // The core tells the head channel of its events, range changes and settings changes
-            // through these.
+            // The core tells the head channel of its events, range changes, settings changes and
+            // mode changes through these.
             m_onHeadEvent = onHeadEvent;
             m_onRangeChanged = onRangeChanged;
             m_onHeadSettingsChanged = onHeadSettingsChanged;
+            m_onModeChanged = onModeChanged;
             channel->SetHeadCallbacks(Marshal.GetFunctionPointerForDelegate(m_onHeadEvent), Marshal.GetFunctionPointerForDelegate(m_onRangeChanged),
-                Marshal.GetFunctionPointerForDelegate(m_onHeadSettingsChanged));
+                Marshal.GetFunctionPointerForDelegate(m_onHeadSettingsChanged), Marshal.GetFunctionPointerForDelegate(m_onModeChanged));
         }
 
         private delegate void HeadEventDelegate([MarshalAs(UnmanagedType.U1)] bool isIdleEvent);
         private readonly HeadEventDelegate m_onHeadEvent;
         private readonly Action m_onRangeChanged, m_onHeadSettingsChanged;
+        private readonly ModeChangedDelegate m_onModeChanged;
 
         private void handleEvents() { m_channel->HandleEvents(); GC.KeepAlive(this); }
         private void handleIdleEvents() { m_channel->HandleIdleEvents(); GC.KeepAlive(this); }

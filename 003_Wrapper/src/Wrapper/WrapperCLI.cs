@@ -297,6 +297,7 @@ namespace Wrapper
             Action action = m_headSettingsChanged;
             action?.Invoke();
         }
+        private void onModeChanged(CHead.CMeasurementMode mode) { raise_ModeChangedEvent(); }
         /// <summary>
         /// Handlers run later on the dispatcher thread, not on the calling thread; BeginInvoke
         /// queues the call without waiting, so this returns before any handler has run.

@@ -3,6 +3,7 @@ namespace Wrapper
     using Abt.Controls.SciChart.Model.DataSeries;
     using System;
     using System.Collections.Generic;
+    using System.Runtime.InteropServices;
 
     /// <summary>
     /// Keeps four per-channel maps keyed by ChannelId in step with the native collector. A channel
@@ -24,7 +25,7 @@ namespace Wrapper
         /// <summary>
         /// The time period, like the zero and max times, is a time of day counted from tick zero.
         /// </summary>
-        public XyLineGraphData(DateTime timePeriod, double graphReadingScaling, bool isLogViewer, bool isFreezeViewer)
+        public unsafe XyLineGraphData(DateTime timePeriod, double graphReadingScaling, bool isLogViewer, bool isFreezeViewer)
         {
             this.m_XyLineDataCollector = new CliUtil.NativeCollectorHandle(isLogViewer, isFreezeViewer);
             this.m_dataSeries = new Dictionary<ChannelId, XyDataSeries<DateTime, double>>();
@@ -32,7 +33,49 @@ namespace Wrapper
             this.m_copySeriesDateTime = new Dictionary<ChannelId, List<DateTime>>();
             this.m_copySeriesValues = new Dictionary<ChannelId, List<double>>();
             this.m_graphReadingScaling = graphReadingScaling;
+            // The core hands over a channel's collected points through this.
+            this.m_onAddData = this.onAddData;
+            this.m_XyLineDataCollector.op_MemberSelection()->SetDataCallback(Marshal.GetFunctionPointerForDelegate(this.m_onAddData));
             this.SetTimePeriod(timePeriod);
+        }
+
+        private readonly aa.AddDataDelegate m_onAddData;
+
+        /// <summary>
+        /// Points go on the time line from the zero time, scaled for the graph; points before the
+        /// zero time are off it. While the graph is frozen, points after its max time wait in the
+        /// copies and follow once it is not.
+        /// </summary>
+        private unsafe void onAddData(CChannelId channelId, std.NativeList* values)
+        {
+            ChannelId id = new ChannelId(channelId.value);
+            XyDataSeries<DateTime, double> series = this.m_dataSeries[id];
+            List<DateTime> copyDateTime = this.m_copySeriesDateTime[id];
+            List<double> copyValues = this.m_copySeriesValues[id];
+            bool isFreeze = this.m_isFreeze();
+            if (!isFreeze)
+            {
+                for (int i = 0; i < copyDateTime.Count; i++)
+                    series.Append(copyDateTime[i], copyValues[i]);
+                copyDateTime.Clear();
+                copyValues.Clear();
+            }
+            long zeroTime = this.m_zeroTime.GetValueOrDefault().Ticks;
+            for (boost.NativeRange* point = values->m_first; point != values->m_last; point++)
+            {
+                if (point->m_time < zeroTime)
+                    continue;
+                DateTime x = new DateTime(point->m_time - zeroTime);
+                double y = point->m_value * this.m_graphReadingScaling;
+                if (isFreeze && point->m_time > this.m_maxTime.Ticks)
+                {
+                    copyDateTime.Add(x);
+                    copyValues.Add(y);
+                }
+                else
+                    series.Append(x, y);
+            }
+            GC.KeepAlive(this);
         }
 
         public unsafe void SetTimePeriod(DateTime timePeriod)
