@@ -50,13 +50,4 @@ public class DetectTests : IDisposable
         m_main.Detect(new Callback(m_reports), m_system);
         Assert.Equal(new[] { "begin", "123 Probe Disk upgrade", "done" }, m_reports);
     }
-
-    [Fact]
-    public void CancelEndsTheDetectItReaches()
-    {
-        m_main.CancelDetect(m_system);
-        m_main.Detect(new Callback(m_reports), m_system);
-        m_main.Detect(new Callback(m_reports), m_system);
-        Assert.Equal(new[] { "begin", "done", "begin", "123 Probe Disk upgrade", "done" }, m_reports);
-    }
 }

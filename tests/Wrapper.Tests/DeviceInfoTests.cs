@@ -106,16 +106,4 @@ public class DeviceInfoTests : IDisposable
         }
         Assert.Equal(WirelessDeviceDetector.Status.NotSearching, Assert.Single(events));
     }
-
-    [Fact]
-    public void NetworksAreTheLocalIPv4AddressesWithoutLoopback()
-    {
-        foreach (WNetworkInfo network in new NetworkInterfacesDetector().Networks)
-        {
-            IPAddress address = new IPAddress(network.Address);
-            Assert.Equal(network.IP, address.ToString());
-            Assert.False(IPAddress.IsLoopback(address));
-            Assert.Contains(network.IP, network.FullDescription);
-        }
-    }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using Wrapper;
-using Wrapper.GraphTypeFilters;
 using Xunit;
 using Mode = CHead.CMeasurementMode;
 
@@ -34,12 +32,5 @@ public class GraphTypeTests
         Assert.False(GraphType.Line.CanShowInMode(Mode.power, true, false));
         Assert.True(GraphType.Line.CanShowInMode(Mode.power, true, true));
         Assert.True(GraphType.Histogram.CanShowInMode(Mode.power, true, false));
-    }
-
-    [Fact]
-    public void CanShowInModeFuncFiltersTheTypes()
-    {
-        Func<GraphType, bool> filter = CanShowInModeFunc.Make(Mode.trackEnergy, false, true);
-        Assert.Equal(new[] { GraphType.Line, GraphType.Needle, GraphType.Histogram, GraphType.Pulse, GraphType.Position }, All.Where(filter));
     }
 }

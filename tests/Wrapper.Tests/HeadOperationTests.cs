@@ -63,7 +63,7 @@ public class HeadOperationTests : IDisposable
     {
         CHeadChannel* native = Native<CHeadChannel>();
         native->m_operations.Zeroing = Native<CZeroing>();
-        WHeadChannel channel = new WHeadChannel(native, Setup(), new HeadInfo());
+        WHeadChannel channel = new WHeadChannel(native, Setup(), new HeadInfo(Native<CHead>()));
 
         Assert.NotNull(channel.Operations.Zeroing);
         Assert.Null(channel.Operations.Turbo);
@@ -75,7 +75,7 @@ public class HeadOperationTests : IDisposable
     {
         CHeadChannel* native = Native<CHeadChannel>();
         native->m_max = 2;
-        WHeadChannel channel = new WHeadChannel(native, Setup(), new HeadInfo());
+        WHeadChannel channel = new WHeadChannel(native, Setup(), new HeadInfo(Native<CHead>()));
         int settingsChanges = 0;
         channel.HeadSettingsChangedEvent += () => settingsChanges++;
         Range range = default(Range);

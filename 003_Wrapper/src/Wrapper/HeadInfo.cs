@@ -4,10 +4,6 @@ namespace Wrapper
 {
 	public class HeadInfo
 	{
-		public HeadInfo()
-		{
-		}
-
 		/// <summary>
 		/// The head as detection found it.
 		/// </summary>
