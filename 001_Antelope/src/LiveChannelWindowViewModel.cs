@@ -231,6 +231,7 @@ namespace Antelope
             }
 
             OnPropertyChanged("SomeChannelExists");
+            OnPropertyChanged("WindowTitle");
             OnWindowTitleChangedEvent();
         }
 
@@ -239,6 +240,7 @@ namespace Antelope
         {
             _cleanupHandlers.Cleanup(removedChannel);
             OnPropertyChanged("SomeChannelExists");
+            OnPropertyChanged("WindowTitle");
             OnWindowTitleChangedEvent();
         }
 
