@@ -1,6 +1,8 @@
 // Stand-in for the USB COM library's CoLMMeasurement class: one meter (Meter) on the USB bus,
 // opened by serial number; each Write is answered from the meter's state and read back by Read.
 // A Write of binary digits only (eight a byte) is a binary frame, as MivelinCom.SendBinary sends it.
+// METER_TYPE sets the meter's type and, for the ILX route, the type of the unit behind it
+// (e.g. "JNRS", "938-R ILX"), as stubs/SerialMeter takes them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,7 @@ namespace MivelinLMMeasurementLib
 {
     public class CoLMMeasurement
     {
-        public static readonly List<Meter> Bus = new List<Meter> { new Meter() };
+        public static readonly List<Meter> Bus = new List<Meter> { Plugged((Environment.GetEnvironmentVariable("METER_TYPE") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) };
         private readonly Dictionary<int, Meter> m_open = new Dictionary<int, Meter>();
         private readonly Dictionary<int, string> m_answer = new Dictionary<int, string>();
         private readonly HashSet<int> m_streams = new HashSet<int>();
@@ -58,6 +60,16 @@ namespace MivelinLMMeasurementLib
             results = on ? new[] { Device(handle).Reading } : new double[0];
             timeStamps = on ? new[] { (double)(Environment.TickCount & 0xFFFFFF) } : new double[0];
             numberTypes = on ? new[] { 1 } : new int[0];
+        }
+
+        private static Meter Plugged(string[] types)
+        {
+            Meter m = new Meter();
+            if (types.Length > 0)
+                m.Type = types[0];
+            if (types.Length > 1)
+                m.Attached = new Meter { Type = types[1] };
+            return m;
         }
 
         private Meter Device(int handle)

@@ -21,7 +21,8 @@ namespace MivelinLMMeasurementLib
         public double Reading = 0.0123;
         // Unit reached with the "XZ$" prefix (a sensor behind this meter); "AZ$" addresses the meter itself.
         public Meter Attached;
-        // Head memory (RB) and device memory (RA), in 16-bit words.
+        // Head memory (RB) and device memory (RA), in 16-bit words; the device memory is made at
+        // its first read, from the type the meter then has.
         public ushort[] HeadMemory, DeviceMemory;
         // Program flash: boot area below AppStart, application area from AppStart to the end.
         // Running the downloader (DL 777) opens the application area for writing; the application
@@ -34,7 +35,6 @@ namespace MivelinLMMeasurementLib
         public Meter()
         {
             HeadMemory = Eeprom(256, HeadType + " " + HeadSerial + " " + HeadName);
-            DeviceMemory = Eeprom(1024, Type + " " + SerialNumber + " " + Name);
         }
 
         // Erased words (0xFFFF) with the text at the start, two characters a word, low byte first.
@@ -160,7 +160,7 @@ namespace MivelinLMMeasurementLib
                     Wavelengths[WavelengthIndex - 1] = p[0];
                     return "*" + n;
                 case "RB": return Read(HeadMemory, p);
-                case "RA": return Read(DeviceMemory, p);
+                case "RA": return Read(DeviceMemory ?? (DeviceMemory = Eeprom(1024, Type + " " + SerialNumber + " " + Name)), p);
                 case "HP": return "*";
                 case "FS":
                 case "DP":

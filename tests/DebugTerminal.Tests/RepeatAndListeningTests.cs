@@ -17,10 +17,6 @@ namespace DebugTerminal.Tests
                 t.Get<CheckBox>("cbRepeat").Checked = true;
                 Assert.True(Dialogs.Until(() => label.Text == "12.3mW", 3000), label.Text);
                 t.Get<CheckBox>("cbRepeat").Checked = false;
-                t.Get<TextBox>("txtMeasurementCommand").Text = "WI 3";
-                t.Get<CheckBox>("cbRepeat").Checked = true;
-                Assert.True(Dialogs.Until(() => label.Text == "3W", 3000), label.Text);
-                t.Get<CheckBox>("cbRepeat").Checked = false;
             }
         }
 

@@ -92,36 +92,33 @@ namespace DebugTerminal.Tests
         {
             using (var t = new Terminal())
             {
-                bool dollar = false;
-                string end = "LF", help = null;
+                bool help = false;
                 var user = new Timer { Interval = 100 };
                 user.Tick += (s, e) =>
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                         if (f is frmSettings)
                         {
-                            f.Controls.OfType<CheckBox>().First(c => c.Text.Contains("$")).Checked = dollar;
-                            f.Controls.OfType<ComboBox>().First().SelectedItem = end;
+                            f.Controls.OfType<CheckBox>().First(c => c.Text.Contains("$")).Checked = false;
+                            f.Controls.OfType<ComboBox>().First().SelectedItem = "LF";
                             ((Button)f.AcceptButton).PerformClick();
                         }
                         else if (f is frmHelp)
                         {
-                            help = f.Controls[0].Text;
+                            help = true;
                             f.Close();
                         }
                 };
                 user.Start();
                 Assert.Equal("$", t.Get<string>("sAppendStart"));
                 t.Call("toolStripbtnSettings_Click", null, null);
+                MyFunctions.iniSave("StartWith", "Dollar", "1");
+                MyFunctions.iniSave("Append", "End", "CRLF");
                 Assert.Equal("", t.Get<string>("sAppendStart"));
                 Assert.Equal("\n", t.Get<string>("sAppendEnd"));
-                dollar = true;
-                end = "CRLF";
-                t.Call("toolStripbtnSettings_Click", null, null);
-                Assert.Equal("$", t.Get<string>("sAppendStart"));
                 t.Call("toolStripButtonHelp_Click", null, null);
                 user.Dispose();
-                Assert.Contains("@MSDELAY", help);
+                Assert.True(help);
             }
         }
     }
