@@ -29,7 +29,7 @@ namespace Wrapper
 
 		private unsafe void onSetData(boost.NativeRange* data)
 		{
-			raise_SetDataEvent(data == null ? (GraphData?)null : new GraphData((GraphDataStatus)data->m_status, data->m_value, new DateTime(data->m_time)));
+			raise_SetDataEvent(GraphData.FromNative(data));
 		}
 
 		private void provideExposureGraphData()

@@ -33,7 +33,7 @@ public class GaugeGraphData : IDisposable
         List<int> positions = new List<int>();
         for (int* position = values->m_first; position != values->m_last; position++)
             positions.Add(*position);
-        raise_SetDataEvent(data == null ? (GraphData?)null : new GraphData((GraphDataStatus)data->m_status, data->m_value, new DateTime(data->m_time)),
+        raise_SetDataEvent(GraphData.FromNative(data),
             *(byte*)&lower != 0 ? (double?)*Module1.iab(&lower) : null, *(byte*)&upper != 0 ? (double?)*Module1.iab(&upper) : null, positions);
     }
 

@@ -17,5 +17,13 @@ namespace Wrapper
             Value = val;
             dateTime = dt;
         }
+
+        /// <summary>
+        /// A reading the core hands over (time in ticks); none where the core has no reading.
+        /// </summary>
+        internal static unsafe GraphData? FromNative(boost.NativeRange* reading)
+        {
+            return reading == null ? (GraphData?)null : new GraphData((GraphDataStatus)reading->m_status, reading->m_value, new DateTime(reading->m_time));
+        }
     };
 }

@@ -25,13 +25,7 @@ public class PositionGraphData : IDisposable
 
     private unsafe void onSetData(boost.NativeRange* x, boost.NativeRange* y, boost.NativeRange* size)
     {
-        raise_SetDataEvent(Reading(x), Reading(y), Reading(size));
-    }
-
-    // None where the core has no reading.
-    private static unsafe GraphData? Reading(boost.NativeRange* reading)
-    {
-        return reading == null ? (GraphData?)null : new GraphData((GraphDataStatus)reading->m_status, reading->m_value, new DateTime(reading->m_time));
+        raise_SetDataEvent(GraphData.FromNative(x), GraphData.FromNative(y), GraphData.FromNative(size));
     }
 
     public event Action<GraphData?, GraphData?, GraphData?> SetDataEvent

@@ -32,7 +32,7 @@ public class PulseGraphData : IDisposable
     {
         List<WPulseInfo> pulses = new List<WPulseInfo>();
         for (PulseDataBlock* pulse = data->m_first; pulse != data->m_last; pulse++)
-            pulses.Add(new WPulseInfo(new ChannelId(pulse->m_channelId.value), new GraphData((GraphDataStatus)pulse->m_pulse.m_status, pulse->m_pulse.m_value, new DateTime(pulse->m_pulse.m_time))));
+            pulses.Add(new WPulseInfo(new ChannelId(pulse->m_channelId.value), GraphData.FromNative(&pulse->m_pulse).Value));
         raise_SetDataEvent(pulses);
     }
 
