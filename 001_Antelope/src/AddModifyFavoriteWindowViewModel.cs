@@ -230,6 +230,8 @@ namespace Antelope
             else
             {
                 dTmp = Math.Floor(dTmp/100)*100;
+                if (dTmp < MinValue)
+                    dTmp = MinValue;
                 WvlValue = dTmp.ToString();
             }
         }
@@ -268,6 +270,8 @@ namespace Antelope
                 {
                     dValue = Math.Floor(MaxValue/100) * 100;
                 }
+                if(dValue < MinValue)
+                    dValue = MinValue;
                 WvlValue = dValue.ToString();
             }
         }
