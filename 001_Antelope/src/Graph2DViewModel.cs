@@ -65,7 +65,6 @@ namespace Antelope
 
 		public void openFreezeGraph(IFreezeGraphViewModel freeze)
 		{
-			IsFreezeViewerOn = true;
 
 
 			// The freeze line takes a new collection holding the same series view models, so its
@@ -78,6 +77,7 @@ namespace Antelope
 			_graphXYLineVM.SelectedChannel.GetMinMaxTimestamps(out minTime, out maxTime);
 			_graphXYLineFreezeVM.SetMaxTime(maxTime);
 			_graphXYLineFreezeVM.SetZeroTime(minTime);
+			IsFreezeViewerOn = true;
 			// Zero and max time are set before the range is copied, so the copied visible window
 			// is the one that remains.
 			_graphXYLineFreezeVM.TimeRange = _graphXYLineVM.TimeRange;
@@ -117,6 +117,12 @@ namespace Antelope
 		public override void RemoveChannel(WChannel channel)
 		{
 			   _graphXYLineVM.RemoveChannel(channel);
+			if (_graphXYLineFreezeVM != null)
+			{
+				channel.IsFreeze = true;
+				_graphXYLineFreezeVM.RemoveChannel(channel);
+				channel.IsFreeze = false;
+			}
 
 		}
 
@@ -451,8 +457,7 @@ namespace Antelope
 
 		public override void RemoveChannel(WChannel channel)
 		{
-			// Freeze copies are not removed through this path.
-			if (channel == null || channel.IsFreeze) return;
+			if (channel == null) return;
 			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel begin " + channel.Id.Value.ToString()); // VS-321
 			_XyLineGraphData.RemoveChannel(channel);
 
@@ -467,7 +472,11 @@ namespace Antelope
 				this.SeriesViewModels.Remove(series);
 			}
 
-			base.RemoveChannel(channel);
+			// A freeze copy was not registered with the base, so only its series and axis go.
+			if (!channel.IsFreeze)
+			{
+				base.RemoveChannel(channel);
+			}
 			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel end " + channel.Id.Value.ToString()); // VS-321
 		}
 
@@ -656,7 +665,8 @@ namespace Antelope
 			IChartSeriesViewModel series;
 			series = this.SelectedChartSeries;
 
-			// SelectedChannel must be set, because its range is read even when auto range is on.
+			// The range is read even when auto range is on, so a selected channel is needed.
+			if (this.SelectedChannel == null) return;
 			IGraphChannelSetup graphSetup = this.SelectedChannel.GraphSetup;
 			double minVal = graphSetup.CurrentRange.Min;
 			double maxVal = graphSetup.CurrentRange.Max;
