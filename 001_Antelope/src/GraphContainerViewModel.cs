@@ -202,7 +202,10 @@ namespace Antelope
                     channel.GraphSetup.NeedleShowPersistence = NeedleShowPersistence;
                     channel.GraphSetup.StabilityAutoscale = StabilityAutoscale;
                     channel.GraphSetup.StabilitySampleCount = StabilitySampleCount;
-                    _channels.Add(channel);
+                    if (!_channels.Contains(channel))
+                    {
+                        _channels.Add(channel);
+                    }
                 }
                 else
                 {
