@@ -105,8 +105,9 @@ namespace Antelope
             MinReadingValue = string.Empty;
             MaxReadingValue = string.Empty;
 
-            // Unlike ClearData, this leaves the connector's state alone apart from turning
-            // persistence back on, so a clear from the UI only resets what is displayed here.
+            // Like ClearData, this also drops the connector's accumulated data, and then turns
+            // persistence back on.
+            _cliDataConnector.Clear();
             _cliDataConnector.SetPersistence(true);
 
             AppTrace.Trace(Module.UI, Level.AppFlow, "GraphGaugeViewModel ClearHistory end");
