@@ -491,6 +491,7 @@ namespace Antelope
 
 			AppTrace.Trace(Module.GraphPulse, Level.Low, "GraphPulseViewModel RemoveChannel begin " + channel.Id.Value.ToString());
 			_pulseGraphData.RemoveChannel(channel);
+			_helpDictionary.Remove(channel.Id);
 
 			// remove series + Yaxis
 			IChartSeriesViewModel vm;
