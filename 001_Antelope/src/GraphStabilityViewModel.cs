@@ -847,7 +847,7 @@ namespace Antelope
 
             if (Math.Abs(newRange.Min) > this._sensorRadius)
             {
-                newRange.Min = this._sensorRadius;
+                newRange.Min = -this._sensorRadius;
             }
 
             r = newRange;
