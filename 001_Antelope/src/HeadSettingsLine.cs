@@ -108,8 +108,10 @@ namespace Antelope
                         if (message != null && _doMessage != null)
                             _doMessage(message);
                     }
-                    catch (WException)
+                    catch (WException e)
                     {
+                        if (_doMessage != null)
+                            _doMessage(e.Message);
                     }
                 }
             }
