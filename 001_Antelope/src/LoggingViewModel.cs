@@ -259,7 +259,7 @@ namespace Antelope
             // selected channel is needed here.
             if (_logSettings.DefaultStopMode)
             {
-                if (_liveChannelGroup.SelectedChannel.GraphSetup.Type == GraphType.Line) _logStatusDisplayFormat = LogStatusDisplayFormat.timeCountDown;
+                if (_liveChannelGroup.SelectedChannel == null || _liveChannelGroup.SelectedChannel.GraphSetup.Type == GraphType.Line) _logStatusDisplayFormat = LogStatusDisplayFormat.timeCountDown;
                 else _logStatusDisplayFormat = LogStatusDisplayFormat.readingsPercent;
             }
             else if (_logSettings.StopMode == LogStopMode.TimeOut)
@@ -329,6 +329,7 @@ namespace Antelope
                     _logSettings = vm.LogSettings;
                     // Accepted settings also become the default for new windows.
                     Settings.AppLogSettings.Set(_logSettings);
+                    updateLogSetupString();
                 }
             }
         }
@@ -443,8 +444,7 @@ namespace Antelope
 
         private void updateLogSetupString()
         {
-            // Summary is built only at construction, so it shows the setup the window started
-            // with.
+            // Summary is built at construction and again when the setup dialog is accepted.
             if (_logSettings.DefaultStopMode)
             {
                 SetupString = "Log one screen of data.";
