@@ -81,7 +81,7 @@ namespace Antelope
                     if (length <= maxLength)
                         break;
                     if (last < filenameIndex)
-                        length -= (elements[++last].Length - 1);
+                        length -= (elements[last++].Length - 1);
                     if ((index == 0) && (last == filenameIndex))
                         break;
                 }
