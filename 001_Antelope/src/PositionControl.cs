@@ -221,6 +221,10 @@ namespace Antelope
         public static void OnDepPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             PositionControl control = d as PositionControl;
+            if (control.rootGrid == null)
+            {
+                return;
+            }
             control.DrawScale();
         }
 
