@@ -11,7 +11,7 @@ namespace Antelope
         {
             // The size is truncated to whole pixels, and the window must already be laid out; an
             // ActualWidth of 0 gives an invalid bitmap size.
-            var rtb = new RenderTargetBitmap((int)window.ActualWidth, (int)window.ActualHeight, dpi, dpi, PixelFormats.Pbgra32);
+            var rtb = new RenderTargetBitmap((int)(window.ActualWidth * dpi / 96.0), (int)(window.ActualHeight * dpi / 96.0), dpi, dpi, PixelFormats.Pbgra32);
             rtb.Render(window);
             SaveRTBAsPNG(rtb, filename);
         }
