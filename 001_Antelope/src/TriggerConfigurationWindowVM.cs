@@ -319,8 +319,9 @@ namespace Antelope
                 // Order: mode, then window time, then per-channel on/off. A failure in any step is
                 // swallowed and the later steps are skipped.
                 triggerModeSetting.Set(this._selectedConfigurationIndex);
-                if (this._windowTime != null) {
-                    triggerWindowTimeSetting.Set(int.Parse(this._windowTime));
+                int windowTime;
+                if (this._windowTime != null && int.TryParse(this._windowTime, out windowTime)) {
+                    triggerWindowTimeSetting.Set(windowTime);
                 }
                 foreach (TriggerOnOffConfigurationViewModel conf in this.TriggerOnOffConfigurations) {
                     if (conf.ChannelHeadType != Wrapper.HeadType.NONE)
