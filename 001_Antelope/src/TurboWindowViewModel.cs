@@ -92,7 +92,10 @@ namespace Antelope
 				if (turboSettings.ExpectedFrequency != 0)
 					ExpectedFrequency = turboSettings.ExpectedFrequency.ToString();
 				else
-					ExpectedFrequency = "";
+				{
+					_expectedFrequency = "";
+					_frequencyValidated = _minFrequency == 0;
+				}
 
 				// Same rule as the frequency: a minimum of 1 makes the count field mandatory.
 				_minStopAfter = _turboData.turbo.PulseCountRequired(0) ? 1 : 0;
@@ -100,7 +103,10 @@ namespace Antelope
 				if (turboSettings.StopAfterCount != 0)
 					ExpectedNumberOfMeasurements = turboSettings.StopAfterCount.ToString();
 				else
-					ExpectedNumberOfMeasurements = "";
+				{
+					_expectedNumberOfMeasurements = "";
+					_numberOfMeasurementsValidated = _minStopAfter == 0;
+				}
 
 				_turboData.turbo.RegisterReadingsCollectedCallback(OnReadingsCollectedCallback);
 				_turboData.turbo.RegisterPrintedReadingsCallback(OnPrintedReadingsCallback);
@@ -564,7 +570,7 @@ namespace Antelope
 		{
 			string browsePath = _browsePath;
 			string path = CWUtilFun.GetLogFileName(_turboData.headSerialNumber, AppConsts.LogFileSuffix, browsePath);
-			string fileFolder = System.IO.Path.GetDirectoryName(path);
+			string fileFolder = path == "" ? _browsePath : System.IO.Path.GetDirectoryName(path);
 
 			if (fileFolder != _browsePath)
 				_browsePath = fileFolder;
@@ -644,8 +650,8 @@ namespace Antelope
 				Settings.AppLogSettings.Set(perWindow);
 
 				// An existing file at the chosen path is deleted straight away, not when logging
-				// starts.
-				if (File.Exists(FullPathFileName))
+				// starts, but only when it is the path picked in the dialog.
+				if (File.Exists(FullPathFileName) && string.Equals(FullPathFileName, dlg.FileName, StringComparison.OrdinalIgnoreCase))
 					File.Delete(FullPathFileName);
 			}
 		}
