@@ -192,6 +192,7 @@ namespace Antelope
                     PercentDone = 0;
                     SavedVisibility = "Hidden";
                     FileSavingTextVisibility = "Visible";
+                    _uploadCountInvalid = false;
                     if (!Slow)
                     {
                         _uploadAllRecs = true;
@@ -613,7 +614,7 @@ namespace Antelope
             {
                 string final = _browsePath;
                 string path = CWUtilFun.GetLogFileName(_fileInfos[_selectedIndex].HeadSerialNumber, ".txt", final);
-                string folder = System.IO.Path.GetDirectoryName(path);
+                string folder = path == "" ? _browsePath : System.IO.Path.GetDirectoryName(path);
                 // If path folder does not exist, change _browsePath
                 if (folder != _browsePath)
                 {
