@@ -172,6 +172,7 @@ namespace Antelope
             // Stop must still be sent on exit.
             _isRunning = true;
             _zeroingStopRequired = true;
+            _exitZeroingDone = false;
 			_timerElapsedTime.Start();
             _timerStatus.Start();
 			// The start time is taken after the timers start but before the first tick, which is
