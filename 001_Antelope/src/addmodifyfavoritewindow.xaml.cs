@@ -65,7 +65,7 @@ namespace Antelope
         {
             // The pattern is tested against each typed chunk alone, not the resulting field text,
             // so signs and separators can still land anywhere in the value.
-            Regex r = new Regex("^-*[0-9,.]+$");
+            Regex r = new Regex("^-*[0-9,.]*$");
             if (!r.IsMatch(e.Text))
             {
                 e.Handled = true;
