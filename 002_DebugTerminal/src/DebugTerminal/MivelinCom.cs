@@ -213,8 +213,7 @@ namespace DebugTerminal
                                 answer = RXdata.Split(new char[] { ' ' });
                                 if (answer.Length == 1)
                                 {
-                                    RXdata = RXdata.TrimEnd(new char[] { '\n' }) + " 123\n";
-                                    answer = RXdata.Split(new char[] { ' ' });
+                                    answer = (RXdata.TrimEnd(new char[] { '\n' }) + " 123\n").Split(new char[] { ' ' });
                                 }
                                 if (answer.Length >= 1)
                                 {
