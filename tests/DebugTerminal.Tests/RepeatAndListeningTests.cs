@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using MivelinLMMeasurementLib;
 using Xunit;
 
 namespace DebugTerminal.Tests
@@ -16,6 +17,15 @@ namespace DebugTerminal.Tests
                 var label = t.Get<Label>("lblMeasurement");
                 t.Get<CheckBox>("cbRepeat").Checked = true;
                 Assert.True(Dialogs.Until(() => label.Text == "12.3mW", 3000), label.Text);
+                CoLMMeasurement.Bus[0].Reading = 4.5E-8;
+                try
+                {
+                    Assert.True(Dialogs.Until(() => label.Text == "45nW", 3000), label.Text);
+                }
+                finally
+                {
+                    CoLMMeasurement.Bus[0].Reading = 0.0123;
+                }
                 t.Get<CheckBox>("cbRepeat").Checked = false;
             }
         }

@@ -94,9 +94,9 @@ namespace DebugTerminal
                     string[] strs = richTextBoxProfile.Text.Split('\n');    //split opt
                     for (ushort i = 0; i < strs.Length; i++)                //look for the path of file to open
                     {
-                        // A line matches when it contains the title anywhere, not only at its
-                        // start, and the first match wins.
-                        if (strs[i].Contains(MyTitle))  //ok found
+                        // A line matches when it starts with the title followed by a comma, and
+                        // the first match wins.
+                        if (strs[i].StartsWith(MyTitle + ","))  //ok found
                         {
                             // A path containing a comma comes back cut at that comma, since only
                             // strs2[1] is returned.
@@ -125,7 +125,7 @@ namespace DebugTerminal
 
                 for (ushort i = 0; i < strs.Length; i++)     //replace the path if exist
                 {
-                    if (strs[i].Contains(MyTitle))    //ok found
+                    if (strs[i].StartsWith(MyTitle + ","))    //ok found
                     {
                         titelIndex = (short)i;
                         strs[i] = MyTitle + "," + value;
@@ -540,13 +540,13 @@ namespace DebugTerminal
                 if (measurement > 1E18)
                     return (measurement.ToString());         //Infinite Value
                 else if (measurement > 1E15)
-                    return ((measurement / 1E15).ToString("0.###") + "E" + units);
+                    return ((measurement / 1E15).ToString("0.###") + "P" + units);
                 else if (measurement > 1E12)
-                    return ((measurement / 1E12).ToString("0.###") + "P" + units);     //TERA
+                    return ((measurement / 1E12).ToString("0.###") + "T" + units);     //TERA
                 else if (measurement > 1E9)
-                    return ((measurement / 1E9).ToString("0.###") + "T" + units);   //GIGA
+                    return ((measurement / 1E9).ToString("0.###") + "G" + units);   //GIGA
                 else if (measurement > 1E6)
-                    return ((measurement / 1E6).ToString("0.###") + "G" + units);   //MEGA
+                    return ((measurement / 1E6).ToString("0.###") + "M" + units);   //MEGA
                 else if (measurement > 1E3)
                     return ((measurement / 1E3).ToString("0.###") + "K" + units);   //KILO
                 else if (measurement > 1E0)
@@ -556,9 +556,9 @@ namespace DebugTerminal
                 else if (measurement > 1E-6)
                     return ((measurement * 1E6).ToString("0.###") + "u" + units);     //MICRO
                 else if (measurement > 1E-9)
-                    return ((measurement * 1E9).ToString("0.###") + "p" + units);    //Nano
+                    return ((measurement * 1E9).ToString("0.###") + "n" + units);    //Nano
                 else if (measurement > 1E-12)
-                    return ((measurement * 1E12).ToString() + "n" + units);     //Pico
+                    return ((measurement * 1E12).ToString() + "p" + units);     //Pico
                 else if (measurement > 1E-15)
                     return ((measurement * 1E15).ToString("0.###") + "femto" + units);    //femto
                 else if (measurement > 1E-18)
@@ -586,13 +586,13 @@ namespace DebugTerminal
                 if (doubleMeargument > 1E18)
                     return (doubleMeargument.ToString());              //Infinite Value
                 else if (doubleMeargument > 1E15)
-                    return ((doubleMeargument / 1E15).ToString("F4") + "E" + str);
+                    return ((doubleMeargument / 1E15).ToString("F4") + "P" + str);
                 else if (doubleMeargument > 1E12)
-                    return ((doubleMeargument / 1E12).ToString("F4") + "P" + str);     //TERA
+                    return ((doubleMeargument / 1E12).ToString("F4") + "T" + str);     //TERA
                 else if (doubleMeargument > 1E9)
-                    return ((doubleMeargument / 1E9).ToString("F4") + "T" + str);   //GIGA
+                    return ((doubleMeargument / 1E9).ToString("F4") + "G" + str);   //GIGA
                 else if (doubleMeargument > 1E6)
-                    return ((doubleMeargument / 1E6).ToString("F4") + "G" + str);   //MEGA
+                    return ((doubleMeargument / 1E6).ToString("F4") + "M" + str);   //MEGA
                 else if (doubleMeargument > 1E3)
                     return ((doubleMeargument / 1E3).ToString("F4") + "K" + str);   //KILO
                 else if (doubleMeargument > 1E0)
@@ -602,9 +602,9 @@ namespace DebugTerminal
                 else if (doubleMeargument > 1E-6)
                     return ((doubleMeargument * 1E6).ToString("F4") + "u" + str);     //MICRO
                 else if (doubleMeargument > 1E-9)
-                    return ((doubleMeargument * 1E9).ToString("F4") + "p" + str);    //Nano
+                    return ((doubleMeargument * 1E9).ToString("F4") + "n" + str);    //Nano
                 else if (doubleMeargument > 1E-12)
-                    return ((doubleMeargument * 1E12).ToString("F4") + "n" + str);     //Pico
+                    return ((doubleMeargument * 1E12).ToString("F4") + "p" + str);     //Pico
                 else if (doubleMeargument > 1E-15)
                     return ((doubleMeargument * 1E15).ToString("F4") + "femto" + str);    //femto
                 else if (doubleMeargument > 1E-18)
@@ -828,12 +828,12 @@ namespace DebugTerminal
                 myOpenFileDialog.Filter = "All File Type(*.*)|*.*";
             }
 
-            // From here on, the profile is keyed by fileTypeA rather than profileName. Both the
-            // file name shown in the dialog and the stored choice use that key. InitialDirectory
-            // above still comes from profileName.
-            myProfile = new ProfileWindow(fileTypeA);
+            // The profile is keyed by profileName. The stored path is shown in the dialog only
+            // when no file name was passed, and the choice is stored under profileName.
+            myProfile = new ProfileWindow(profileName);
 
-            myOpenFileDialog.FileName = myProfile.LastPath;
+            if ((filename == null) || (filename.Length == 0))
+                myOpenFileDialog.FileName = myProfile.LastPath;
 
             if (myOpenFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -1097,9 +1097,9 @@ namespace DebugTerminal
         /// <summary>
         /// Splits the log into records on '*' and writes one tab-separated row per record that
         /// holds an 'A' or 'B' anywhere: channel, value, then the hex timestamp as decimal, then
-        /// the difference from the previous timestamp of the same channel. Such a record needs at
-        /// least four space-separated tokens when the third holds 'T', and at least three
-        /// otherwise; shorter ones throw.
+        /// the difference from the previous timestamp of the same channel. Such a record with
+        /// fewer than three space-separated tokens is skipped; one whose third token holds 'T'
+        /// needs at least four, or it throws.
         /// </summary>
         public static string get_convert_log_to_Excel(string str)
         {
@@ -1121,6 +1121,8 @@ namespace DebugTerminal
                 if ((strSplit[i].Contains("A")) || (strSplit[i].Contains("B")))
                 {
                     string[] sss = strSplit[i].Split(' ');
+                    if (sss.Length < 3)
+                        continue;
                     if (sss[0].Contains("A"))
                     {
                         newStr += "A\t";
