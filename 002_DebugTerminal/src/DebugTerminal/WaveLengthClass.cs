@@ -199,7 +199,7 @@ namespace DebugTerminal
         public short Index
         {
             get { return index; }
-            set { index = ((value >= MinIndex) && (value <= MaxIndex)) ? value : index; }
+            set { index = ((value >= MinIndex) && (value <= MaxIndex) && (value <= ranges.Length)) ? value : index; }
         }
         public string QueryCommand
         {
