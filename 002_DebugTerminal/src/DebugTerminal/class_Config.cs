@@ -54,6 +54,7 @@ namespace DebugTerminal
             if (File.Exists(cfgFileName))
             {
                 ConfigString = File_To_String(cfgFileName);
+                updateConfig();
             }
         }
 
