@@ -222,16 +222,16 @@ internal class VectorIterator2 : Microsoft.VisualC.StlClr.Generic.IRandomAccessI
     }
 
     /// <summary>
-    /// The indexer uses an absolute position in the vector, not a position relative to _Myoffset.
+    /// The indexer uses a position relative to _Myoffset, not an absolute position in the vector.
     /// </summary>
     public Object this[int _Pos] {
         get {
-            object result = _Mycont[_Pos];
+            object result = _Mycont[_Myoffset + _Pos];
             System.GC.KeepAlive(this);
             return result;
         }
         set {
-            _Mycont[_Pos] = value;
+            _Mycont[_Myoffset + _Pos] = value;
             System.GC.KeepAlive(this);
         }
     }
