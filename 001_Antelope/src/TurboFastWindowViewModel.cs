@@ -534,7 +534,7 @@ namespace Antelope
         {
             string altFileLocation = _browsePath;
             var filename = CWUtilFun.GetLogFileName(LogFilePrefix(), ".txt", altFileLocation);
-            var fd = Path.GetDirectoryName(filename);
+            var fd = filename == "" ? _browsePath : Path.GetDirectoryName(filename);
             // The returned folder may differ from the requested one, so it becomes the new browse
             // folder.
             if (fd != _browsePath)
