@@ -69,7 +69,7 @@ namespace Antelope
 
 			// The freeze line takes a new collection holding the same series view models, so its
 			// set of series is fixed while the live line keeps running.
-			this._graphXYLineFreezeVM.SeriesViewModels = new ObservableCollection<IChartSeriesViewModel>(_graphXYLineVM.SeriesViewModels); // VS-1142
+			this._graphXYLineFreezeVM.SeriesViewModels = new ObservableCollection<IChartSeriesViewModel>(_graphXYLineVM.SeriesViewModels);
 
 			DateTime maxTime, minTime;
 			// The freeze line's time span comes from the selected channel's first and last
@@ -88,7 +88,7 @@ namespace Antelope
 		{
 			// The live line takes back the freeze line's series collection and a copy of its axes,
 			// so changes made while frozen carry over.
-			_graphXYLineVM.SeriesViewModels = _graphXYLineFreezeVM.SeriesViewModels;  //VS-1142
+			_graphXYLineVM.SeriesViewModels = _graphXYLineFreezeVM.SeriesViewModels;
 			_graphXYLineVM.yAxes = new AxisCollection(_graphXYLineFreezeVM.yAxes);
 			// Cleared last, because SetZeroTime and SetMaxTime return early while the freeze
 			// viewer is on.
@@ -396,7 +396,7 @@ namespace Antelope
 
 		public override void AddChannel(WChannel channel)                 
 		{
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel AddChannel begin " + channel.Id.Value.ToString()); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel AddChannel begin " + channel.Id.Value.ToString());
 			// A channel added for the freeze line is not registered with the base, yet it still
 			// gets its own series and axis here.
 			if (!channel.IsFreeze)
@@ -452,13 +452,13 @@ namespace Antelope
 			{
 				return _graph2DWrapper.IsFreezeViewerOn;
 			})); 
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel AddChannel end " + channel.Id.Value.ToString()); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel AddChannel end " + channel.Id.Value.ToString());
 		}
 
 		public override void RemoveChannel(WChannel channel)
 		{
 			if (channel == null) return;
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel begin " + channel.Id.Value.ToString()); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel begin " + channel.Id.Value.ToString());
 			_XyLineGraphData.RemoveChannel(channel);
 
 			IChartSeriesViewModel series;
@@ -477,7 +477,7 @@ namespace Antelope
 			{
 				base.RemoveChannel(channel);
 			}
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel end " + channel.Id.Value.ToString()); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel RemoveChannel end " + channel.Id.Value.ToString());
 		}
 
 
@@ -499,7 +499,7 @@ namespace Antelope
 				return;
 			}
 
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetZeroTime begin"); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetZeroTime begin");
 			// If this is old data (and we are on regular mode (non log/freeze)-reset the graph time)
 			if (zeroTime == new DateTime(0))
 			{
@@ -509,7 +509,7 @@ namespace Antelope
 			_zeroTime = zeroTime;
 
 			_XyLineGraphData.SetZeroTime(_zeroTime);
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetZeroTime end"); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetZeroTime end");
 		}
 		public override void SetMaxTime(DateTime maxTime)
 		{
@@ -518,7 +518,7 @@ namespace Antelope
 				return;
 			}
 
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetMaxTime begin"); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetMaxTime begin");
 			_maxTime       = maxTime;
 			// Elapsed time since zero time, held as a DateTime counted from tick zero to match the
 			// time axis; it clamps to zero when max time precedes zero time.
@@ -558,7 +558,7 @@ namespace Antelope
 				TimeRange = new DateRange(baseDiff - TimeSpan.FromTicks(_timePeriod.Ticks), baseDiff);
 			}
 			_XyLineGraphData.SetMaxTime(new DateTime(maxTime.Ticks));
-			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetMaxTime end"); // VS-321
+			AppTrace.Trace(Module.Graph2D, Level.Several, "GraphXYLineViewModel SetMaxTime end");
 		}
 
 		protected override void onDataCleared(WChannel channel)
