@@ -1,4 +1,4 @@
-namespace h
+namespace CrtImplementationDetails
 {
     using System;
     using System.Runtime.Serialization;
