@@ -70,11 +70,11 @@ namespace CliUtil
 	/// <summary>
 	/// Owns the native time stamp up to which a response has processed data.
 	/// </summary>
-	internal class xl : IDisposable
+	internal class NativeTimeStamp : IDisposable
 	{
 		private unsafe long* m_native;
 
-		public unsafe xl()
+		public unsafe NativeTimeStamp()
 		{
 			m_native = (long*)Module1.@new(8u);
 		}

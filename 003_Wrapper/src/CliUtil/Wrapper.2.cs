@@ -341,14 +341,14 @@ namespace Wrapper
 		WHeadChannel m_wheadChannel;
 		ResponseToManagedDelegate m_ResponseToManagedDelegate;
 		bool m_measurementStarted = false;
-		private readonly CliUtil.xl m_dataProcessedUntil;
+		private readonly CliUtil.NativeTimeStamp m_dataProcessedUntil;
 		private readonly CliUtil.ConnectionHolder m_newDataConnection;
 
 		public unsafe WResponse(CResponseFactor* pResponseFactor, WHeadChannel wheadChannel)
 		{
 			m_pResponseFactor = pResponseFactor;
 			m_wheadChannel = wheadChannel;
-			m_dataProcessedUntil = new CliUtil.xl();
+			m_dataProcessedUntil = new CliUtil.NativeTimeStamp();
 			m_newDataConnection = new CliUtil.ConnectionHolder();
 		}
 
