@@ -769,7 +769,7 @@ internal partial class Module1
     /// Linear search from _First up to but not including _Last. It returns _Last when no Id equals
     /// _Pred.id, and the first match when several share the id.
     /// </summary>
-    internal static cliext.UncheckedHeadChannelIterator FindFirstMatchingIdIterator(cliext.UncheckedHeadChannelIterator _First, cliext.UncheckedHeadChannelIterator _Last, Wrapper.ac.HasId _Pred)
+    internal static cliext.UncheckedHeadChannelIterator FindFirstMatchingIdIterator(cliext.UncheckedHeadChannelIterator _First, cliext.UncheckedHeadChannelIterator _Last, Wrapper.ChannelFilters.HasId _Pred)
     {
         while ((byte)((!_First.equal_to(ref _Last)) ? 1 : 0) != 0 && !(_First.get_ref().Id == _Pred.id))
         {
@@ -788,7 +788,7 @@ internal partial class Module1
     /// <summary>
     /// Same search rule as FindFirstMatchingIdIterator, over math channels.
     /// </summary>
-    internal static cliext.MathChannelSearchResult FindFirstMatchingIdVx(cliext.MathChannelSearchResult _First, cliext.MathChannelSearchResult _Last, Wrapper.ac.HasId _Pred)
+    internal static cliext.MathChannelSearchResult FindFirstMatchingIdVx(cliext.MathChannelSearchResult _First, cliext.MathChannelSearchResult _Last, Wrapper.ChannelFilters.HasId _Pred)
     {
         while ((byte)((!_First.equal_to(ref _Last)) ? 1 : 0) != 0 && !(_First.get_ref().Id == _Pred.id))
         {

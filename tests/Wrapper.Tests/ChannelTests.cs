@@ -38,8 +38,8 @@ public class ChannelTests
         MathChannelSearchResult begin = new MathChannelSearchResult { _Mycont = channels };
         MathChannelSearchResult end = new MathChannelSearchResult { _Mycont = channels, _Myoffset = channels.size() };
 
-        Assert.Equal(1, Module1.FindFirstMatchingIdVx(begin, end, new Wrapper.ac.HasId(new ChannelId(2)))._Myoffset);
-        Assert.Equal(3, Module1.FindFirstMatchingIdVx(begin, end, new Wrapper.ac.HasId(new ChannelId(9)))._Myoffset);
+        Assert.Equal(1, Module1.FindFirstMatchingIdVx(begin, end, new Wrapper.ChannelFilters.HasId(new ChannelId(2)))._Myoffset);
+        Assert.Equal(3, Module1.FindFirstMatchingIdVx(begin, end, new Wrapper.ChannelFilters.HasId(new ChannelId(9)))._Myoffset);
     }
 }
 

@@ -100,7 +100,7 @@ namespace Wrapper
         public IEnumerable<WHeadChannel> HeadChannels { get{return m_headChannels;}}
         public override WHeadChannel GetHeadChannel(ChannelId id)
         {
-            var model = new ac.HasId { id = id };
+            var model = new ChannelFilters.HasId { id = id };
             var end = ((HeadChannelVectorImpl)m_headChannels).end();
             var begin = new HeadChannelIterator { _Mycont = m_headChannels, _Myoffset = 0 };
             var channel = Module1.FindFirstMatchingIdIterator(Module1.ToContainerIterator(begin), Module1.ToContainerIterator(end), model)
@@ -126,7 +126,7 @@ namespace Wrapper
 
         public override WMathChannel GetMathChannel(ChannelId id)
         {
-            var model = new ac.HasId { id = id };
+            var model = new ChannelFilters.HasId { id = id };
             var end = ((MathChannelVectorImpl)m_mathChannels).end();
             var begin = new MathChannelIterator { _Mycont = m_mathChannels, _Myoffset = 0 };
             var channel = Module1.FindFirstMatchingIdVx(Module1.ToContainerIteratorVx(begin), Module1.ToContainerIteratorVx(end), model)
