@@ -651,27 +651,27 @@ internal partial class Module1
         fsl((boost.zh*)block);
     }
     /// <summary>
-    /// The buffer's first word is the GCHandle of a k.StatusUpdateDelegate.
+    /// The buffer's first word is the GCHandle of a WirelessDeviceDetectorCallbacks.StatusUpdateDelegate.
     /// </summary>
     internal static unsafe void InvokeDeviceStatus(boost.detail.function.function_buffer* function_obj_ptr, CBluetoothCommSystem.DeviceDetector.Status status)
     {
         GetStatusUpdateDelegate((eo*)function_obj_ptr)(status);
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe k.StatusUpdateDelegate GetStatusUpdateDelegate(eo* handle)
+    internal static unsafe WirelessDeviceDetectorCallbacks.StatusUpdateDelegate GetStatusUpdateDelegate(eo* handle)
     {
         System.IntPtr pointer = new System.IntPtr(*(int*)handle);
         System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
-        return (k.StatusUpdateDelegate)gcHandle.Target;
+        return (WirelessDeviceDetectorCallbacks.StatusUpdateDelegate)gcHandle.Target;
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe k.DeviceDetectedDelegate GetDeviceDetectedDelegate(ep* handle)
+    internal static unsafe WirelessDeviceDetectorCallbacks.DeviceDetectedDelegate GetDeviceDetectedDelegate(ep* handle)
     {
         System.IntPtr pointer = new System.IntPtr(*(int*)handle);
         System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
-        return (k.DeviceDetectedDelegate)gcHandle.Target;
+        return (WirelessDeviceDetectorCallbacks.DeviceDetectedDelegate)gcHandle.Target;
     }
-    internal static unsafe void delete(void* pointer, void* place, k.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* pointer, void* place, WirelessDeviceDetectorCallbacks.__clr_placement_new_t tag)
     {
     }
     internal static unsafe void ReleaseZxHandleWrapper(CliUtil.zp* handle)

@@ -246,29 +246,29 @@ internal partial class Module1
     /// Returns the StatusUpdateDelegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe z.StatusUpdateDelegate GetBgxStatusDelegate(StatusCallbackRoot* self)
+    internal static unsafe BgxDeviceDetectorCallbacks.StatusUpdateDelegate GetBgxStatusDelegate(StatusCallbackRoot* self)
     {
         // The cast throws InvalidCastException if the handle holds a different delegate type.
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (z.StatusUpdateDelegate)gCHandle.Target;
+        return (BgxDeviceDetectorCallbacks.StatusUpdateDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Returns the DeviceDetectedDelegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe z.DeviceDetectedDelegate GetWirelessDeviceDelegate(DeviceCallbackRoot* self)
+    internal static unsafe BgxDeviceDetectorCallbacks.DeviceDetectedDelegate GetWirelessDeviceDelegate(DeviceCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (z.DeviceDetectedDelegate)gCHandle.Target;
+        return (BgxDeviceDetectorCallbacks.DeviceDetectedDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Placement New Delete
     /// </summary>
-    internal static unsafe void delete(void* memory, void* placement, z.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, BgxDeviceDetectorCallbacks.__clr_placement_new_t tag)
     {
         // Placement forms own no memory, so there is nothing to release.
         return;
@@ -424,25 +424,25 @@ internal partial class Module1
     /// Return the delegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe v.StatusUpdateDelegate GetEthernetStatusDelegate(StatusCallbackRoot* self)
+    internal static unsafe EthernetDeviceDetectorCallbacks.StatusUpdateDelegate GetEthernetStatusDelegate(StatusCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (v.StatusUpdateDelegate)gCHandle.Target;
+        return (EthernetDeviceDetectorCallbacks.StatusUpdateDelegate)gCHandle.Target;
     }
 
     /// <summary>
     /// Return the delegate held by the handle
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe v.DeviceDetectedDelegate GetEthernetDeviceDelegate(DeviceCallbackRoot* self)
+    internal static unsafe EthernetDeviceDetectorCallbacks.DeviceDetectedDelegate GetEthernetDeviceDelegate(DeviceCallbackRoot* self)
     {
         IntPtr intPtr = new IntPtr(*(int*)self);
         GCHandle gCHandle = (GCHandle)intPtr;
-        return (v.DeviceDetectedDelegate)gCHandle.Target;
+        return (EthernetDeviceDetectorCallbacks.DeviceDetectedDelegate)gCHandle.Target;
     }
 
-    internal static unsafe void delete(void* memory, void* placement, v.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, EthernetDeviceDetectorCallbacks.__clr_placement_new_t tag)
     {
         return;
     }
@@ -569,22 +569,22 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ad.StoppedDelegate GetStoppedDelegate(StoppedCallbackRoot* self)
+    internal static unsafe ExposureGraphDataCallbacks.StoppedDelegate GetStoppedDelegate(StoppedCallbackRoot* self)
     {
         IntPtr pointer = new IntPtr(*(int*)self);
         GCHandle handle = (GCHandle)pointer;
-        return (ad.StoppedDelegate)handle.Target;
+        return (ExposureGraphDataCallbacks.StoppedDelegate)handle.Target;
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ad.SetDataDelegate GetSetDataDelegate(SetDataCallbackRoot* self)
+    internal static unsafe ExposureGraphDataCallbacks.SetDataDelegate GetSetDataDelegate(SetDataCallbackRoot* self)
     {
         IntPtr pointer = new IntPtr(*(int*)self);
         GCHandle handle = (GCHandle)pointer;
-        return (ad.SetDataDelegate)handle.Target;
+        return (ExposureGraphDataCallbacks.SetDataDelegate)handle.Target;
     }
 
-    internal static unsafe void delete(void* memory, void* placement, ad.__clr_placement_new_t tag)
+    internal static unsafe void delete(void* memory, void* placement, ExposureGraphDataCallbacks.__clr_placement_new_t tag)
     {
     }
 

@@ -3,17 +3,17 @@ using System;
 
 internal partial class Module1
 {
-    internal static unsafe CBluetoothCommSystem.DeviceDetector* CreateDeviceDetector(k.DeviceDetectedDelegate onDevice, k.StatusUpdateDelegate onStatus)
+    internal static unsafe CBluetoothCommSystem.DeviceDetector* CreateDeviceDetector(WirelessDeviceDetectorCallbacks.DeviceDetectedDelegate onDevice, WirelessDeviceDetectorCallbacks.StatusUpdateDelegate onStatus)
     {
         return (CBluetoothCommSystem.DeviceDetector*)@new((uint)sizeof(CBluetoothCommSystem.DeviceDetector));
     }
 
-    internal static unsafe CEthernetCommSystem.DeviceDetector* CreateEthernetDeviceDetector(uint address, v.DeviceDetectedDelegate onDevice, v.StatusUpdateDelegate onStatus)
+    internal static unsafe CEthernetCommSystem.DeviceDetector* CreateEthernetDeviceDetector(uint address, EthernetDeviceDetectorCallbacks.DeviceDetectedDelegate onDevice, EthernetDeviceDetectorCallbacks.StatusUpdateDelegate onStatus)
     {
         return (CEthernetCommSystem.DeviceDetector*)@new((uint)sizeof(CEthernetCommSystem.DeviceDetector));
     }
 
-    internal static unsafe CBgxCommSystem.DeviceDetector* CreateBgxDeviceDetector(z.DeviceDetectedDelegate onDevice, z.StatusUpdateDelegate onStatus)
+    internal static unsafe CBgxCommSystem.DeviceDetector* CreateBgxDeviceDetector(BgxDeviceDetectorCallbacks.DeviceDetectedDelegate onDevice, BgxDeviceDetectorCallbacks.StatusUpdateDelegate onStatus)
     {
         return (CBgxCommSystem.DeviceDetector*)@new((uint)sizeof(CBgxCommSystem.DeviceDetector));
     }

@@ -176,7 +176,7 @@ namespace CliUtil
     internal struct zt { }
 }
 
-namespace k
+namespace WirelessDeviceDetectorCallbacks
 {
     internal struct __clr_placement_new_t { }
 }
@@ -201,17 +201,17 @@ namespace j
     internal struct __clr_placement_new_t { }
 }
 
-namespace z
+namespace BgxDeviceDetectorCallbacks
 {
     internal struct __clr_placement_new_t { }
 }
 
-namespace v
+namespace EthernetDeviceDetectorCallbacks
 {
     internal struct __clr_placement_new_t { }
 }
 
-namespace ad
+namespace ExposureGraphDataCallbacks
 {
     internal struct __clr_placement_new_t { }
 }

@@ -19,7 +19,7 @@ public class GraphDataCallbackTests
         graph.SetMaxTime(new DateTime(20));
         FieldInfo field = typeof(XyLineGraphData).GetField("m_XyLineDataCollector", BindingFlags.NonPublic | BindingFlags.Instance);
         CXyLineDataCollector* collector = ((NativeCollectorHandle)field.GetValue(graph)).op_MemberSelection();
-        aa.AddDataDelegate addData = (aa.AddDataDelegate)Marshal.GetDelegateForFunctionPointer(collector->m_addData, typeof(aa.AddDataDelegate));
+        XyLineGraphDataCallbacks.AddDataDelegate addData = (XyLineGraphDataCallbacks.AddDataDelegate)Marshal.GetDelegateForFunctionPointer(collector->m_addData, typeof(XyLineGraphDataCallbacks.AddDataDelegate));
         boost.NativeRange* points = stackalloc boost.NativeRange[3];
         points[0] = new boost.NativeRange { m_time = 20, m_value = 0.001 };
         points[1] = new boost.NativeRange { m_time = 30, m_value = 0.002 };

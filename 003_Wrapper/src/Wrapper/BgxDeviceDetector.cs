@@ -19,8 +19,8 @@ namespace Wrapper
         private unsafe CBgxCommSystem.DeviceDetector* m_native;
 
         // Held here while the native detector may call them.
-        private z.DeviceDetectedDelegate m_onDeviceDetected;
-        private z.StatusUpdateDelegate m_onStatusUpdate;
+        private BgxDeviceDetectorCallbacks.DeviceDetectedDelegate m_onDeviceDetected;
+        private BgxDeviceDetectorCallbacks.StatusUpdateDelegate m_onStatusUpdate;
 
         /// <summary>
         /// Starts a new search, ending the one before.
@@ -28,8 +28,8 @@ namespace Wrapper
         public unsafe void Start()
         {
             Clear();
-            m_onDeviceDetected = new z.DeviceDetectedDelegate(onDeviceDetected);
-            m_onStatusUpdate = new z.StatusUpdateDelegate(onStatusUpdate);
+            m_onDeviceDetected = new BgxDeviceDetectorCallbacks.DeviceDetectedDelegate(onDeviceDetected);
+            m_onStatusUpdate = new BgxDeviceDetectorCallbacks.StatusUpdateDelegate(onStatusUpdate);
             m_native = Module1.CreateBgxDeviceDetector(m_onDeviceDetected, m_onStatusUpdate);
             GC.KeepAlive(this);
         }

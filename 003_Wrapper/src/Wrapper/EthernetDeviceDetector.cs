@@ -19,8 +19,8 @@ namespace Wrapper
         private unsafe CEthernetCommSystem.DeviceDetector* m_native;
 
         // Held here while the native detector may call them.
-        private v.DeviceDetectedDelegate m_onDeviceDetected;
-        private v.StatusUpdateDelegate m_onStatusUpdate;
+        private EthernetDeviceDetectorCallbacks.DeviceDetectedDelegate m_onDeviceDetected;
+        private EthernetDeviceDetectorCallbacks.StatusUpdateDelegate m_onStatusUpdate;
 
         /// <summary>
         /// Starts a new search on the network of the given local address (0 for the default
@@ -29,8 +29,8 @@ namespace Wrapper
         public unsafe void Start(uint address)
         {
             Clear();
-            m_onDeviceDetected = new v.DeviceDetectedDelegate(onDeviceDetected);
-            m_onStatusUpdate = new v.StatusUpdateDelegate(onStatusUpdate);
+            m_onDeviceDetected = new EthernetDeviceDetectorCallbacks.DeviceDetectedDelegate(onDeviceDetected);
+            m_onStatusUpdate = new EthernetDeviceDetectorCallbacks.StatusUpdateDelegate(onStatusUpdate);
             m_native = Module1.CreateEthernetDeviceDetector(address, m_onDeviceDetected, m_onStatusUpdate);
             GC.KeepAlive(this);
         }

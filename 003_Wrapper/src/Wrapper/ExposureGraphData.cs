@@ -24,8 +24,8 @@ namespace Wrapper
 			m_exposureGraphDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onStopped));
 		}
 
-		private readonly ad.SetDataDelegate m_onSetData;
-		private readonly ad.StoppedDelegate m_onStopped;
+		private readonly ExposureGraphDataCallbacks.SetDataDelegate m_onSetData;
+		private readonly ExposureGraphDataCallbacks.StoppedDelegate m_onStopped;
 
 		private unsafe void onSetData(boost.NativeRange* data)
 		{

@@ -26,7 +26,7 @@ public class GaugeGraphData : IDisposable
         SetPersistence(persistence);
     }
 
-    private readonly af.SetDataDelegate m_onSetData;
+    private readonly GaugeGraphDataCallbacks.SetDataDelegate m_onSetData;
 
     private unsafe void onSetData(boost.NativeRange* data, boost.NativeOptionalValue lower, boost.NativeOptionalValue upper, std.NativeVector* values)
     {

@@ -24,7 +24,7 @@ public class HistogramGraphData : IDisposable
         ConfigureBinsNumber(binsNumber);
     }
 
-    private readonly u.SetDataDelegate m_onSetData;
+    private readonly HistogramGraphDataCallbacks.SetDataDelegate m_onSetData;
 
     private unsafe void onSetData(CChannelId channelId, std.NativeVector* values)
     {

@@ -21,7 +21,7 @@ public class PositionGraphData : IDisposable
         m_positionGraphDataCollector.op_MemberSelection()->SetDataCallback(Marshal.GetFunctionPointerForDelegate(m_onSetData));
     }
 
-    private readonly q.SetDataDelegate m_onSetData;
+    private readonly PositionGraphDataCallbacks.SetDataDelegate m_onSetData;
 
     private unsafe void onSetData(boost.NativeRange* x, boost.NativeRange* y, boost.NativeRange* size)
     {

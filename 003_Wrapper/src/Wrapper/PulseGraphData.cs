@@ -25,8 +25,8 @@ public class PulseGraphData : IDisposable
         m_pulseDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onSetTotalPulses));
     }
 
-    private readonly ai.SetDataDelegate m_onSetData;
-    private readonly ai.SetTotalPulsesDelegate m_onSetTotalPulses;
+    private readonly PulseGraphDataCallbacks.SetDataDelegate m_onSetData;
+    private readonly PulseGraphDataCallbacks.SetTotalPulsesDelegate m_onSetTotalPulses;
 
     private unsafe void onSetData(std.NativeArray* data)
     {

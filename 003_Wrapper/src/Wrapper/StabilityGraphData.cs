@@ -26,8 +26,8 @@ public class StabilityGraphData : IDisposable
         m_stabilityDataCollector.op_MemberSelection()->SetDataCallbacks(Marshal.GetFunctionPointerForDelegate(m_onSetData), Marshal.GetFunctionPointerForDelegate(m_onSetGraphLimits));
     }
 
-    private readonly l.SetDataDelegate m_onSetData;
-    private readonly l.SetGraphLimitsDelegate m_onSetGraphLimits;
+    private readonly StabilityGraphDataCallbacks.SetDataDelegate m_onSetData;
+    private readonly StabilityGraphDataCallbacks.SetGraphLimitsDelegate m_onSetGraphLimits;
 
     private unsafe void onSetData(std.NativeVector* values, int count, StabilityNumeric numeric)
     {

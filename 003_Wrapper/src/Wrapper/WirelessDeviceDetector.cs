@@ -8,8 +8,8 @@ public class WirelessDeviceDetector
   private global::System.Action<global::Wrapper.WWirelessDeviceInfo> SwigDelegateWirelessDeviceDetector_0;
   private global::System.Action<global::Wrapper.WirelessDeviceDetector.Status> SwigDelegateWirelessDeviceDetector_1;
   private readonly global::CliUtil.NativeDetector m_detector = new global::CliUtil.NativeDetector();
-  private k.DeviceDetectedDelegate m_onDeviceDetected;
-  private k.StatusUpdateDelegate m_onStatusUpdate;
+  private WirelessDeviceDetectorCallbacks.DeviceDetectedDelegate m_onDeviceDetected;
+  private WirelessDeviceDetectorCallbacks.StatusUpdateDelegate m_onStatusUpdate;
   
   /// <summary>
   /// Frees the native detector, then reports NotSearching. Repeated calls are allowed, because
@@ -116,8 +116,8 @@ public class WirelessDeviceDetector
   /// </summary>
   public unsafe void Start()
   {
-    this.m_onDeviceDetected = new k.DeviceDetectedDelegate(this.onDeviceDetected);
-    this.m_onStatusUpdate = new k.StatusUpdateDelegate(this.onStatusUpdate);
+    this.m_onDeviceDetected = new WirelessDeviceDetectorCallbacks.DeviceDetectedDelegate(this.onDeviceDetected);
+    this.m_onStatusUpdate = new WirelessDeviceDetectorCallbacks.StatusUpdateDelegate(this.onStatusUpdate);
     (this.m_detector).Reset(global::Module1.CreateDeviceDetector(this.m_onDeviceDetected, this.m_onStatusUpdate));
     global::System.GC.KeepAlive(this);
   }

@@ -39,7 +39,7 @@ namespace Wrapper
             this.SetTimePeriod(timePeriod);
         }
 
-        private readonly aa.AddDataDelegate m_onAddData;
+        private readonly XyLineGraphDataCallbacks.AddDataDelegate m_onAddData;
 
         /// <summary>
         /// Points go on the time line from the zero time, scaled for the graph; points before the

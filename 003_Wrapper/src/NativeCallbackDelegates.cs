@@ -1,4 +1,4 @@
-namespace k
+namespace WirelessDeviceDetectorCallbacks
 {
     /// <summary>
     /// Receives a raw native pointer that is only meaningful during the callback; copy what is
@@ -8,7 +8,7 @@ namespace k
     internal delegate void StatusUpdateDelegate(CBluetoothCommSystem.DeviceDetector.Status status);
 }
 
-namespace l
+namespace StabilityGraphDataCallbacks
 {
     /// <summary>
     /// Values and count come from native memory together, so count bounds how far values may be
@@ -18,7 +18,7 @@ namespace l
     internal delegate void SetGraphLimitsDelegate(double lower, double upper, double step);
 }
 
-namespace q
+namespace PositionGraphDataCallbacks
 {
     /// <summary>
     /// All three ranges point into native memory owned by the caller and are valid only while the
@@ -27,35 +27,35 @@ namespace q
     internal unsafe delegate void SetDataDelegate(boost.NativeRange* first, boost.NativeRange* second, boost.NativeRange* third);
 }
 
-namespace u
+namespace HistogramGraphDataCallbacks
 {
     internal unsafe delegate void SetDataDelegate(CChannelId channelId, std.NativeVector* values);
 }
 
-namespace v
+namespace EthernetDeviceDetectorCallbacks
 {
     internal unsafe delegate void DeviceDetectedDelegate(EthernetDeviceInfo* device);
     internal delegate void StatusUpdateDelegate(CEthernetCommSystem.DeviceDetector.Status status);
 }
 
-namespace z
+namespace BgxDeviceDetectorCallbacks
 {
     internal unsafe delegate void DeviceDetectedDelegate(WirelessDeviceInfo* device);
     internal delegate void StatusUpdateDelegate(CBgxCommSystem.DeviceDetector.Status status);
 }
 
-namespace aa
+namespace XyLineGraphDataCallbacks
 {
     internal unsafe delegate void AddDataDelegate(CChannelId channelId, std.NativeList* values);
 }
 
-namespace ad
+namespace ExposureGraphDataCallbacks
 {
     internal unsafe delegate void SetDataDelegate(boost.NativeRange* data);
     internal delegate void StoppedDelegate();
 }
 
-namespace af
+namespace GaugeGraphDataCallbacks
 {
     /// <summary>
     /// Either limit may be absent, which is why they arrive as optional values rather than plain
@@ -64,7 +64,7 @@ namespace af
     internal unsafe delegate void SetDataDelegate(boost.NativeRange* data, boost.NativeOptionalValue lower, boost.NativeOptionalValue upper, std.NativeVector* values);
 }
 
-namespace ai
+namespace PulseGraphDataCallbacks
 {
     internal unsafe delegate void SetDataDelegate(std.NativeArray* data);
     internal delegate void SetTotalPulsesDelegate(int totalPulses);
