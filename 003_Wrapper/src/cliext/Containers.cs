@@ -167,13 +167,14 @@ internal class VectorIterator2 : Microsoft.VisualC.StlClr.Generic.IRandomAccessI
     }
 
     /// <summary>
-    /// The element is copied into _Myval and a reference to that field is returned. The reference
-    /// is replaced by the next get_ref or get_cref call.
+    /// get_ref returns a reference to the vector's element itself, so writing through it changes
+    /// the vector. get_cref copies the element into _Myval and returns a reference to that field,
+    /// which the next get_cref call replaces.
     /// </summary>
     public ref Object get_ref() {
-        _Myval = _Mycont[_Myoffset];
+        ref Object result = ref _Mycont.at(_Myoffset);
         System.GC.KeepAlive(this);
-        return ref _Myval;
+        return ref result;
     }
 
     public ref Object get_cref() {
