@@ -374,9 +374,9 @@ namespace DebugTerminal
             if ((answer == null) || (answer.Length < 1))
                 return ("");
 
-            // The text passed in must contain a '*' or '?'. The loop reads answer[0] on every pass
-            // and has no end-of-text check. The marker itself is kept in the result.
-            while ((answer[0] != '*') && (answer[0] != '?'))        //clear all garbage at begining
+            // Text before the first '*' or '?' is dropped and the marker itself is kept; text
+            // without either gives "".
+            while ((answer.Length > 0) && (answer[0] != '*') && (answer[0] != '?'))        //clear all garbage at begining
             {
                 answer = answer.Substring(1);   //clear first charachter
             }
