@@ -104,7 +104,7 @@ namespace DebugTerminal.Tests
             string file = TempFile("ilx.bin");
             File.WriteAllBytes(file, image);
             var ilx = new Meter { Type = "ILX" };
-            using (new OnBus(new Meter { Type = "938-R", Attached = ilx }))
+            using (var bus = new OnBus(new Meter { Type = "938-R", Attached = ilx }))
             using (var t = new Terminal())
             using (var dialogs = new Dialogs())
             {
@@ -113,6 +113,11 @@ namespace DebugTerminal.Tests
                 Assert.Equal("PASSED", dialogs.Captions.Last());
                 Assert.Contains("$XZ$RS 8", t.Text);
                 Assert.Equal(image, ilx.Flash.Skip(0x800).Take(0x9800));
+                // A plain boot upgrade afterwards goes to the meter itself, not through the ILX route.
+                bus.Meter.Type = "JNRS";
+                t.Call("toolStripbtnUpgradeBoot_Click", null, null);
+                Assert.Equal("PASSED", dialogs.Captions.Last());
+                Assert.Equal(image, bus.Meter.Flash.Skip(0x800).Take(0x9800));
             }
         }
 

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using MivelinLMMeasurementLib;
 using Xunit;
 
 namespace DebugTerminal.Tests
@@ -21,6 +23,23 @@ namespace DebugTerminal.Tests
                 Assert.Equal(2, Regex.Matches(t.Text, @"\$II\n\*LMT LM100001 LaserMeter\n").Count);
                 Assert.Contains("$XX 1\n?", t.Text);
             }
+        }
+
+        [Fact]
+        public void RefreshSelectsTheMeterModeWithoutChangingIt()
+        {
+            Meter old = CoLMMeasurement.Bus[0];
+            var meter = CoLMMeasurement.Bus[0] = new Meter { Mode = 3, Modes = new List<int> { 2, 3, 4 } };
+            try
+            {
+                using (var t = new Terminal())
+                {
+                    t.Call("buttonRefresh_Click", null, null);
+                    Assert.Equal("ENERGY 3", t.Get<ComboBox>("cbMeasurementModes").Text);
+                }
+                Assert.Equal(3, meter.Mode);
+            }
+            finally { CoLMMeasurement.Bus[0] = old; }
         }
 
         [Fact]

@@ -1016,7 +1016,7 @@ namespace DebugTerminal
                             {
                                 if (spliteStr[0] == spliteStr[i])
                                 {
-                                    cbMeasurementModes.SelectedIndex = i - 1;
+                                    cbMeasurementModes.SelectedIndex = cbMeasurementModes.Items.IndexOf(MEASUREMENTS_STRING[Convert.ToInt32(spliteStr[i]) - 2] + " " + spliteStr[i]);
                                 }
                             }
                         }
@@ -1910,7 +1910,7 @@ namespace DebugTerminal
         {
             if (e.KeyChar == 13)
             {
-                if (WaveLength.Type != "CONTINUOUS")
+                if ((WaveLength == null) || (WaveLength.Type != "CONTINUOUS"))
                 {
                     return;
                 }
@@ -2608,7 +2608,7 @@ namespace DebugTerminal
             }
             else
             {
-                SendCommand("JA", bIsILX_Sensor);
+                answer = SendCommand("JA", bIsILX_Sensor);
                 if (rbRS232.Checked)
                 {
                     answer = WaitReceiveTo("*", 1000);
@@ -2980,7 +2980,7 @@ namespace DebugTerminal
             // then send RS 8, which must also answer '*'.
             if (!bProgramApplication)
             {
-                SendCommand("DL 777", bIsILX_Sensor);
+                answer = SendCommand("DL 777", bIsILX_Sensor);
                 if (rbRS232.Checked)
                 {
                     answer = WaitReceiveTo("*", 1000);
@@ -2992,7 +2992,7 @@ namespace DebugTerminal
                 }
                 msDelay(1500);
             }
-            SendCommand("RS 8", bIsILX_Sensor);
+            answer = SendCommand("RS 8", bIsILX_Sensor);
             if (rbRS232.Checked)
             {
                 answer = WaitReceiveTo("*", 1000);
@@ -3222,8 +3222,7 @@ namespace DebugTerminal
         }
 
         /// <summary>
-        /// bIsILX_Sensor is never set back to false in this form, so later upgrades in the same
-        /// session also take the ILX route.
+        /// bIsILX_Sensor holds for this upgrade only, so later upgrades take their own route.
         /// </summary>
         private void toolStripButtonILX_Click(object sender, EventArgs e)
         {
@@ -3233,6 +3232,7 @@ namespace DebugTerminal
             }
             bIsILX_Sensor = true;
             btnUpgradeApplications(false);
+            bIsILX_Sensor = false;
         }
     }
 }
