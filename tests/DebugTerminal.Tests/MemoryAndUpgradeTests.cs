@@ -9,15 +9,6 @@ namespace DebugTerminal.Tests
 {
     public class MemoryAndUpgradeTests
     {
-        /// <summary>Puts a meter on the USB stand-in's bus for one test.</summary>
-        private sealed class OnBus : IDisposable
-        {
-            private readonly Meter m_old = CoLMMeasurement.Bus[0];
-            public readonly Meter Meter;
-            public OnBus(Meter meter) { Meter = CoLMMeasurement.Bus[0] = meter; }
-            public void Dispose() { CoLMMeasurement.Bus[0] = m_old; }
-        }
-
         private static string TempFile(string name) => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + name);
 
         /// <summary>An image of the given size, erased (0xFF) but for a few blocks of data, apart from each other.</summary>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DebugTerminal;
+using MivelinLMMeasurementLib;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,5 +39,14 @@ namespace DebugTerminal.Tests
         private static FieldInfo Field(string name) => typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 
         public void Dispose() { Get<StreamWriter>("writer")?.Dispose(); Form.Dispose(); }
+    }
+
+    /// <summary>Puts a meter on the USB stand-in's bus for one test.</summary>
+    public sealed class OnBus : IDisposable
+    {
+        private readonly Meter m_old = CoLMMeasurement.Bus[0];
+        public readonly Meter Meter;
+        public OnBus(Meter meter) { Meter = CoLMMeasurement.Bus[0] = meter; }
+        public void Dispose() { CoLMMeasurement.Bus[0] = m_old; }
     }
 }

@@ -28,18 +28,13 @@ namespace DebugTerminal.Tests
         [Fact]
         public void RefreshSelectsTheMeterModeWithoutChangingIt()
         {
-            Meter old = CoLMMeasurement.Bus[0];
-            var meter = CoLMMeasurement.Bus[0] = new Meter { Mode = 3, Modes = new List<int> { 2, 3, 4 } };
-            try
+            using (var bus = new OnBus(new Meter { Mode = 3, Modes = new List<int> { 2, 3, 4 } }))
+            using (var t = new Terminal())
             {
-                using (var t = new Terminal())
-                {
-                    t.Call("buttonRefresh_Click", null, null);
-                    Assert.Equal("ENERGY 3", t.Get<ComboBox>("cbMeasurementModes").Text);
-                }
-                Assert.Equal(3, meter.Mode);
+                t.Call("buttonRefresh_Click", null, null);
+                Assert.Equal("ENERGY 3", t.Get<ComboBox>("cbMeasurementModes").Text);
+                Assert.Equal(3, bus.Meter.Mode);
             }
-            finally { CoLMMeasurement.Bus[0] = old; }
         }
 
         [Fact]
